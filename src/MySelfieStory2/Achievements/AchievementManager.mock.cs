@@ -1,0 +1,3 @@
+namespace RalmeNex.MySelfieStory2.Achievements
+{
+}
