@@ -88,9 +88,7 @@ namespace RalmeNex
                     LocalNotificationManager.RegisterForNotifications();
                 }
 
-                // Leaving through Back also logs a refusal, so an accepted prompt is logged as
-                // both accepted and declined.
-                Back();
+                base.Back();
             }
         }
     }

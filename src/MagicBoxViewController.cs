@@ -159,7 +159,7 @@ namespace RalmeNex
             {
                 // Failed or cancelled purchases leave the buttons in place so the player can try
                 // again.
-                if (receipt.Status == RalmeNex.Shop.ReceiptStatus.Success)
+                if (receipt.Status == RalmeNex.Shop.PurchaseStatus.OK)
                 {
                     buttonsContainer.SetActive(false);
                     closeButtonGo.SetActive(true);

@@ -1,5 +1,4 @@
 using UnityEngine.UI;
-using RalmeNex.MySelfieStory2.Gallery;
 using RalmeNex.UI;
 using RalmeNex.MySelfieStory2.Advertisment;
 using RalmeNex.MySelfieStory2.Analytics;
@@ -201,7 +200,7 @@ namespace RalmeNex
                         {
                             // Skipped ads are not counted as impressions for the scenario limits
                             // or analytics.
-                            if(r.finishState != AdsState.SKIPPED)
+                            if(r.finishState != AdsShowResult.State.Skipped)
                             {
                                 AdsScenario.RegisterAdsImpression();
                                 ExternalAnalytics.LogAdsImpression("interstitial", r.networkId);

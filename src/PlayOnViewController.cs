@@ -48,7 +48,7 @@ namespace RalmeNex
 
             public void OnHelpBtn()
             {
-                ballsViewController.Init();
+                ballsViewController.Init(null);
             }
 
             public void OnQuitBtn()
@@ -100,7 +100,7 @@ namespace RalmeNex
             bool IsQuit = false;
             void OnPurchaseFinished(Receipt receipt)
             {
-                if(receipt.Status == ReceiptStatus.Success)
+                if(receipt.Status == PurchaseStatus.OK)
                 {
                     IsQuit = false;
                     Back();

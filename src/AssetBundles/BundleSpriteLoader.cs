@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using RalmeNex.AssetBundles.Loader;
 using System.Collections;
-using RalmeNex.Utils.Network;
+using static RalmeNex.Utils.Network;
 
 namespace RalmeNex.AssetBundles
 {

@@ -13,13 +13,11 @@ using RalmeNex.Social;
 using RalmeNex.MySelfieStory2.Reminders;
 using RalmeNex.MySelfieStory2.Achievements;
 using RalmeNex.MySelfieStory2.Analytics;
-using RalmeNex.MySelfieStory2.Polls;
 using System.Linq;
 using RalmeNex.MySelfieStory2.Settings;
 using RalmeNex.RemoteConfig;
 using RalmeNex.MySelfieStory2.Selfies;
 using RalmeNex.MySelfieStory2.Wallet;
-using RalmeNex.MySelfieStory2.Win;
 using RalmeNex.FirebaseCloud;
 using UnityEngine.SocialPlatforms.Impl;
 

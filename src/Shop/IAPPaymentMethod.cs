@@ -28,7 +28,7 @@ namespace RalmeNex.Shop
 
             IAPService.Instance.Purchase(IAPProduct, (status, trans) =>
             {
-                receipt.Status = status ? PurchaseStatus.Success : PurchaseStatus.Failed;
+                receipt.Status = status ? PurchaseStatus.OK : PurchaseStatus.Failed;
                 if (callback != null)
                 {
                     callback(receipt);

@@ -152,7 +152,7 @@ namespace RalmeNex.Shop
                 receipt.Id = Id;
                 receipt.Name = Title;
                 receipt.Price = Price;
-                if (receipt.Status == PurchaseStatus.Success)
+                if (receipt.Status == PurchaseStatus.OK)
                 {
                     if (product != null)
                     {

@@ -3,14 +3,6 @@ using UnityEngine;
 
 namespace RalmeNex.UI
 {
-	public interface ILayoutView
-	{
-		/// <summary>
-		/// Measures the view for the given data before layout.
-		/// </summary>
-		Vector2 GetSize(object data);
-	}
-
 	[Serializable]
 	public struct Padding
 	{

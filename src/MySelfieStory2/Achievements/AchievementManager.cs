@@ -1,4 +1,3 @@
-using RalmeNex.MySelfieStory2.Polls;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;

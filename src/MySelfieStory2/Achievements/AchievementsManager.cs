@@ -8,7 +8,6 @@ using RalmeNex.MySelfieStory2.Promotions;
 using RalmeNex.MySelfieStory2.Selfies;
 using RalmeNex.MySelfieStory2.TopSelfies;
 using RalmeNex.Social;
-using RalmeNex.Utilities;
 using SelfieData = RalmeNex.MySelfieStory2.Selfies.SelfieData;
 
 namespace RalmeNex.MySelfieStory2.Achievements {

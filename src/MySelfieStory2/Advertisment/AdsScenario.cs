@@ -16,7 +16,7 @@ namespace RalmeNex.MySelfieStory2.Advertisment
         private AdsScenario()
         {
             var configAsset = Resources.Load<AdsScenarioConfigAsset>(configtAssetName);
-            config = RemoteConfigService.GetJsonObject(configAsset.name, configAsset.config, default(AdsScenarioConfig));
+            config = RemoteConfigService.GetJsonObject(configAsset.name, configAsset.config);
             // Counting from creation makes even the first interstitial wait a full delay.
             lastAdsShowTime = DateTime.UtcNow.Ticks;
             UpdateInterstitialDelayWithLessRatio(0);

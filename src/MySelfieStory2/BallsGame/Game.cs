@@ -95,7 +95,7 @@ namespace RalmeNex.MySelfieStory2.BallsGame
 
         public void Init(string levelId)
         {
-            LevelConfig = ConfigService.GetConfig(levelId);
+            LevelConfig = Levels.ConfigService.GetConfig(levelId);
             Combo = new Combo();
 
             // The field already defaults to Prewarm, the first enum value, so this assignment

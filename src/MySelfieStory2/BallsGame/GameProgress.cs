@@ -216,7 +216,7 @@ namespace RalmeNex.MySelfieStory2.BallsGame
         {
             PlayOnActivatedCount++;
             // Step games get 5 more steps and time games get 10 more seconds.
-            ChangeSteps(Config.StepsType == LevelBaseConfig.LevelStepsType.Steps ? 5 : 10);
+            ChangeSteps(Config.StepsType == LevelBaseConfig.LevelStepsType.Taps ? 5 : 10);
         }
 
         private void ChangeSteps(int count)

@@ -7,7 +7,7 @@ using RalmeNex.MySelfieStory2.ProfileStatistic;
 
 using RalmeNex.RemoteConfig;
 
-using RalmeNex.Utils.RandomWeight;
+using static RalmeNex.Utils.RandomWeight;
 
 namespace RalmeNex.MySelfieStory2.FlyBonuses {
 

@@ -21,7 +21,7 @@ namespace RalmeNex.MySelfieStory2.FlyBonuses
 				if (scenarioConfig == null)
 				{
 					var asset = Resources.Load<FlyBonusesScenarioAsset>(BONUSES_SCENARIO_ASSET_PATH);
-					scenarioConfig = RemoteConfigService.GetJsonObject(asset.name, asset.scenario, (FlyBonusesScenario) null);
+					scenarioConfig = RemoteConfigService.GetJsonObject(asset.name, asset.scenario);
 				}
 
 				return scenarioConfig;

@@ -25,7 +25,7 @@ namespace RalmeNex.MySelfieStory2.Levels
                 if (levelAwards == null)
                 {
                     var asset = Resources.Load<LevelAwardConfigsAsset>(LEVEL_AWARDS_CONFIG_ASSET_PATH);
-                    levelAwards = RemoteConfigService.GetJsonObject(asset.name, asset.config, (LevelAwardConfigs)null);
+                    levelAwards = RemoteConfigService.GetJsonObject(asset.name, asset.config);
                 }
                 return levelAwards;
             }
@@ -46,8 +46,8 @@ namespace RalmeNex.MySelfieStory2.Levels
             if (configAsset != null)
             {
                 // Remote Config keys are the asset name plus "_base" and "_balance".
-                var baseConfig = RemoteConfigService.GetJsonObject(string.Format("{0}_{1}", configAsset.name, LevelConfigAsset.BASE_POSTFIX), configAsset.baseConfig, (LevelBaseConfig)null);
-                var balanceConfig = RemoteConfigService.GetJsonObject(string.Format("{0}_{1}", configAsset.name, LevelConfigAsset.BALANCE_POSTFIX), configAsset.balanceConfig, (LevelBalanceConfig)null);
+                var baseConfig = RemoteConfigService.GetJsonObject(string.Format("{0}_{1}", configAsset.name, LevelConfigAsset.BASE_POSTFIX), configAsset.baseConfig);
+                var balanceConfig = RemoteConfigService.GetJsonObject(string.Format("{0}_{1}", configAsset.name, LevelConfigAsset.BALANCE_POSTFIX), configAsset.balanceConfig);
                 var awards = LevelAwards.GetAwardsForLevel(levelId);
                 var config = new LevelConfig(configAsset.LevelId, baseConfig, balanceConfig, awards);
                 levelsConfigs.Add(levelId, config);

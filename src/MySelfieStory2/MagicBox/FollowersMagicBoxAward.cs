@@ -2,7 +2,6 @@ namespace RalmeNex.MySelfieStory2.MagicBox
 {
     using RalmeNex.Localization;
     using RalmeNex.MySelfieStory2.Analytics;
-    using RalmeNex.MySelfieStory2.Multiwatch;
     using RalmeNex.MySelfieStory2.ProfileStatistic;
     using RalmeNex.MySelfieStory2.Utils;
     using UnityEngine;

@@ -1,92 +1,81 @@
-using UnityEngine;
 using System;
 using System.Collections.Generic;
-using RalmeNex.Polynomials;
 using RalmeNex.MySelfieStory2.Selfies;
+using RalmeNex.Polynomials;
 
 namespace RalmeNex.MySelfieStory2.ProfileActivity
 {
     /// <summary>
-    /// Attraction curve of a single selfie, made from its likes rating and its comments.
+    /// Attraction of one selfie: the sum of a constant 1 and every unheld comment, multiplied by
+    /// the likes rating. Rebuilt on each GetPolynomial call and not cached.
     /// </summary>
     public class SelfieAttraction : IPolynomial
     {
+        public string SelfieId { get; private set; }
+        public List<CommentActivity> Comments { get; private set; }
+        public LikesRatingActivity LikesRating { get; private set; }
+
         public SelfieAttraction(SelfieData data)
         {
             SelfieId = data.id;
+
             Comments = new List<CommentActivity>();
-            AddComments(data.commentsData);
-            Rating = new LikesRatingActivity(SelfieId, data.likesData);
-        }
+            foreach (var item in data.comments)
+            {
+                Comments.Add(new CommentActivity(SelfieId, item));
+            }
 
-        public string SelfieId { get; private set; }
-
-        public List<CommentActivity> Comments;
-        public LikesRatingActivity Rating;
-
-        public Action onPolynomialUpdated { get; set; }
-        private void NotifyPolynomialUpdated()
-        {
-            if(onPolynomialUpdated != null)
-                onPolynomialUpdated();
+            LikesRating = new LikesRatingActivity(SelfieId, data.likes);
         }
 
         public void SubscribeForUpdates()
         {
-            DataService.SubscribeForSelfieCommentPublished(SelfieCommentPublishedHandler);
-            Rating.SubscribeForUpdates();
+            DataService.SubscribeForCommentAddedOrUnholded(CommentAddedHandler);
+            LikesRating.SubscribeForUpdates();
         }
 
         public void UnsubscribeFromUpdates()
         {
-            Rating.UnsubscribeFromUpdates();
-            DataService.UnsubscribeForSelfieCommentPublished(SelfieCommentPublishedHandler);
+            LikesRating.UnsubscribeFromUpdates();
+            DataService.UnsubscribeForCommentAddedOrUnholded(CommentAddedHandler);
         }
 
-        /// <summary>
-        /// The event fires for every selfie, so only comments for this selfie are taken.
-        /// </summary>
-        private void SelfieCommentPublishedHandler(SelfieData data, SelfieData.SelfieCommentData commentData)
+        private void CommentAddedHandler(SelfieData.SelfieCommentData commentData, SelfieData selfieData)
         {
-            if(data.id == SelfieId)
-            {
-                var a = new CommentActivity(this.SelfieId, commentData);
-                Comments.Add(a);
-                NotifyPolynomialUpdated();
-            }
+            // The service raises this event for every selfie, so events for other selfies are
+            // dropped here.
+            if (selfieData.id != SelfieId) return;
+            // Held comments do not count until they are unheld, which raises the event again.
+            if (commentData.holdded) return;
+
+            Comments.Add(new CommentActivity(SelfieId, commentData));
+            NotifyPolynomialUpdated();
         }
 
-        private void AddComments(List<SelfieData.SelfieCommentData> comments)
-        {
-            foreach(var c in comments)
-            {
-                var a = new CommentActivity(this.SelfieId, c);
-                this.Comments.Add(a);
-            }
-        }
+        #region IPolynomial
 
-        /// <summary>
-        /// The likes rating scales only the base 1. Comment terms are added after the multiply, so
-        /// the rating does not scale them.
-        /// </summary>
+        public Action onPolynomialUpdated { get; set; }
         public Polynomial GetPolynomial()
         {
-            var poly = new Polynomial(this);
-
-            var constFunc = new ConstantFunc(1);
-            poly.Add(constFunc);
-            poly.Multiply(Rating);
-
-            foreach(var c in Comments)
+            // The constant 1 keeps the sum non-zero with no comments, so likes still scale
+            // attraction.
+            var polynomial = new Polynomial(this);
+            polynomial.Add(new ConstantFunc(1));
+            foreach (var item in Comments)
             {
-                // Wraps the comment so the comment adds its rate once it is published and nothing
-                // before that.
-                var existFunc = new ExistFunc(c.Value);
-                existFunc.AddConditionFunc(c);
-                poly.Add(existFunc);
+                polynomial.Add(item);
             }
+            polynomial.Multiply(LikesRating);
 
-            return poly;
+            return polynomial;
         }
+
+        private void NotifyPolynomialUpdated()
+        {
+            if (onPolynomialUpdated != null)
+                onPolynomialUpdated();
+        }
+
+        #endregion
     }
 }

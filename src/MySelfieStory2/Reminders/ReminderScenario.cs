@@ -70,7 +70,7 @@ namespace RalmeNex.MySelfieStory2.Reminders
             // Needs the promotion to end at least 30 minutes plus two offline durations from now.
             if (timeDiff - offlineDuration >= promoDelay)
             {
-                string text = LocalizationManager.GetTranslation(Terms.Reminder_Offline30minutesWithPromo_Text());
+                string text = LocalizationManager.GetTranslation(Terms.Reminder_Offline30minutesWithPromo_Text(0));
                 result.Add(new Reminder(promoDelay, text));
             }
 
@@ -97,7 +97,7 @@ namespace RalmeNex.MySelfieStory2.Reminders
                         {
                             availablePhotos.Add(photoId);
                             Reminder reminder = new Reminder(gap.delayTime,
-                                LocalizationManager.GetTranslation(Terms.Reminder_NewPhoto_Text()));
+                                LocalizationManager.GetTranslation(Terms.Reminder_NewPhoto_Text(0)));
                             result.Add(reminder);
                             firstPhotoTime = Math.Min(firstPhotoTime, gap.delayTime);
                             notificationShowed = true;
@@ -114,7 +114,7 @@ namespace RalmeNex.MySelfieStory2.Reminders
                     {
                         unlockedAuthors.Add(authorId);
                         var authorName = CommentsAuthors.ConfigService.GetAuthorName(authorId);
-                        var text = LocalizationManager.GetTranslation(Terms.Reminder_NewAuthor_Term());
+                        var text = LocalizationManager.GetTranslation(Terms.Reminder_NewAuthor_Term(0));
                         Reminder reminder = new Reminder(gap.delayTime, string.Format(text, authorName));
                         result.Add(reminder);
                     }
@@ -128,7 +128,7 @@ namespace RalmeNex.MySelfieStory2.Reminders
                 // Picks the "with photo" text when a photo arrives by this reminder's time.
                 bool newPhotoReachable = firstPhotoTime <= diffDelay;
 
-                string keyTerm = newPhotoReachable ? Terms.Reminder_OfflineWithPhoto_Text(oi) : Terms.Reminder_Offline_Text(oi);
+                string keyTerm = newPhotoReachable ? Terms.Reminder_OfflineWithPhoto_Text(oi, 0) : Terms.Reminder_Offline_Text(oi, 0);
                 string diffText = LocalizationManager.GetTranslation(keyTerm);
 
                 result.Add(new Reminder(diffDelay, diffText));
@@ -144,7 +144,7 @@ namespace RalmeNex.MySelfieStory2.Reminders
             // Only a future activation yields a reminder.
             if (nextActivationTime > currentTime)
             {
-                var s = LocalizationManager.GetTranslation(Terms.Reminder_NewPhotoOfYou_Text());
+                var s = LocalizationManager.GetTranslation(Terms.Reminder_NewPhotoOfYou_Text(0));
                 result.Add(new Reminder(nextActivationTime - currentTime, s));
             }
             return result;

@@ -6,7 +6,6 @@ using RalmeNex.MySelfieStory2.Shop;
 using RalmeNex.MySelfieStory2.Utils;
 using RalmeNex.MySelfieStory2.Wallet;
 using RalmeNex.RealTime;
-using RalmeNex.Security;
 using RalmeNex.Shop;
 using RalmeNex.AssetBundles;
 

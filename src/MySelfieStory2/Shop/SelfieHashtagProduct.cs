@@ -20,7 +20,7 @@ namespace RalmeNex.MySelfieStory2.Shop
 
         public bool TryApply()
         {
-            return DataService.TryPublishHashtag(this.selfieId, this.hashtagId);
+            return Selfies.DataService.TryPublishHashtag(this.selfieId, this.hashtagId);
         }
 
         public string Id { get { return "Hashtag"; } }

@@ -30,7 +30,7 @@ namespace RalmeNex.MySelfieStory2.Shop
 			featureType = ConfigService.GetFeatureForProductId(ProductId);
 			PrivilegePoints = ConfigService.GetPrivilegePointsForProductId(ProductId);
 			var paymentMethod = ConfigService.GetPaymentForProductId(ProductId);
-			Icon = new BundleSprite(ConfigService.GetIconId(ProductId), path: ConfigService.GetIconPath(ProductId));
+			Icon = new BundleSprite(ConfigService.GetIconId(ProductId), ConfigService.GetIconPath(ProductId));
 			BaseReward = ConfigService.GetRewardForProductId(ProductId);
 			Points = ConfigService.GetPrivilegePointsForProductId(ProductId);
 			// ShopItem must exist before the first reward update, or that update would skip

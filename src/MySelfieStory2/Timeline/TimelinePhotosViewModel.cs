@@ -1,4 +1,3 @@
-using RalmeNex.MySelfieStory2.Photos;
 using System;
 
 namespace RalmeNex.MySelfieStory2.Timeline

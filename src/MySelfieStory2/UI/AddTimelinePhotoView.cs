@@ -50,11 +50,11 @@ namespace RalmeNex.MySelfieStory2.UI
 		}
 
 		/// <summary>
-		/// When the state is Finish, the finish screen opens instead of the photo selection.
+		/// When no photo is left (NotExist), the finish screen opens instead of the photo selection.
 		/// </summary>
 		public void OnBtnPressed()
 		{
-			if (viewModel.State == ComeOutTimeLinePhotoButtonViewModel.ComeOutTimelinePhotoState.Finish)
+			if (viewModel.State == ComeOutTimeLinePhotoButtonViewModel.ComeOutTimelinePhotoState.NotExist)
 			{
 				gameFinishController.Init();
 				return;

@@ -49,7 +49,7 @@ namespace RalmeNex.MySelfieStory2.UI
         private void OnPurchaseFinished(Receipt receipt)
         {
             // Failed or cancelled receipts keep the screen open so the player can retry.
-            if(receipt.Status == ReceiptStatus.SUCCESSFUL)
+            if(receipt.Status == PurchaseStatus.OK)
             {
                 finishStatus = true;
                 Back();

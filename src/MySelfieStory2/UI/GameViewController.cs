@@ -1,9 +1,7 @@
 using Firebase.Analytics;
 using RalmeNex.AssetBundles;
-using RalmeNex.MySelfieStory2.Achievements;
 using RalmeNex.MySelfieStory2.Analytics;
 using RalmeNex.MySelfieStory2.BallsGame;
-using RalmeNex.MySelfieStory2.FlyBonuses;
 using RalmeNex.UI;
 using UnityEngine;
 using RalmeNex.Utils;
@@ -11,7 +9,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using RalmeNex.MySelfieStory2.Selfies;
-using DG.Tweening;
 
 namespace RalmeNex.MySelfieStory2.UI
 {
@@ -46,17 +43,17 @@ namespace RalmeNex.MySelfieStory2.UI
         {
             SelfieId = selfieId;
 
-            SelfieConfig config = ConfigService.GetConfig(selfieId);
+            SelfieConfig config = Selfies.ConfigService.GetConfig(selfieId);
 
             Game = UnityEngine.Object.Instantiate(gamePrefab, Vector3.zero, Quaternion.identity);
 
-            Game.Init(ConfigService.GetLevelIdForSelfie(selfieId));
+            Game.Init(Selfies.ConfigService.GetLevelIdForSelfie(selfieId));
 
-            SelfieData data = DataService.GetSelfieData(SelfieId);
+            SelfieData data = Selfies.DataService.GetSelfieData(SelfieId);
             int numLikesByMe = data.likes.Count;
             // Snapshot of likes, rating and own like count taken before play, so the result can
             // compare against the previous rating.
-            levelResult = new LevelResult(Game.LevelConfig, DataService.GetLikesCountForSelfieData(data), DataService.GetRatingForSelfieData(data), numLikesByMe);
+            levelResult = new LevelResult(Game.LevelConfig, Selfies.DataService.GetLikesCountForSelfieData(data), Selfies.DataService.GetRatingForSelfieData(data), numLikesByMe);
 
             Game.backgroundView.Show(new BundleSprite(config.ImageId, config.LargeImageUrl, config.SmallImageUrl));
 
@@ -163,15 +160,15 @@ namespace RalmeNex.MySelfieStory2.UI
                 case Game.GameState.Win:
                     // A win records the score and rating; a failure below records an attempt with
                     // zero score and rating.
-                    DataService.TryAddCollectLikesAttempt(SelfieId, game.Progress.Score, game.Progress.RatingIndex);
-                    levelResult.SetResult(game.Progress.Score, ConfigService.GetAttractionForSelfieRating(SelfieId, game.Progress.RatingIndex));
+                    Selfies.DataService.TryAddCollectLikesAttempt(SelfieId, game.Progress.Score, game.Progress.RatingIndex);
+                    levelResult.SetResult(game.Progress.Score, Selfies.ConfigService.GetAttractionForSelfieRating(SelfieId, game.Progress.RatingIndex));
                     ExternalAnalytics.LogLevelComplete(levelResult.LevelConfig.LevelId, levelResult.Attempts, levelResult.Rating, levelResult.PreviousRating, levelResult.LikesCount);
                     // Started by name, so the coroutine method must keep the name NextScreen.
                     StartCoroutine("NextScreen");
                     break;
 
                 case Game.GameState.Failed:
-                    DataService.TryAddCollectLikesAttempt(SelfieId, 0, 0);
+                    Selfies.DataService.TryAddCollectLikesAttempt(SelfieId, 0, 0);
 
                     StartCoroutine("NextScreen");
                     break;

@@ -77,7 +77,7 @@ namespace RalmeNex.MySelfieStory2.UI
             socialNetwork.GetFriendsToInvite((SocialNetworkRequestState state, List<ISocialProfile> friendList) =>
             {
                 loadingView.SetActive(false);
-                if (state.state != SocialNetworkRequestStateType.Completed)
+                if (state.state != SocialNetworkRequestState.RequestState.Complete)
                 {
                     // Falls back to a plain "Error" when the network gives no message.
                     messageLabel.text = string.IsNullOrEmpty(state.errorMessage) ? "Error" : state.errorMessage;
@@ -110,7 +110,7 @@ namespace RalmeNex.MySelfieStory2.UI
             friendViews[friend].SetLoadingState();
             socialNetwork.InviteFriend(friend, InviteFriendMessage, (SocialNetworkRequestState state) =>
             {
-                if (state.state == SocialNetworkRequestStateType.Completed)
+                if (state.state == SocialNetworkRequestState.RequestState.Complete)
                 {
                     friendViews[friend].SetInvitedState();
                     // The award is given only after the network confirms the invite.

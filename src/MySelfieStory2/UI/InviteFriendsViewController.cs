@@ -214,7 +214,7 @@ namespace RalmeNex.MySelfieStory2.UI
                     // only logged when the amount is positive.
                     if(inviteAward.Amount > 0)
                     {
-                        ExternalAnalytics.LogItemGotFriendInviteReward(inviteAward);
+                        ExternalAnalytics.LogItemFriendInviteReward(inviteAward);
                     }
                     ExternalAnalytics.LogInviteFriend(selectedSocialNetwork, friend.Id);
                     if(inviteAwardSfx != null && audioSource != null)

@@ -16,7 +16,6 @@ namespace RalmeNex.MySelfieStory2.UI
 
 			RectTransform.anchoredPosition = Vector2.zero;
 
-			AudioSource.PlayClipAtPoint (sfx, Vector3.zero);
 			AudioSource.PlayClipAtPoint(sfx, Vector2.zero, sfxVolume);
 		}
 	}

@@ -3,7 +3,6 @@ using RalmeNex.MySelfieStory2.Advertisment;
 using RalmeNex.MySelfieStory2.Analytics;
 using RalmeNex.MySelfieStory2.BallsGame;
 using RalmeNex.MySelfieStory2.Hashtags;
-using RalmeNex.MySelfieStory2.RewardCenter;
 using RalmeNex.MySelfieStory2.Selfies;
 using RalmeNex.Social;
 using RalmeNex.UI;
@@ -392,7 +391,7 @@ namespace RalmeNex.MySelfieStory2.UI
             if (AdsScenario.IsInterstitialAdsAvailable)
             {
                 AdsMediation.Advertisment.ShowAds("Default", (r)=>{
-                    if (r.finishState != AdsFinishState.Skipped)
+                    if (r.finishState != AdsShowResult.State.Skipped)
                     {
                         AdsScenario.RegisterAdsImpression();
                         ExternalAnalytics.LogAdsImpression("interstitial", r.networkId);

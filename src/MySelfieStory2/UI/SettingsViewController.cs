@@ -1,6 +1,5 @@
 using RalmeNex.Localization;
 using RalmeNex.MySelfieStory2.Settings;
-using RalmeNex.MySelfieStory2.Sound;
 using RalmeNex.Social;
 using RalmeNex.UI;
 using System.Collections.Generic;
@@ -124,7 +123,7 @@ namespace RalmeNex.MySelfieStory2.UI
 		{
 			audioSource.PlayOneShot(disappearSFX);
 			SocialNetworks.GetSocialNetworkByType (SocialNetworkType.VKontakte).JoinCommunity ("YOUR_VK_COMMUNITY_ID", state => {
-				if (state.state == RequestStateType.Success) {
+				if (state.state == SocialNetworkRequestState.RequestState.Complete) {
 					joinToCommunityCtrl.Init ("https://vk.com/examplephotogame");
 					foreach (SocialNetworkPanelController panel in socialPanelsCtrls) {
 						panel.UpdateState();
@@ -137,7 +136,7 @@ namespace RalmeNex.MySelfieStory2.UI
 		{
 			audioSource.PlayOneShot(disappearSFX);
 			SocialNetworks.GetSocialNetworkByType (SocialNetworkType.VKontakte).JoinCommunity ("78616012", state => {
-				if (state.state == RequestStateType.Success) {
+				if (state.state == SocialNetworkRequestState.RequestState.Complete) {
 					joinToCommunityCtrl.Init("https://vk.com/vkgames");
 				}
 			});

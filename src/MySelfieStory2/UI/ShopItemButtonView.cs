@@ -118,7 +118,7 @@ namespace RalmeNex.MySelfieStory2.UI
         private void OnPurchaseFinished(ShopItem shopItem, Receipt receipt)
 		{
 			// Failures with no shortage report nothing to onFinishPurchase.
-			if (receipt.Status == Receipt.ReceiptStatus.Success)
+			if (receipt.Status == PurchaseStatus.OK)
 			{
 				if (purchaseSFX != null)
 				{

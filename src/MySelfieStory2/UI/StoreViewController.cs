@@ -143,13 +143,13 @@ namespace RalmeNex.MySelfieStory2.UI
 
 			// Both balances are drawn before subscribing so the labels are correct even if no
 			// update event arrives.
-			var coins = DataService.GetMoney(WalletMoneyType.Coins);
+			var coins = Wallet.DataService.GetMoney(WalletMoneyType.Coins);
 			UpdateBalance(coins);
 
-			var diamonds = DataService.GetMoney(WalletMoneyType.Diamonds);
+			var diamonds = Wallet.DataService.GetMoney(WalletMoneyType.Diamonds);
 			UpdateBalance(diamonds);
 
-			DataService.SubscribeForMoneyUpdated(UpdateBalance);
+			Wallet.DataService.SubscribeForMoneyUpdated(UpdateBalance);
 
 			// Deferred a frame so the scroll content has its final size before scrolling to the
 			// item.
@@ -184,7 +184,7 @@ namespace RalmeNex.MySelfieStory2.UI
 			// Reset so the next opening starts without a pending amount or a stale success result.
 			wherewithal = null;
 			finishStatus = false;
-			DataService.UnsubscribeForMoneyUpdated(UpdateBalance);
+			Wallet.DataService.UnsubscribeForMoneyUpdated(UpdateBalance);
 		}
 
 		public override void Back()
@@ -226,12 +226,12 @@ namespace RalmeNex.MySelfieStory2.UI
 			newPrivilegeCardController.Init(this.currentCard, delegate(CardType activeCard)
 			{
 				this.currentCard = activeCard;
-				if (r.Status == ShopResponseStatus.Success && wherewithal != null && finishHandler != null)
+				if (r.Status == PurchaseStatus.OK && wherewithal != null && finishHandler != null)
 				{
 					WalletMoney owned;
 					// If the purchase still falls short, the store stays open and points at a pack
 					// for the same amount.
-					if (DataService.Enough(wherewithal, out owned))
+					if (Wallet.DataService.Enough(wherewithal, out owned))
 					{
 						Finish(true);
 					}

@@ -93,7 +93,7 @@ namespace RalmeNex.MySelfieStory2.UI
 				Timeline.DataService.PublishedPhotosCount, 
 				Timeline.DataService.PublishedPhotosOfYouCount));
 
-			AuthorTrends.DataService.SubscribeForDataAdded (data => ExternalAnalytics.LogHashtagsTrendUnlocked(
+			AuthorTrends.DataService.SubscribeForDataAdded (data => ExternalAnalytics.LogAuthorTrendUnlocked(
 				data.id, 
 				Timeline.DataService.PublishedPhotosCount, 
 				Timeline.DataService.PublishedPhotosOfYouCount));

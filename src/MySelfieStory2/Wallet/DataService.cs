@@ -106,12 +106,12 @@ namespace RalmeNex.MySelfieStory2.Wallet
             {
                 if (moneyData.id == moneyId) return moneyData;
             }
-            // The first lookup of a currency creates its entry with a starting amount (PurpleStar
-            // 10, RedStar 5, others 0) and saves at once, so even GetMoney can write prefs.
+            // The first lookup of a currency creates its entry with a starting amount (Coins
+            // 10, Diamonds 5, others 0) and saves at once, so even GetMoney can write prefs.
             var md = new MoneyData();
             md.id = moneyId;
-            md.count = (moneyId == (int)WalletMoneyType.PurpleStar) ? 10 :
-                    (moneyId == (int)WalletMoneyType.RedStar) ? 5 : 0;
+            md.count = (moneyId == (int)WalletMoneyType.Coins) ? 10 :
+                    (moneyId == (int)WalletMoneyType.Diamonds) ? 5 : 0;
             Data.moneyList.Add(md);
             SaveDataToPrefs();
             return md;
