@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+
+namespace Tests
+{
+	/// <summary>
+	/// Runs the built host as a child process, the way a player starts the game: its own data
+	/// folder, a fixed random seed, input lines on stdin; returns what it printed.
+	/// </summary>
+	public class GameRun
+	{
+		public readonly string DataDir = Path.Combine(Path.GetTempPath(), "mss-test-" + Guid.NewGuid().ToString("N"));
+		public readonly Dictionary<string, string> Env = new Dictionary<string, string>();
+
+		public GameRun()
+		{
+			Directory.CreateDirectory(DataDir);
+		}
+
+		public string Run(params string[] lines)
+		{
+			var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
+			{
+				RedirectStandardInput = true,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true,
+				WorkingDirectory = DataDir,
+			};
+			info.Environment["MSS_DATA_DIR"] = DataDir;
+			info.Environment["MSS_SEED"] = "1";
+			foreach (var pair in Env)
+				info.Environment[pair.Key] = pair.Value;
+			using (var process = Process.Start(info))
+			{
+				var error = process.StandardError.ReadToEndAsync();
+				var output = process.StandardOutput.ReadToEndAsync();
+				foreach (string line in lines)
+					process.StandardInput.WriteLine(line);
+				process.StandardInput.Close();
+				if (!process.WaitForExit(120000))
+				{
+					process.Kill();
+					throw new TimeoutException(output.Result);
+				}
+				return output.Result + error.Result;
+			}
+		}
+
+		public string File(string name)
+		{
+			return System.IO.File.ReadAllText(Path.Combine(DataDir, name));
+		}
+	}
+}
