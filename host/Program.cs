@@ -7,6 +7,7 @@ using System.Reflection;
 using RalmeNex.AssetBundles.Loader;
 using RalmeNex.MySelfieStory2;
 using RalmeNex.MySelfieStory2.UI;
+using RalmeNex.MySelfieStory2.Wallet;
 using RalmeNex.UI;
 using TMPro;
 using UnityEngine;
@@ -20,10 +21,12 @@ static class Program
 	{
 		EngineLoop.SceneBuilder = BuildScene;
 		BuildScene("Initialization");
-		for (int i = 0; i < 30 * 60 && !(NavigationController.CurrentScreen is MainMenuViewController); i++)
+		for (int i = 0; i < 30 * 60 && UnityEngine.Object.FindObjectOfType<MainMenuViewController>() == null; i++)
 			EngineLoop.Frame(FrameTime);
-		Show(null);
+		Run(new[] { "wait", "1" });
+		Show("MainMenuViewController");
 		Show("TopPanelController");
+		Show(null);
 		string line;
 		while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
 		{
@@ -52,16 +55,43 @@ static class Program
 		else if (name == "MainMenu")
 		{
 			new GameObject("BundleLoader").AddComponent<BundleLoader>();
-			var menu = new GameObject("MainMenu").AddComponent<MainMenuViewController>();
-			new GameObject("TopPanel").AddComponent<TopPanelController>();
-			if (UnityEngine.Object.FindObjectOfType<LoadingViewController>() == null)
-				new GameObject("Loading").AddComponent<LoadingViewController>();
-			if (UnityEngine.Object.FindObjectOfType<StoreViewController>() == null)
-				new GameObject("Store").AddComponent<StoreViewController>();
+			var wallet = new GameObject("TopPanel").AddComponent<TopPanelController>().walletController;
+			foreach (var currency in new[] { WalletMoneyType.Coins, WalletMoneyType.Diamonds })
+				wallet.moneyItemViews.Add(new WalletController.WalletMoneyItemView { moneyType = currency, amountText = Child<TextMeshProUGUI>(wallet, currency.ToString()) });
+			var menu = Scene<MainMenuViewController>();
+			menu.photosTableController = Child<TimelinePhotoController>(menu, "Grid");
+			menu.photosListController = Child<TimelinePhotoController>(menu, "List");
+			menu.photosOfYouController = Child<TimelinePhotoOfYouController>(menu, "PhotosOfYou");
+			menu.photosListController.tableItemPrefab.detailed = true;
+			foreach (var timeline in new TimelineController[] { menu.photosTableController, menu.photosListController, menu.photosOfYouController })
+				timeline.tableItemPrefab.ratingView.ratingSprites = Sprites(4);
+			foreach (var toggle in new[] { menu.gridViewToggle, menu.listViewToggle, menu.photosOfYouViewToggle })
+				toggle.group = menu.timelineViewTabs;
+			Scene<LoadingViewController>();
+			Scene<StoreViewController>();
 			EngineLoop.BuildingScene = false;
 			NavigationController.Push(menu);
 		}
 		EngineLoop.BuildingScene = false;
+	}
+
+	/// <summary>The scene's one instance of a screen: the one the scene already made, or a new root.</summary>
+	static T Scene<T>() where T : Component
+	{
+		return UnityEngine.Object.FindObjectOfType<T>() ?? new GameObject(typeof(T).Name).AddComponent<T>();
+	}
+
+	static T Child<T>(Component parent, string name) where T : Component
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go.AddComponent<T>();
+	}
+
+	/// <summary>The list fields that a scene would hold and the game indexes: blank art.</summary>
+	static System.Collections.Generic.List<Sprite> Sprites(int count)
+	{
+		return Enumerable.Range(0, count).Select(i => new Sprite()).ToList();
 	}
 
 	static void Run(string[] cmd)
@@ -146,7 +176,7 @@ static class Program
 
 	static void Print(Transform node, int depth)
 	{
-		if (!node.gameObject.activeSelf)
+		if (!node.gameObject.activeSelf || (depth > 1 && node.GetComponent<UIViewController>() != null))
 			return;
 		string pad = new string(' ', depth * 2);
 		var tmp = node.GetComponent<TextMeshProUGUI>();

@@ -349,6 +349,15 @@ namespace UnityEngine
 				GameObject template = NewTemplate(name);
 				foreach (JToken item in json)
 					AddComponentFromData(template, item as JObject, null);
+				// References between the components of one object, as a prefab holds them.
+				foreach (Component component in template.GetComponents<Component>())
+				{
+					foreach (FieldInfo field in SerializedFields(component.GetType()))
+					{
+						if (typeof(Component).IsAssignableFrom(field.FieldType) && field.GetValue(component) == null)
+							field.SetValue(component, template.GetComponent(field.FieldType));
+					}
+				}
 				return Pick(template, null, wanted);
 			}
 			JObject obj = json as JObject;

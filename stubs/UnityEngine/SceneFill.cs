@@ -11,12 +11,14 @@ namespace UnityEngine
 	/// type, depth first:
 	/// - a UIViewController type: the scene's one instance of it (made on first need under the
 	///   scene's root);
-	/// - another component: the nearest creator of that type up the filling chain, else a new
+	/// - another component: the nearest creator of that type up the filling chain, or the one a
+	///   root object of the scene carries, else a new
 	///   child named after the field carrying it; a field named "...Prefab" gets an inactive
 	///   template instead (a root of its own, kept across scene loads);
 	/// - a GameObject: a new child (or a template for "...Prefab");
 	/// - a ScriptableObject: Resources.Load(type name), else an empty one.
-	/// Abstract types, arrays and lists stay as they are.
+	/// Lists and arrays get an empty one, and a serializable class a new one; abstract types stay
+	/// null.
 	/// </summary>
 	internal static class SceneFill
 	{
@@ -66,7 +68,14 @@ namespace UnityEngine
 		private static object Make(FieldInfo field, Component owner)
 		{
 			Type type = field.FieldType;
-			if (type.IsAbstract || type.IsArray || type.IsGenericType)
+			// As Unity's serializer, a scene never holds a null list, array or serializable class.
+			if (type.IsArray)
+				return Array.CreateInstance(type.GetElementType(), 0);
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+				return Activator.CreateInstance(type);
+			if (!typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type) && type.IsClass && type.IsSerializable && type != typeof(string))
+				return JsonUtility.FromJson("{}", type);
+			if (type.IsAbstract || type.IsGenericType)
 				return null;
 			bool prefab = field.Name.EndsWith("Prefab", StringComparison.Ordinal);
 			if (type == typeof(GameObject))
@@ -82,6 +91,12 @@ namespace UnityEngine
 					{
 						if (type.IsInstanceOfType(s_Chain[i]))
 							return s_Chain[i];
+					}
+					// A component that a root object of the scene carries is the scene's one.
+					foreach (GameObject root in EngineLoop.s_Objects)
+					{
+						if (root.transform.m_Parent == null && !root.m_Destroyed && !root.m_Template && root.GetComponent(type) != null)
+							return root.GetComponent(type);
 					}
 				}
 				GameObject go = NewObject(field.Name, owner, prefab);
