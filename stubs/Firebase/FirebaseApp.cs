@@ -16,11 +16,6 @@ namespace Firebase
 			return DependencyStatus.Available;
 		}
 
-		public static Task<DependencyStatus> CheckAndFixDependenciesAsync()
-		{
-			return Task.FromResult(CheckDependencies());
-		}
-
 		public static Task FixDependenciesAsync()
 		{
 			return Task.CompletedTask;
