@@ -4,25 +4,18 @@ using UnityEngine;
 
 namespace AudienceNetwork
 {
-	public class InterstitialAd : IDisposable
+	/// <summary>Load and dispose common to both ad kinds; callbacks run directly.</summary>
+	public abstract class AdUnit : IDisposable
 	{
 		private bool loaded;
 		private bool disposed;
-
-		public InterstitialAd(string placementId)
-		{
-		}
-
-		public Action InterstitialAdDidLoad { get; set; }
-		public Action<string> InterstitialAdDidFailWithError { get; set; }
-		public Action InterstitialAdWillLogImpression { get; set; }
 
 		/// <summary>Callbacks run directly, so the handler object is not needed.</summary>
 		public void Register(GameObject gameObject)
 		{
 		}
 
-		public void LoadAd()
+		protected void Load(Action didLoad, Action<string> didFail)
 		{
 			if (disposed)
 			{
@@ -31,23 +24,22 @@ namespace AudienceNetwork
 			if (AdsStandIn.ReadyAndFinished)
 			{
 				loaded = true;
-				Call(InterstitialAdDidLoad);
+				Call(didLoad);
 			}
-			else if (InterstitialAdDidFailWithError != null)
+			else if (didFail != null)
 			{
-				InterstitialAdDidFailWithError(AdsStandIn.NoFill);
+				didFail(AdsStandIn.NoFill);
 			}
 		}
 
-		/// <summary>False when nothing is loaded; a loaded ad is shown once and logs its impression.</summary>
-		public bool Show()
+		/// <summary>False when nothing is loaded; a loaded ad is shown once.</summary>
+		protected bool TakeLoaded()
 		{
 			if (disposed || !loaded)
 			{
 				return false;
 			}
 			loaded = false;
-			Call(InterstitialAdWillLogImpression);
 			return true;
 		}
 
@@ -57,7 +49,7 @@ namespace AudienceNetwork
 			loaded = false;
 		}
 
-		private void Call(Action callback)
+		protected void Call(Action callback)
 		{
 			if (!disposed && callback != null)
 			{
@@ -66,11 +58,35 @@ namespace AudienceNetwork
 		}
 	}
 
-	public class RewardedVideoAd : IDisposable
+	public class InterstitialAd : AdUnit
 	{
-		private bool loaded;
-		private bool disposed;
+		public InterstitialAd(string placementId)
+		{
+		}
 
+		public Action InterstitialAdDidLoad { get; set; }
+		public Action<string> InterstitialAdDidFailWithError { get; set; }
+		public Action InterstitialAdWillLogImpression { get; set; }
+
+		public void LoadAd()
+		{
+			Load(InterstitialAdDidLoad, InterstitialAdDidFailWithError);
+		}
+
+		/// <summary>A loaded ad logs its impression.</summary>
+		public bool Show()
+		{
+			if (!TakeLoaded())
+			{
+				return false;
+			}
+			Call(InterstitialAdWillLogImpression);
+			return true;
+		}
+	}
+
+	public class RewardedVideoAd : AdUnit
+	{
 		public RewardedVideoAd(string placementId)
 		{
 		}
@@ -82,53 +98,21 @@ namespace AudienceNetwork
 		public Action RewardedVideoAdDidSucceed { get; set; }
 		public Action RewardedVideoAdDidClose { get; set; }
 
-		/// <summary>Callbacks run directly, so the handler object is not needed.</summary>
-		public void Register(GameObject gameObject)
-		{
-		}
-
 		public void LoadAd()
 		{
-			if (disposed)
-			{
-				return;
-			}
-			if (AdsStandIn.ReadyAndFinished)
-			{
-				loaded = true;
-				Call(RewardedVideoAdDidLoad);
-			}
-			else if (RewardedVideoAdDidFailWithError != null)
-			{
-				RewardedVideoAdDidFailWithError(AdsStandIn.NoFill);
-			}
+			Load(RewardedVideoAdDidLoad, RewardedVideoAdDidFailWithError);
 		}
 
 		/// <summary>A loaded video plays to the end (Complete), then closes; a handler that disposes the ad stops the rest.</summary>
 		public bool Show()
 		{
-			if (disposed || !loaded)
+			if (!TakeLoaded())
 			{
 				return false;
 			}
-			loaded = false;
 			Call(RewardedVideoAdComplete);
 			Call(RewardedVideoAdDidClose);
 			return true;
-		}
-
-		public void Dispose()
-		{
-			disposed = true;
-			loaded = false;
-		}
-
-		private void Call(Action callback)
-		{
-			if (!disposed && callback != null)
-			{
-				callback();
-			}
 		}
 	}
 }
