@@ -65,10 +65,67 @@ static class Program
 			menu.photosListController.tableItemPrefab.detailed = true;
 			foreach (var timeline in new TimelineController[] { menu.photosTableController, menu.photosListController, menu.photosOfYouController })
 				timeline.tableItemPrefab.ratingView.ratingSprites = Sprites(4);
+			menu.selfieDescriptionController.ratingView.ratingSprites = Sprites(4);
+			var details = menu.selfieDescriptionController;
+			foreach (var share in new[] { details.sharesPanelController.shareViewPrefab.networksBackgroundsSprites, details.sharesPanelController.shareViewPrefab.networksLogosSprites, details.shareAwardViewPrefab.networksBackgroundsSprites, details.shareAwardViewPrefab.networksLogosSprites })
+				share.AddRange(Sprites(2));
+			for (int i = 0; i < 12; i++)
+				details.hashtagRouletteController.cells.Add(Child<HashtagsRouletteCell>(details.hashtagRouletteController, "Cell" + i));
+			foreach (var closed in new Component[] { details.hashtagPanelController, details.commentsPanelController, details.sharesPanelController, details.hashtagRouletteController })
+				closed.gameObject.SetActive(false);
+			menu.takeShotViewController.tutorialController.selfieId = "Selfie0001";
+			menu.takeShotViewController.photoBlurEffect.spriteBlurMaterial = new Material();
+			menu.quitDialog = Scene<QuitAppDialogViewController>();
 			foreach (var toggle in new[] { menu.gridViewToggle, menu.listViewToggle, menu.photosOfYouViewToggle })
 				toggle.group = menu.timelineViewTabs;
+			var story = menu.storyController;
+			story.followersGrowthLabel.transform.SetParent(story.availableView.transform, false);
+			story.activeFollowersGrowthLabel.transform.SetParent(story.activeView.transform, false);
+			story.elapsedTimeLabel.transform.SetParent(story.activeView.transform, false);
+			menu.promotionBadge.attentionView.AddComponent<TextMeshProUGUI>().text = "!";
+			foreach (string slot in new[] { "Slot1", "Slot2", "Slot3" })
+				menu.likesLockerController.selfieViewParents.Add(Child<RectTransform>(menu.likesLockerController, slot));
+			menu.likesLockerController.selfieViewPrefab.ratingView.ratingSprites = Sprites(4);
+			var popUps = Scene<PopUpNotificationsController>();
+			foreach (RalmeNex.MySelfieStory2.NotificationCenter.ContentTypeId type in Enum.GetValues(typeof(RalmeNex.MySelfieStory2.NotificationCenter.ContentTypeId)))
+			{
+				var popUp = Child<PopUpNotificationView>(popUps.popUpView, type.ToString());
+				var cell = Child<NotificationView>(menu.notificationCenterController, type + "Cell");
+				cell.contentType = type;
+				popUps.notificationViews.Add(popUp);
+				menu.notificationCenterController.notificationViewPrefabs.Add(cell);
+				popUp.gameObject.SetActive(false);
+				cell.gameObject.SetActive(false);
+			}
+			// The game prefab's effects and voices (its GameController on the prefab's own Game); one boosters panel.
+			var gameScreen = Scene<GameViewController>();
+			var gameEffects = gameScreen.gamePrefab.gameObject.AddComponent<RalmeNex.MySelfieStory2.BallsGame.GameController>();
+			UnityEngine.Object.DestroyImmediate(gameEffects.Game.gameObject);
+			gameEffects.Game = gameScreen.gamePrefab;
+			UnityEngine.Object.DestroyImmediate(gameScreen.boostersController.boostersPanelView.gameObject);
+			gameScreen.boostersController.boostersPanelView = gameScreen.boostersPanelView;
 			Scene<LoadingViewController>();
-			Scene<StoreViewController>();
+			Scene<StoreViewController>().privilegeCardController.cardSprites = Sprites(5);
+			var daily = menu.dailyBoxController;
+			daily.elapsedTimeLabel.transform.SetParent(daily.elapsedTimeView.transform, false);
+			var box = daily.magicBoxController;
+			box.freeShopItemView.transform.SetParent(box.buttonsContainer.transform, false);
+			box.unlockShopItemView.transform.SetParent(box.buttonsContainer.transform, false);
+			box.closeBtnLabel.transform.SetParent(box.closeButtonGo.transform, false);
+			box.elapsedTimeLabel.transform.SetParent(box.elapsedTimeView.transform, false);
+			var settings = Scene<SettingsViewController>();
+			Scene<InviteFriendsViewController>().inviteAward = new WalletMoney(WalletMoneyType.Coins, 5);
+			foreach (var network in new[] { RalmeNex.Social.SocialNetworkType.Facebook, RalmeNex.Social.SocialNetworkType.VKontakte })
+			{
+				var panel = Child<SocialNetworkPanelController>(settings.linkedAccountsSection.transform, network.ToString());
+				panel.networkType = network;
+				panel.connetctToLabel.transform.SetParent(panel.connectToStateView.transform, false);
+				panel.userNameText.transform.SetParent(panel.connectedStateView.transform, false);
+				settings.socialPanelsCtrls.Add(panel);
+			}
+			settings.soundToggle.onValueChanged.AddListener(on => settings.OnSoundToggle());
+			settings.musicToggle.onValueChanged.AddListener(on => settings.OnMusicToggle());
+			settings.notificationsToggle.onValueChanged.AddListener(on => settings.OnNotificationsToggle());
 			EngineLoop.BuildingScene = false;
 			NavigationController.Push(menu);
 		}
@@ -133,15 +190,22 @@ static class Program
 
 	/// <summary>
 	/// What a scene button does: the public method on the active instance of that component;
-	/// a type with no instance in the scene is called statically or through its Instance.
+	/// a type with no instance in the scene is called statically or through its Instance. A scene
+	/// object's name stands for its component ("soundToggle.set_isOn true" is a tap on that toggle).
 	/// </summary>
 	static void Call(string target, string[] args)
 	{
-		int dot = target.LastIndexOf('.');
-		string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+		int dot = target.IndexOf('.'), last = target.LastIndexOf('.');
+		string typeName = target.Substring(0, dot), methodName = target.Substring(last + 1);
 		object instance = Find(typeName);
 		Type type = instance != null ? instance.GetType() : AppDomain.CurrentDomain.GetAssemblies()
 			.SelectMany(a => a.GetTypes()).First(t => t.Name == typeName);
+		// `Type.field.Method`: a control that component holds, as a tap on that toggle or button does.
+		foreach (string member in target.Substring(dot + 1, last - dot).Split('.', StringSplitOptions.RemoveEmptyEntries))
+		{
+			instance = type.GetField(member) != null ? type.GetField(member).GetValue(instance) : type.GetProperty(member).GetValue(instance);
+			type = instance.GetType();
+		}
 		MethodInfo method = type.GetMethods().First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
 		if (instance == null && !method.IsStatic)
 			instance = type.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static).GetValue(null);
@@ -155,8 +219,9 @@ static class Program
 
 	static Component Find(string typeName)
 	{
-		var all = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.GetType().Name == typeName).ToList();
-		return all.FirstOrDefault(c => (object)c == NavigationController.CurrentScreen) ?? all.FirstOrDefault();
+		var all = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.GetType().Name == typeName || c.name == typeName).ToList();
+		var screen = NavigationController.CurrentScreen;
+		return all.FirstOrDefault(c => (object)c == screen) ?? all.FirstOrDefault(c => screen != null && c.transform.IsChildOf(screen.transform)) ?? all.FirstOrDefault();
 	}
 
 	/// <summary>

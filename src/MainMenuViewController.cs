@@ -136,6 +136,11 @@ namespace RalmeNex
                 NavigationController.Push(rateController);
             }
 
+            public void OnAchievementsButton()
+            {
+                NavigationController.Push(achievementsController);
+            }
+
             void OnSelfieSelected(string selfieId)
             {
                 selfieDescriptionController.InitWithSelfie(selfieId, SelfieDetailsViewController.SelfiePanelState.No);

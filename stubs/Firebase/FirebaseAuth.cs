@@ -72,6 +72,7 @@ namespace Firebase.Auth
 			{
 				return Task.FromException<FirebaseUser>(new ArgumentNullException("credential"));
 			}
+			Console.WriteLine("Firebase Auth signed in with " + credential.Provider);
 			return Task.FromResult(SetUser(new FirebaseUser()));
 		}
 
@@ -82,6 +83,7 @@ namespace Firebase.Auth
 
 		public void SignOut()
 		{
+			Console.WriteLine("Firebase Auth signed out");
 			SetUser(null);
 		}
 

@@ -68,9 +68,11 @@ namespace UnityEngine
 			Console.Out.WriteLine("OpenURL " + url);
 		}
 
-		/// <summary>Asks the host to end its loop.</summary>
+		/// <summary>Sends OnApplicationQuit, as the engine does, and asks the host to end its loop.</summary>
 		public static void Quit()
 		{
+			if (!EngineLoop.QuitRequested)
+				EngineLoop.Broadcast("OnApplicationQuit", null);
 			EngineLoop.QuitRequested = true;
 		}
 	}

@@ -17,7 +17,8 @@ namespace UnityEngine
 	///   template instead (a root of its own, kept across scene loads);
 	/// - a GameObject: a new child (or a template for "...Prefab");
 	/// - a ScriptableObject: Resources.Load(type name), else an empty one.
-	/// Lists and arrays get an empty one, and a serializable class a new one; abstract types stay
+	/// Lists and arrays get an empty one, and a serializable class a new one with its references
+	/// filled the same way ("prefab" or "...Prefab" makes a template); abstract types stay
 	/// null.
 	/// </summary>
 	internal static class SceneFill
@@ -74,17 +75,18 @@ namespace UnityEngine
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 				return Activator.CreateInstance(type);
 			if (!typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type) && type.IsClass && type.IsSerializable && type != typeof(string))
-				return JsonUtility.FromJson("{}", type);
+				return FillNested(JsonUtility.FromJson("{}", type), owner);
 			if (type.IsAbstract || type.IsGenericType)
 				return null;
-			bool prefab = field.Name.EndsWith("Prefab", StringComparison.Ordinal);
+			bool prefab = field.Name.EndsWith("Prefab", StringComparison.OrdinalIgnoreCase);
 			if (type == typeof(GameObject))
 				return NewObject(field.Name, owner, prefab);
 			if (typeof(Component).IsAssignableFrom(type))
 			{
 				if (IsViewController(type))
 					return SceneInstance(type);
-				if (!prefab)
+				// Every object carries a transform: a transform field is the owner's own child.
+				if (!prefab && !typeof(Transform).IsAssignableFrom(type))
 				{
 					// Creators of the owner, nearest first (the owner itself is last in the chain).
 					for (int i = s_Chain.Count - 2; i >= 0; i--)
@@ -105,6 +107,18 @@ namespace UnityEngine
 			if (typeof(ScriptableObject).IsAssignableFrom(type))
 				return Resources.Load(type.Name, type) ?? ScriptableObject.CreateInstance(type);
 			return null;
+		}
+
+		/// <summary>A serializable class held by a component: the scene holds its object references
+		/// too, made as the owner's own.</summary>
+		private static object FillNested(object value, Component owner)
+		{
+			foreach (FieldInfo field in Object.SerializedFields(value.GetType()))
+			{
+				if (field.GetValue(value) == null && typeof(Object).IsAssignableFrom(field.FieldType))
+					field.SetValue(value, Make(field, owner));
+			}
+			return value;
 		}
 
 		private static GameObject NewObject(string name, Component owner, bool template)

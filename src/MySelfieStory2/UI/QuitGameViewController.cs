@@ -33,6 +33,7 @@ namespace RalmeNex.MySelfieStory2.UI
 				ViewModel = new GamePauseViewModel ();
 			ViewModel.Refresh (game);
 			quitCallBack = callback;
+			IsQuit = false;
 
 			targetPanelView.SetupTasks (ViewModel.Tasks);
 			targetPanelView.ShowTasks (ViewModel.Tasks.Count > 0);

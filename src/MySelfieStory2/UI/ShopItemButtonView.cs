@@ -68,7 +68,7 @@ namespace RalmeNex.MySelfieStory2.UI
             TimeTicker.UnsubscribeForSecondsTick(ReloadShopItemPrice);
         }
 
-        void OnBuyButtonClicked()
+        public void OnBuyButtonClicked()
 		{
 			BuyShopItem();
 		}

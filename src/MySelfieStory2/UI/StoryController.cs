@@ -99,9 +99,8 @@ namespace RalmeNex.MySelfieStory2.UI
                 // raised by RefreshState re-enters this handler and switches subscriptions.
                 TimeTicker.SubscribeForSecondsTick(RefreshingElapsedTime);
             }
-            else if (state == StoryViewModel.StoryState.Available)
+            else
             {
-                // Any state other than Activated or Available leaves no tick handler subscribed.
                 TimeTicker.SubscribeForSecondsTick(RefreshingState);
             }
         }
