@@ -65,8 +65,8 @@ static class Program
 			menu.photosListController.tableItemPrefab.detailed = true;
 			foreach (var timeline in new TimelineController[] { menu.photosTableController, menu.photosListController, menu.photosOfYouController })
 				timeline.tableItemPrefab.ratingView.ratingSprites = Sprites(4);
-			menu.selfieDescriptionController.ratingView.ratingSprites = Sprites(4);
 			var details = menu.selfieDescriptionController;
+			details.ratingView.ratingSprites = Sprites(4);
 			foreach (var share in new[] { details.sharesPanelController.shareViewPrefab.networksBackgroundsSprites, details.sharesPanelController.shareViewPrefab.networksLogosSprites, details.shareAwardViewPrefab.networksBackgroundsSprites, details.shareAwardViewPrefab.networksLogosSprites })
 				share.AddRange(Sprites(2));
 			for (int i = 0; i < 12; i++)
@@ -190,8 +190,7 @@ static class Program
 
 	/// <summary>
 	/// What a scene button does: the public method on the active instance of that component;
-	/// a type with no instance in the scene is called statically or through its Instance. A scene
-	/// object's name stands for its component ("soundToggle.set_isOn true" is a tap on that toggle).
+	/// a type with no instance in the scene is called statically or through its Instance.
 	/// </summary>
 	static void Call(string target, string[] args)
 	{
@@ -217,9 +216,10 @@ static class Program
 			Console.WriteLine("= " + result);
 	}
 
+	/// <summary>The current screen's own instance first: the one the player sees on it.</summary>
 	static Component Find(string typeName)
 	{
-		var all = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.GetType().Name == typeName || c.name == typeName).ToList();
+		var all = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.GetType().Name == typeName).ToList();
 		var screen = NavigationController.CurrentScreen;
 		return all.FirstOrDefault(c => (object)c == screen) ?? all.FirstOrDefault(c => screen != null && c.transform.IsChildOf(screen.transform)) ?? all.FirstOrDefault();
 	}

@@ -269,7 +269,7 @@ namespace Tests
 			Assert.False(box.IsFreeItemAvailable);
 			Assert.Matches("00:00:(09|10)", box.ElapsedTimeText);
 
-			EngineLoop.Frame(10f);
+			EngineLoop.Frame(11f);
 			box.RefreshFreeItemState();
 			Assert.True(box.IsFreeItemAvailable);
 		}

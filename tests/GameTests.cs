@@ -18,7 +18,7 @@ namespace Tests
 		/// A player who has published the given selfies (the first one alone: the tutorial opens its
 		/// details at the start; others: on the timeline), with other saved prefs as key/value pairs.
 		/// </summary>
-		internal static GameRun Published(string[] selfies, params string[] extra)
+		static GameRun Published(string[] selfies, params string[] extra)
 		{
 			var run = new GameRun();
 			var prefs = new List<string> { "\"Tutorial.Intro\":1" };

@@ -44,8 +44,8 @@ namespace Tests
 		public void SettingsSaveAndMuteShowVersionOpenLinksAndJoinCommunity()
 		{
 			var run = WithAccounts();
-			string output = run.Run("call MainMenuViewController.OnSettingsButton", "call soundToggle.set_isOn true",
-				"call musicToggle.set_isOn true", "call AudioListener.get_volume", "show", "call SettingsViewController.OnFacebookBtn",
+			string output = run.Run("call MainMenuViewController.OnSettingsButton", "call SettingsViewController.soundToggle.set_isOn true",
+				"call SettingsViewController.musicToggle.set_isOn true", "call AudioListener.get_volume", "show", "call SettingsViewController.OnFacebookBtn",
 				"call SettingsViewController.OnVkontakteBtn", "call JoinToCommunityViewController.OnOpenBtn", "quit");
 			Assert.Contains("get_volume\n= 0", output);
 			Assert.Contains("\"musicOn\\\":0,\\\"soundsOn\\\":0", run.File("playerprefs.json"));
@@ -125,12 +125,12 @@ namespace Tests
 		public void SettingsPersistAcrossStartsAndApplyAtStart()
 		{
 			var run = new GameRun();
-			string first = run.Run("call MainMenuViewController.OnSettingsButton", "call soundToggle.set_isOn true",
-				"call notificationsToggle.set_isOn true", "quit");
+			string first = run.Run("call MainMenuViewController.OnSettingsButton", "call SettingsViewController.soundToggle.set_isOn true",
+				"call SettingsViewController.notificationsToggle.set_isOn true", "quit");
 			Assert.DoesNotContain("Notification scheduled", first);
 
 			string again = run.Run("call AudioListener.get_volume", "call MainMenuViewController.OnSettingsButton", "show",
-				"call soundToggle.set_isOn false", "call AudioListener.get_volume", "quit");
+				"call SettingsViewController.soundToggle.set_isOn false", "call AudioListener.get_volume", "quit");
 			Assert.Contains("get_volume\n= 0", again);
 			Assert.Contains("soundToggle: on\n    musicToggle: off\n    notificationsToggle: on", again);
 			Assert.Contains("get_volume\n= 1", again);

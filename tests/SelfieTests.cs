@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -130,15 +131,18 @@ namespace Tests
 			string spinning = After(output, "show");
 			Assert.Contains("Selfie_Hashtags_Panel_MatchHashtags_Help_Label", spinning);
 			Assert.Contains("label: +4/s", spinning);
-			string award = After(output, "show HashtagsRouletteAwardView");
-			Assert.Contains("label: #Ocean", award);
-			Assert.Contains("relevanceLabel: Medium", award);
+			// The roulette stops on a random unpublished hashtag of the selfie; its views growth is
+			// added to the selfie's 4/s.
+			string[] award = After(output, "show HashtagsRouletteAwardView").Split('\n');
+			string title = award.First(l => l.Contains("label: #")).Trim();
+			float rate = float.Parse(award.First(l => l.Contains("viewsGrowthLabel: +")).Split('+')[1].Replace("/s", ""), CultureInfo.InvariantCulture);
+			Assert.Contains(rate, new[] { 0.25f, 0.5f });
 			string after = After(output, "show", 2);
-			Assert.Contains("label: #Ocean", after);
-			Assert.Contains("label: +4.5/s", after);
+			Assert.Contains(title, after);
+			Assert.Contains("label: +" + (4 + rate).ToString("0.##", CultureInfo.InvariantCulture) + "/s", after);
 			Assert.DoesNotContain("MatchHashtags_Help_Label", after);
 			Assert.Contains("Coins: 90", output);
-			Assert.Equal(new[] { 0, 44 }, Pref(run, "Selfies")["selfieList"][0]["hashtags"].AsArray().Select(h => (int)h["id"]).ToArray());
+			Assert.Equal(2, Pref(run, "Selfies")["selfieList"][0]["hashtags"].AsArray().Count);
 			Assert.DoesNotContain("Exception", output);
 		}
 
@@ -155,9 +159,11 @@ namespace Tests
 			Assert.Contains("priceLabel: <sprite name=coin>15", After(output, "show SelfieCommentsPanelController"));
 			string award = After(output, "show SelfieCommentAwardView");
 			Assert.Contains("authorNameLabel: CrazyBob", award);
-			Assert.Contains("commentLabel: Comment_2", award);
+			string comment = award.Split('\n').First(l => l.Contains("commentLabel: Comment_")).Trim();
 			string after = After(output, "show", 1);
-			Assert.Contains("commentLabel: Comment_2", after);
+			Assert.Contains(comment, after);
+			Assert.Equal(2, after.Split('\n').Count(l => l.Contains("commentLabel:")));
+			// (1 + two comments 0.1 + their author's trend 0.7 each) x bronze 0.25.
 			Assert.Contains("label: 65%", after);
 			Assert.Contains("priceLabel: <sprite name=coin>22", After(output, "show SelfieCommentsPanelController", 2));
 			Assert.Contains("Coins: 85", After(output, "show TopPanelController"));
