@@ -86,6 +86,8 @@ static class Program
 			foreach (string slot in new[] { "Slot1", "Slot2", "Slot3" })
 				menu.likesLockerController.selfieViewParents.Add(Child<RectTransform>(menu.likesLockerController, slot));
 			menu.likesLockerController.selfieViewPrefab.ratingView.ratingSprites = Sprites(4);
+			menu.likesLockerController.attentionInterval = 2;
+			menu.promotionsController.emptyLabel.transform.SetParent(menu.promotionsController.noPromoViews.transform, false);
 			var popUps = Scene<PopUpNotificationsController>();
 			foreach (RalmeNex.MySelfieStory2.NotificationCenter.ContentTypeId type in Enum.GetValues(typeof(RalmeNex.MySelfieStory2.NotificationCenter.ContentTypeId)))
 			{

@@ -1,62 +1,155 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
-using RalmeNex.MySelfieStory2.FollowerBoosters;
+using System.Text.Json.Nodes;
+using System.Threading;
+using RalmeNex.MySelfieStory2.Advertisment;
+using RalmeNex.MySelfieStory2.Promotions;
 using RalmeNex.MySelfieStory2.ProfileActivity;
 using RalmeNex.MySelfieStory2.UI;
+using RalmeNex.MySelfieStory2.Wallet;
+using Wallet = RalmeNex.MySelfieStory2.Wallet.DataService;
 using RalmeNex.RealTime;
+using RalmeNex.Shop;
 using UnityEngine;
 using Xunit;
+using LockerData = RalmeNex.MySelfieStory2.LikesLocker.DataService;
+using LockerScenario = RalmeNex.MySelfieStory2.LikesLocker.ScenarioService;
 
 namespace Tests
 {
 	/// <summary>
-	/// Jobs 21-24: story booster, promotions, likes locker, interstitial pacing; then the rules
-	/// they rest on.
+	/// Jobs 21-24 through the host: story booster, promotions, likes locker, interstitial pacing.
 	/// </summary>
 	public class BoostTests
 	{
 		/// <summary>
-		/// A player past the tutorial: the given selfies published a minute ago on the timeline,
-		/// each with likes or none.
+		/// A player past the tutorial: the timeline's selfies (Selfie0001, Selfie0002, ...) published
+		/// a minute ago, each with likes or none; used by other test classes too.
 		/// </summary>
-		internal static void Player(string dataDir, bool liked, int selfies, params string[] extra)
+		internal static void Player(string dataDir, bool liked, int selfies, params string[] prefs)
+		{
+			WritePrefs(dataDir, new string(liked ? '1' : '0', selfies), false, prefs);
+		}
+
+		/// <summary>
+		/// The player of these jobs: Selfie0001 and Selfie0002 on the timeline and Selfie0004 as the
+		/// photo of you; likes holds one flag per selfie, in that order.
+		/// </summary>
+		static GameRun Player(string likes, params string[] prefs)
+		{
+			var run = new GameRun();
+			WritePrefs(run.DataDir, likes, true, prefs);
+			return run;
+		}
+
+		static void WritePrefs(string dataDir, string likes, bool photoOfYou, string[] prefs)
 		{
 			long ticks = DateTime.UtcNow.AddMinutes(-1).Ticks;
-			var list = new List<object>();
-			var photos = new List<object>();
-			for (int i = 1; i <= selfies; i++)
+			var ids = Enumerable.Range(1, likes.Length).Select(i => photoOfYou && i == likes.Length ? "Selfie0004" : "Selfie000" + i).ToList();
+			var selfies = ids.Select((id, i) => new
 			{
-				string id = "Selfie000" + i;
-				var likes = liked ? new object[] { new { likesCount = 10, rating = 1, attemptTime = ticks } } : new object[0];
-				list.Add(new { id, publishedTime = ticks, likes, hashtags = new object[0], comments = new object[0], shares = new object[0] });
-				photos.Add(new { id = i, activationTime = ticks, contentId = id });
-			}
-			var prefs = new Dictionary<string, object>
+				id,
+				publishedTime = ticks,
+				likes = likes[i] == '1' ? new object[] { new { likesCount = 10, rating = 1, attemptTime = ticks } } : new object[0],
+				hashtags = new object[0],
+				comments = new object[0],
+				shares = new object[0],
+			});
+			var photos = ids.Select((id, i) => new { id = photoOfYou && i == ids.Count - 1 ? 1 : i + 1, activationTime = ticks, contentId = id }).ToList();
+			var values = new Dictionary<string, object>
 			{
 				["Tutorial.Intro"] = 1,
-				["Selfies"] = JsonSerializer.Serialize(new { selfieList = list }),
-				["Timeline"] = JsonSerializer.Serialize(new { photos, photosOfYou = new object[0] }),
+				["Selfies"] = JsonSerializer.Serialize(new { selfieList = selfies }),
+				["Timeline"] = JsonSerializer.Serialize(new
+				{
+					photos = photos.Take(ids.Count - (photoOfYou ? 1 : 0)),
+					photosOfYou = photos.Skip(ids.Count - (photoOfYou ? 1 : 0)),
+				}),
 			};
-			for (int i = 0; i + 1 < extra.Length; i += 2)
-				prefs[extra[i]] = extra[i + 1];
-			File.WriteAllText(Path.Combine(dataDir, "playerprefs.json"), JsonSerializer.Serialize(prefs));
+			for (int i = 0; i + 1 < prefs.Length; i += 2)
+				values[prefs[i]] = prefs[i + 1];
+			File.WriteAllText(Path.Combine(dataDir, "playerprefs.json"), JsonSerializer.Serialize(values));
+		}
+
+		static void RemoteConfig(GameRun run, string json)
+		{
+			string path = Path.Combine(run.DataDir, "remote.json");
+			File.WriteAllText(path, json);
+			run.Env["MSS_REMOTE_CONFIG"] = path;
+		}
+
+		static string Analytics(GameRun run)
+		{
+			return run.File("analytics.log");
 		}
 
 		[Fact]
 		public void StoryButtonStopsAtNoAd()
 		{
-			var run = new GameRun();
-			Player(run.DataDir, true, 2);
-			string output = run.Run("show StoryController", "call StoryController.OnActivateBtn", "wait 2", "show StoryController", "show TopPanelController", "quit");
-			Assert.Contains("ads_impression\tads_type=rewarded\tnetwork=\n", File.ReadAllText(Path.Combine(run.DataDir, "analytics.log")));
+			var run = Player("111");
+			string output = run.Run("call StoryController.OnActivateBtn", "wait 11", "show StoryController", "quit");
+			string story = output.Substring(output.LastIndexOf("component: StoryController"));
+			Assert.Contains("descriptionLabel: for 1 hour", story);
+			Assert.DoesNotContain("followersGrowthLabel: x2", story);
+			Assert.DoesNotContain("elapsedTimeLabel", story);
+			Assert.Contains("store_item_click\titem_id=Story", Analytics(run));
+			Assert.Contains("ads_impression\tads_type=rewarded\tnetwork=\n", Analytics(run));
 			Assert.DoesNotContain("FollowerBoosters", run.File("playerprefs.json"));
-			Assert.DoesNotContain("elapsedTimeLabel", output);
-			Assert.DoesNotContain("Exception", output);
+		}
+
+		[Fact]
+		public void PromotionsListWithCoinPricesAndBadgeWhileTargetIsFar()
+		{
+			var run = Player("111");
+			RemoteConfig(run, "{\"PromotionsScenario\":{\"promotions\":[{\"promotionId\":1},{\"promotionId\":2}],\"premiumPromotions\":[{\"promotionId\":3}],\"activePromotionsCount\":2,\"unlockSelfieAttentionMinutes\":0}}");
+			string output = run.Run("call AddTimelinePhotoView.OnBtnPressed", "back", "show MainMenuViewController",
+				"call MainMenuViewController.OnPromotionsButton", "show", "quit");
+			Assert.Contains("attentionView: !", output);
+			Assert.Contains("screen: PromotionsViewController", output);
+			Assert.Contains("descriptionLabel: +50% views for 5 minutes", output);
+			Assert.Contains("priceLabel: <sprite name=coin>20", output);
+			Assert.Contains("priceLabel: <sprite name=coin>60", output);
+		}
+
+		[Fact]
+		public void LikesLockerBlocksTheCameraUntilTargetsGetLikes()
+		{
+			var run = Player("001");
+			string blocked = run.Run("call AddTimelinePhotoView.OnBtnPressed", "back", "show", "quit");
+			Assert.Contains("screen: LikesLockerViewController", blocked.Substring(blocked.LastIndexOf("> show")));
+			var prefs = JsonNode.Parse(run.File("playerprefs.json"));
+			Assert.Contains("Selfie0001", prefs["LikesLocker"].GetValue<string>());
+			Assert.Contains("Selfie0002", prefs["LikesLocker"].GetValue<string>());
+
+			// The targets' levels are played: every selfie now has likes.
+			prefs["Selfies"] = prefs["Selfies"].GetValue<string>().Replace("\"likes\":[]", "\"likes\":[{\"likesCount\":5,\"rating\":1,\"attemptTime\":0}]");
+			File.WriteAllText(Path.Combine(run.DataDir, "playerprefs.json"), prefs.ToJsonString());
+			string open = run.Run("call AddTimelinePhotoView.OnBtnPressed", "show", "quit");
+			Assert.Contains("{\"targetSelfieIds\":[]}", open);
+			Assert.Contains("screen: TakeShotViewController", open);
+		}
+
+		[Fact]
+		public void TimelineTabAttemptsAnInterstitialOnlyPastTheDelay()
+		{
+			string[] input = { "call AddTimelinePhotoView.OnBtnPressed", "back", "quit" };
+			var waiting = Player("111");
+			waiting.Run(input);
+			Assert.DoesNotContain("ads_type=interstitial", Analytics(waiting));
+
+			var due = Player("111");
+			RemoteConfig(due, "{\"AdsScenario\":{\"startFromPublishedSelfiesCount\":2,\"displayDelaySeconds\":0}}");
+			due.Run(input);
+			Assert.Contains("ads_impression\tads_type=interstitial\tnetwork=\n", Analytics(due));
 		}
 	}
 
+	/// <summary>
+	/// The rules the jobs rest on, called in-process.
+	/// </summary>
 	[Collection("InProcess")]
 	public class BoostRuleTests
 	{
@@ -65,6 +158,11 @@ namespace Tests
 			string dir = Path.Combine(Path.GetTempPath(), "mss-test-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			Environment.SetEnvironmentVariable("MSS_DATA_DIR", dir);
+		}
+
+		static long Minutes(double minutes)
+		{
+			return RealDateTime.UtcNow.Ticks + (long)(minutes * TimeSpan.TicksPerMinute);
 		}
 
 		[Fact]
@@ -86,9 +184,13 @@ namespace Tests
 				Assert.True(story.activeView.activeSelf);
 				Assert.Equal("60:00", story.elapsedTimeLabel.text);
 				var growth = new FollowerBoostersActivity().GetPolynomial();
-				long now = RealDateTime.UtcNow.Ticks;
-				Assert.Equal(2f, growth.ValueAt(now + TimeSpan.TicksPerMinute * 59));
-				Assert.Equal(1f, growth.ValueAt(now + TimeSpan.TicksPerMinute * 61));
+				Assert.Equal(2f, growth.ValueAt(Minutes(59)));
+				Assert.Equal(1f, growth.ValueAt(Minutes(61)));
+
+				AdsStandIn.ReadyAndFinished = false;
+				EngineLoop.Frame(3600f);
+				EngineLoop.Frame(1f);
+				Assert.False(story.activeView.activeSelf);
 			}
 			finally
 			{
@@ -96,6 +198,86 @@ namespace Tests
 				story.Terminate();
 				UnityEngine.Object.DestroyImmediate(story.gameObject);
 			}
+		}
+
+		[Fact]
+		public void PromotionSoldForCoinsRunsItsWindowThenLeavesTheStore()
+		{
+			var store = new PromotionStoreViewModel();
+			Assert.Equal(new[] { 1, 2, 3 }, store.Promotions.Select(p => p.PromotionId));
+			PromotionViewModel promotion = store.Promotions[0];
+			promotion.SubscribeForUpdates();
+			Receipt receipt = null;
+			promotion.ShopItem.onPurchaseFinished += (item, r) => receipt = r;
+
+			Wallet.Withdrawal(Wallet.GetMoney(WalletMoneyType.Coins));
+			promotion.ShopItem.BeginBuy("promotions");
+			Assert.Equal(PurchaseStatus.Failed, receipt.Status);
+			Assert.Equal(20, receipt.Shortage.Amount);
+			Assert.Equal(PromotionViewModel.PromotionState.Available, promotion.State);
+
+			Wallet.Deposit(new WalletMoney(WalletMoneyType.Coins, 30));
+			promotion.ShopItem.BeginBuy("promotions");
+			Assert.Equal(PurchaseStatus.OK, receipt.Status);
+			Assert.Equal(10, Wallet.GetMoney(WalletMoneyType.Coins).Amount);
+			Assert.Equal(PromotionViewModel.PromotionState.Activated, promotion.State);
+			var views = new PromotionsActivity().GetPolynomial();
+			Assert.Equal(1.5f, views.ValueAt(Minutes(4.9)));
+			Assert.Equal(1f, views.ValueAt(Minutes(5.1)));
+			Assert.Equal(new[] { 1, 2, 3 }, new PromotionStoreViewModel().Promotions.Select(p => p.PromotionId));
+
+			EngineLoop.Frame(301f);
+			promotion.RefreshActivatedState();
+			Assert.Equal(PromotionViewModel.PromotionState.Finished, promotion.State);
+			Assert.Equal(new[] { 2, 3 }, new PromotionStoreViewModel().Promotions.Select(p => p.PromotionId));
+			promotion.Dispose();
+		}
+
+		[Fact]
+		public void LockerKeepsItsTargetsUntilAllOfThemGetLikes()
+		{
+			LockerScenario.UpdateLocker(new List<string>());
+			Assert.Empty(LockerData.TargetSelfies);
+
+			var unliked = new List<string> { "A", "B", "C", "D" };
+			LockerScenario.UpdateLocker(unliked);
+			List<string> targets = LockerData.TargetSelfies;
+			Assert.Equal(3, targets.Count);
+			Assert.All(targets, id => Assert.Contains(id, unliked));
+
+			LockerScenario.UpdateLocker(new List<string> { targets[0] });
+			Assert.Equal(targets, LockerData.TargetSelfies);
+
+			string spare = unliked.Except(targets).Single();
+			LockerScenario.UpdateLocker(new List<string> { spare });
+			Assert.Equal(new[] { spare }, LockerData.TargetSelfies);
+
+			LockerScenario.UpdateLocker(new List<string>());
+			Assert.Empty(LockerData.TargetSelfies);
+		}
+
+		[Fact]
+		public void InterstitialWaitsForSelfiesThenTheDelayStretchedByTheCard()
+		{
+			AdsScenario.SetLessInterstitialAds(0f);
+			AdsScenario.SetPublishedSelfiesCount(2);
+			AdsScenario.RegisterAdsImpression();
+			Assert.False(AdsScenario.IsInterstitialAdsAvailable);
+
+			Thread.Sleep(5100);
+			Assert.True(AdsScenario.IsInterstitialAdsAvailable);
+			AdsScenario.SetPublishedSelfiesCount(1);
+			Assert.False(AdsScenario.IsInterstitialAdsAvailable);
+			AdsScenario.SetPublishedSelfiesCount(2);
+			AdsScenario.SetLessInterstitialAds(0.1f);
+			Assert.False(AdsScenario.IsInterstitialAdsAvailable);
+			AdsScenario.SetLessInterstitialAds(1f);
+			Assert.False(AdsScenario.IsInterstitialAdsAvailable);
+
+			AdsScenario.SetLessInterstitialAds(0f);
+			Assert.True(AdsScenario.IsInterstitialAdsAvailable);
+			AdsScenario.RegisterAdsImpression();
+			Assert.False(AdsScenario.IsInterstitialAdsAvailable);
 		}
 	}
 }

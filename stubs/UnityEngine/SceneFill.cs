@@ -74,7 +74,7 @@ namespace UnityEngine
 				return Array.CreateInstance(type.GetElementType(), 0);
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 				return Activator.CreateInstance(type);
-			if (!typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type) && type.IsClass && type.IsSerializable && type != typeof(string))
+			if (!typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type) && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type != typeof(string))
 				return FillNested(JsonUtility.FromJson("{}", type), owner);
 			if (type.IsAbstract || type.IsGenericType)
 				return null;
