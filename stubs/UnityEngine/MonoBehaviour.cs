@@ -243,7 +243,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Runs the coroutine until it yields something to wait for; nested enumerators
-		/// (and CustomYieldInstructions) run inside it.</summary>
+		/// run inside it, and a CustomYieldInstruction is checked from the next frame on.</summary>
 		private static void Step(Coroutine co)
 		{
 			co.m_SteppedInFrame = EngineLoop.s_FrameSerial;
@@ -272,7 +272,7 @@ namespace UnityEngine
 				}
 				object yielded = top.Current;
 				IEnumerator nested = yielded as IEnumerator;
-				if (nested != null)
+				if (nested != null && !(nested is CustomYieldInstruction))
 				{
 					co.m_Stack.Push(nested);
 					continue;
@@ -295,6 +295,9 @@ namespace UnityEngine
 			Coroutine other = wait as Coroutine;
 			if (other != null)
 				return other.m_Done;
+			CustomYieldInstruction custom = wait as CustomYieldInstruction;
+			if (custom != null)
+				return !custom.keepWaiting;
 			PropertyInfo isDone = wait.GetType().GetProperty("isDone", BindingFlags.Instance | BindingFlags.Public);
 			if (isDone != null && isDone.PropertyType == typeof(bool))
 				return (bool)isDone.GetValue(wait);

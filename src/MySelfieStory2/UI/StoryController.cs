@@ -30,7 +30,7 @@ namespace RalmeNex.MySelfieStory2.UI
         public AudioClip activatedSFX;
         private bool playSound;
         /// <summary>
-        /// While available, the state is rechecked every 5 ticks rather than every second.
+        /// While not activated, the state is rechecked every 5 ticks rather than every second.
         /// </summary>
         private int skipSeconds = 5;
 
