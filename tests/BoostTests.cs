@@ -101,17 +101,20 @@ namespace Tests
 		}
 
 		[Fact]
-		public void PromotionsListWithCoinPricesAndBadgeWhileTargetIsFar()
+		public void PromotionsListWithCoinPricesBadgeAndBuyWithCoins()
 		{
-			var run = Player("111");
+			var run = Player("111", "Wallet", "{\"moneyList\":[{\"id\":1,\"count\":30},{\"id\":2,\"count\":5}]}");
 			RemoteConfig(run, "{\"PromotionsScenario\":{\"promotions\":[{\"promotionId\":1},{\"promotionId\":2}],\"premiumPromotions\":[{\"promotionId\":3}],\"activePromotionsCount\":2,\"unlockSelfieAttentionMinutes\":0}}");
 			string output = run.Run("call AddTimelinePhotoView.OnBtnPressed", "back", "show MainMenuViewController",
-				"call MainMenuViewController.OnPromotionsButton", "show", "quit");
+				"call MainMenuViewController.OnPromotionsButton", "show",
+				"call PromotionStoreItemView.buyButtonView.buyButton.onClick.Invoke", "show TopPanelController", "quit");
 			Assert.Contains("attentionView: !", output);
 			Assert.Contains("screen: PromotionsViewController", output);
 			Assert.Contains("descriptionLabel: +50% views for 5 minutes", output);
 			Assert.Contains("priceLabel: <sprite name=coin>20", output);
 			Assert.Contains("priceLabel: <sprite name=coin>60", output);
+			Assert.Contains("Coins: 10", output.Substring(output.LastIndexOf("component: TopPanelController")));
+			Assert.Contains("{\\\"id\\\":1,", run.File("playerprefs.json"));
 		}
 
 		[Fact]
@@ -135,7 +138,7 @@ namespace Tests
 		[Fact]
 		public void TimelineTabAttemptsAnInterstitialOnlyPastTheDelay()
 		{
-			string[] input = { "call AddTimelinePhotoView.OnBtnPressed", "back", "quit" };
+			string[] input = { "call MainMenuViewController.listViewToggle.set_isOn True", "quit" };
 			var waiting = Player("111");
 			waiting.Run(input);
 			Assert.DoesNotContain("ads_type=interstitial", Analytics(waiting));

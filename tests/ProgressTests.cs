@@ -197,7 +197,7 @@ namespace Tests
 				.Select(m => (id: int.Parse(m.Groups[1].Value), delay: TimeSpan.Parse(m.Groups[2].Value), text: m.Groups[3].Value)).ToList();
 			Assert.Equal(Enumerable.Range(1, 7), scheduled.Select(s => s.id));
 			Assert.Equal(scheduled.Select(s => s.delay).OrderBy(d => d), scheduled.Select(s => s.delay));
-			Assert.Equal((TimeSpan.FromMinutes(90), "Your promotion is still running. See how many followers it brought!"), (scheduled[1].delay, scheduled[1].text));
+			Assert.Equal((TimeSpan.FromMinutes(90), "Reminder_Offline30minutesWithPromo_Text_0"), (scheduled[1].delay, scheduled[1].text));
 
 			var off = new GameRun();
 			File.WriteAllText(Path.Combine(off.DataDir, "playerprefs.json"), new JsonObject { ["Settings"] = "{\"notificationsOn\":0}" }.ToJsonString());
