@@ -125,7 +125,7 @@ namespace Tests
 		{
 			var run = Player();
 			string output = run.Run(Open, "wait 1", "call SelfieStatisticView.OnChangeStateBtn",
-				"call SelfieDetailsViewController.OnHashtagButton", "call ShopItemButtonView.OnBuyButtonClicked",
+				"call SelfieDetailsViewController.OnHashtagButton", "call ShopItemButtonView.buyButton.onClick.Invoke",
 				"wait 1", "show", "call HashtagsRouletteController.Stop", "wait 1", "show HashtagsRouletteAwardView",
 				"call HashtagsRouletteAwardView.OnOkButton", "wait 2", "show", "show TopPanelController", "quit");
 			string spinning = After(output, "show");
@@ -152,7 +152,7 @@ namespace Tests
 			var run = Player();
 			string output = run.Run(Open, "wait 1", "call SelfieStatisticView.OnChangeStateBtn", "call SelfieStatisticView.OnChangeStateBtn",
 				"call SelfieDetailsViewController.OnCommentsButton", "show SelfieCommentsPanelController",
-				"call ShopItemButtonView.OnBuyButtonClicked", "wait 1", "show SelfieCommentAwardView",
+				"call ShopItemButtonView.buyButton.onClick.Invoke", "wait 1", "show SelfieCommentAwardView",
 				"call SelfieCommentAwardView.OnOkButton", "wait 2", "show",
 				"call SelfieDetailsViewController.OnCommentsButton", "show SelfieCommentsPanelController", "show TopPanelController", "quit");
 			// CrazyBob's second comment on this selfie: 10 x 1.5.

@@ -43,7 +43,7 @@ namespace UnityEngine
 
 		public static string productName
 		{
-			get { return "Selfie Game"; }
+			get { return "Photo Game"; }
 		}
 
 		public static string version

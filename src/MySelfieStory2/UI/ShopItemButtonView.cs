@@ -68,7 +68,7 @@ namespace RalmeNex.MySelfieStory2.UI
             TimeTicker.UnsubscribeForSecondsTick(ReloadShopItemPrice);
         }
 
-        public void OnBuyButtonClicked()
+        void OnBuyButtonClicked()
 		{
 			BuyShopItem();
 		}
