@@ -29,9 +29,9 @@ namespace Tests
 		/// A player past the tutorial: the timeline's selfies (Selfie0001, Selfie0002, ...) published
 		/// a minute ago, each with likes or none; used by other test classes too.
 		/// </summary>
-		internal static void Player(string dataDir, bool liked, int selfies, params string[] prefs)
+		internal static void Player(GameRun run, bool liked, int selfies, params string[] prefs)
 		{
-			WritePrefs(dataDir, new string(liked ? '1' : '0', selfies), false, prefs);
+			WritePrefs(run, new string(liked ? '1' : '0', selfies), false, prefs);
 		}
 
 		/// <summary>
@@ -41,11 +41,11 @@ namespace Tests
 		static GameRun Player(string likes, params string[] prefs)
 		{
 			var run = new GameRun();
-			WritePrefs(run.DataDir, likes, true, prefs);
+			WritePrefs(run, likes, true, prefs);
 			return run;
 		}
 
-		static void WritePrefs(string dataDir, string likes, bool photoOfYou, string[] prefs)
+		static void WritePrefs(GameRun run, string likes, bool photoOfYou, string[] prefs)
 		{
 			long ticks = DateTime.UtcNow.AddMinutes(-1).Ticks;
 			var ids = Enumerable.Range(1, likes.Length).Select(i => photoOfYou && i == likes.Length ? "Selfie0004" : "Selfie000" + i).ToList();
@@ -59,7 +59,7 @@ namespace Tests
 				shares = new object[0],
 			});
 			var photos = ids.Select((id, i) => new { id = photoOfYou && i == ids.Count - 1 ? 1 : i + 1, activationTime = ticks, contentId = id }).ToList();
-			var values = new Dictionary<string, object>
+			var values = new JsonObject
 			{
 				["Tutorial.Intro"] = 1,
 				["Selfies"] = JsonSerializer.Serialize(new { selfieList = selfies }),
@@ -71,7 +71,7 @@ namespace Tests
 			};
 			for (int i = 0; i + 1 < prefs.Length; i += 2)
 				values[prefs[i]] = prefs[i + 1];
-			File.WriteAllText(Path.Combine(dataDir, "playerprefs.json"), JsonSerializer.Serialize(values));
+			run.SavePrefs(values);
 		}
 
 		static void RemoteConfig(GameRun run, string json)
@@ -123,13 +123,13 @@ namespace Tests
 			var run = Player("001");
 			string blocked = run.Run("call AddTimelinePhotoView.OnBtnPressed", "back", "show", "quit");
 			Assert.Contains("screen: LikesLockerViewController", blocked.Substring(blocked.LastIndexOf("> show")));
-			var prefs = JsonNode.Parse(run.File("playerprefs.json"));
+			var prefs = run.SavedPrefs();
 			Assert.Contains("Selfie0001", prefs["LikesLocker"].GetValue<string>());
 			Assert.Contains("Selfie0002", prefs["LikesLocker"].GetValue<string>());
 
 			// The targets' levels are played: every selfie now has likes.
 			prefs["Selfies"] = prefs["Selfies"].GetValue<string>().Replace("\"likes\":[]", "\"likes\":[{\"likesCount\":5,\"rating\":1,\"attemptTime\":0}]");
-			File.WriteAllText(Path.Combine(run.DataDir, "playerprefs.json"), prefs.ToJsonString());
+			run.SavePrefs(prefs);
 			string open = run.Run("call AddTimelinePhotoView.OnBtnPressed", "show", "quit");
 			Assert.Contains("{\"targetSelfieIds\":[]}", open);
 			Assert.Contains("screen: TakeShotViewController", open);

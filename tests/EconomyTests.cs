@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using RalmeNex.MySelfieStory2.BallsGame;
 using RalmeNex.MySelfieStory2.MagicBox;
 using RalmeNex.MySelfieStory2.Privilege;
@@ -34,14 +35,14 @@ namespace Tests
 		internal static GameRun Returning(params string[] extra)
 		{
 			var run = new GameRun();
-			var prefs = new List<string>
+			var prefs = new JsonObject
 			{
-				"\"Selfies\":\"{\\\"selfieList\\\":[{\\\"id\\\":\\\"Selfie0001\\\",\\\"publishedTime\\\":0},{\\\"id\\\":\\\"Selfie0002\\\",\\\"publishedTime\\\":0}]}\"",
-				"\"Timeline\":\"{\\\"photos\\\":[{\\\"id\\\":1,\\\"activationTime\\\":0,\\\"contentId\\\":\\\"Selfie0001\\\"},{\\\"id\\\":2,\\\"activationTime\\\":0,\\\"contentId\\\":\\\"Selfie0002\\\"}],\\\"photosOfYou\\\":[]}\"",
+				["Selfies"] = "{\"selfieList\":[{\"id\":\"Selfie0001\",\"publishedTime\":0},{\"id\":\"Selfie0002\",\"publishedTime\":0}]}",
+				["Timeline"] = "{\"photos\":[{\"id\":1,\"activationTime\":0,\"contentId\":\"Selfie0001\"},{\"id\":2,\"activationTime\":0,\"contentId\":\"Selfie0002\"}],\"photosOfYou\":[]}",
 			};
 			for (int i = 0; i + 1 < extra.Length; i += 2)
-				prefs.Add("\"" + extra[i] + "\":\"" + extra[i + 1].Replace("\"", "\\\"") + "\"");
-			File.WriteAllText(Path.Combine(run.DataDir, "playerprefs.json"), "{" + string.Join(",", prefs) + "}");
+				prefs[extra[i]] = extra[i + 1];
+			run.SavePrefs(prefs);
 			return run;
 		}
 

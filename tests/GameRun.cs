@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Text.Json.Nodes;
 
 namespace Tests
 {
@@ -46,6 +47,25 @@ namespace Tests
 				}
 				return output.Result + error.Result;
 			}
+		}
+
+		/// <summary>The saved game the next start reads, as PlayerPrefs keeps it: a key's value is a
+		/// number or a string (the game's own JSON for its data).</summary>
+		public void SavePrefs(JsonNode prefs)
+		{
+			System.IO.File.WriteAllText(Path.Combine(DataDir, "playerprefs.json"), prefs.ToJsonString());
+		}
+
+		public JsonObject SavedPrefs()
+		{
+			return JsonNode.Parse(File("playerprefs.json")).AsObject();
+		}
+
+		/// <summary>A saved pref's value as text; null when it is not saved.</summary>
+		public string Pref(string key)
+		{
+			JsonNode value = SavedPrefs()[key];
+			return value == null ? null : value.ToString();
 		}
 
 		public string File(string name)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using RalmeNex.MySelfieStory2.BallsGame;
 using UnityEngine;
@@ -21,7 +22,7 @@ namespace Tests
 		static GameRun Published(string[] selfies, params string[] extra)
 		{
 			var run = new GameRun();
-			var prefs = new List<string> { "\"Tutorial.Intro\":1" };
+			var prefs = new JsonObject { ["Tutorial.Intro"] = 1 };
 			var items = new List<string>();
 			var photos = new List<string>();
 			foreach (string id in selfies)
@@ -32,8 +33,8 @@ namespace Tests
 			extra = new[] { "Selfies", "{\"selfieList\":[" + string.Join(",", items) + "]}",
 				"Timeline", "{\"photos\":[" + string.Join(",", photos) + "],\"photosOfYou\":[]}" }.Concat(extra).ToArray();
 			for (int i = 0; i + 1 < extra.Length; i += 2)
-				prefs.Add("\"" + extra[i] + "\":\"" + extra[i + 1].Replace("\"", "\\\"") + "\"");
-			File.WriteAllText(Path.Combine(run.DataDir, "playerprefs.json"), "{" + string.Join(",", prefs) + "}");
+				prefs[extra[i]] = extra[i + 1];
+			run.SavePrefs(prefs);
 			return run;
 		}
 
@@ -50,11 +51,6 @@ namespace Tests
 				at = output.IndexOf("> " + command, at + 1, StringComparison.Ordinal);
 			int end = output.IndexOf("\n> ", at + 1, StringComparison.Ordinal);
 			return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
-		}
-
-		static string Prefs(GameRun run, string key)
-		{
-			return Newtonsoft.Json.Linq.JObject.Parse(run.File("playerprefs.json"))[key].ToString();
 		}
 
 		static int Count(string text, string what)
@@ -83,7 +79,7 @@ namespace Tests
 			Assert.Contains("likesCountLabel: 28", result);
 			Assert.Contains("awardLabel: Award: <sprite name=coin>20", result);
 			Assert.Contains("Coins: 30", After(output, "show TopPanelController"));
-			Assert.Contains("\"likesCount\":28,\"rating\":2", Prefs(run, "Selfies"));
+			Assert.Contains("\"likesCount\":28,\"rating\":2", run.Pref("Selfies"));
 			Assert.Contains("level_complete\tlevel_id=Level0001", run.File("analytics.log"));
 			Assert.DoesNotContain("Exception", output);
 		}
@@ -107,7 +103,7 @@ namespace Tests
 			Assert.Contains("= 1", After(output, "call Time.get_timeScale", 1));
 			Assert.Contains("= Failed", After(output, "call Game.get_State"));
 			Assert.Contains("screen: SelfieDetailsViewController", After(output, "show", 2));
-			Assert.Contains("\"likesCount\":0,\"rating\":0", Prefs(run, "Selfies"));
+			Assert.Contains("\"likesCount\":0,\"rating\":0", run.Pref("Selfies"));
 			Assert.Contains("level_quit\tlevel_id=Level0001", run.File("analytics.log"));
 			// The next level: back on the pause dialog resumes, whatever the last dialog's choice was.
 			Assert.Contains("= Playing", After(output, "call Game.get_State", 1));
@@ -156,7 +152,7 @@ namespace Tests
 			Assert.Contains("screen: ConsumableViewController", After(output, "show", 2));
 			Assert.Contains("Coins: 10", After(output, "show TopPanelController"));
 			// Bought 3, one spent at the start and two with the button; bought 3 more, one spent.
-			Assert.Contains("{\"id\":3,\"count\":2,\"selected\":1}", Prefs(run, "Boosters"));
+			Assert.Contains("{\"id\":3,\"count\":2,\"selected\":1}", run.Pref("Boosters"));
 			string analytics = run.File("analytics.log");
 			Assert.Equal(1, Count(analytics, "booster_spent\tbooster=MegaLike\tlevel_id=Level0001\tduring_game=0"));
 			Assert.Equal(3, Count(analytics, "booster_spent\tbooster=MegaLike\tlevel_id=Level0001\tduring_game=1"));
@@ -198,12 +194,12 @@ namespace Tests
 			string first = run.Run(new[] { "call SelfieDetailsViewController.OnLikesButton", "call BoosterController.OnSelectBtn",
 				"show", "call BoosterController.OnSelectBtn" }.Concat(giveUp).Concat(new[] { "quit" }).ToArray());
 			Assert.Contains("screen: SelfieDetailsViewController", After(first, "show"));
-			Assert.Contains("{\"id\":3,\"count\":1,\"selected\":0}", Prefs(run, "Boosters"));
+			Assert.Contains("{\"id\":3,\"count\":1,\"selected\":0}", run.Pref("Boosters"));
 
 			string second = run.Run(new[] { "call SelfieDetailsViewController.OnLikesButton", "call BoosterController.OnSelectBtn" }
 				.Concat(giveUp).Concat(new[] { "call BoosterController.OnSelectBtn", "show", "quit" }).ToArray());
 			Assert.Contains("screen: ConsumableViewController", After(second, "show"));
-			Assert.Contains("{\"id\":3,\"count\":0,\"selected\":1}", Prefs(run, "Boosters"));
+			Assert.Contains("{\"id\":3,\"count\":0,\"selected\":1}", run.Pref("Boosters"));
 			string analytics = run.File("analytics.log");
 			Assert.Equal(1, Count(analytics, "booster_spent"));
 			Assert.Contains("boosters_store_opened\tlevel_id=Level0001\tduring_game=0", analytics);

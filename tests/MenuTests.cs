@@ -56,7 +56,7 @@ namespace Tests
 				}.ToJsonString(),
 				["Wallet"] = "{\"moneyList\":[{\"id\":1,\"count\":" + coins + "},{\"id\":2,\"count\":5}]}",
 			};
-			File.WriteAllText(Path.Combine(run.DataDir, "playerprefs.json"), prefs.ToJsonString());
+			run.SavePrefs(prefs);
 			return run;
 		}
 
@@ -69,12 +69,6 @@ namespace Tests
 		static int Count(string text, string part)
 		{
 			return Regex.Matches(text, Regex.Escape(part)).Count;
-		}
-
-		static string Prefs(GameRun run, string key)
-		{
-			var value = JsonNode.Parse(run.File("playerprefs.json"))[key];
-			return value == null ? null : value.ToString();
 		}
 
 		const string Cell = "label: Selfie_Performance_Hint_Text";
@@ -114,8 +108,8 @@ namespace Tests
 			Assert.Contains("descriptionLabel: UITutorial_Step6_1_Description", After(output, "show PhotoDetailsTutorialController", 1));
 			Assert.Contains("descriptionLabel: UITutorial_Step7_1_Description", After(output, "show PhotoDetailsTutorialController", 2));
 			Assert.StartsWith("screen: MainMenuViewController", After(output, "show", 3));
-			Assert.Equal("1", Prefs(run, "Tutorial.Intro"));
-			var first = JsonNode.Parse(Prefs(run, "Selfies"))["selfieList"][0];
+			Assert.Equal("1", run.Pref("Tutorial.Intro"));
+			var first = JsonNode.Parse(run.Pref("Selfies"))["selfieList"][0];
 			Assert.Equal("Selfie0001", (string)first["id"]);
 			Assert.Single(first["likes"].AsArray());
 			Assert.Single(first["hashtags"].AsArray());
@@ -163,9 +157,9 @@ namespace Tests
 			Assert.Contains("priceLabel: <sprite name=coin>20", takeShot);
 			Assert.Contains("Coins: 10", After(output, "show TopPanelController"));
 			Assert.StartsWith("screen: SelfieDetailsViewController", After(output, "show", 1));
-			Assert.Contains("{\"id\":3,\"activationTime\":", Prefs(run, "Timeline"));
-			Assert.Contains("\"contentId\":\"Selfie0003\"", Prefs(run, "Timeline"));
-			Assert.Contains("\"id\":\"Selfie0003\"", Prefs(run, "Selfies"));
+			Assert.Contains("{\"id\":3,\"activationTime\":", run.Pref("Timeline"));
+			Assert.Contains("\"contentId\":\"Selfie0003\"", run.Pref("Timeline"));
+			Assert.Contains("\"id\":\"Selfie0003\"", run.Pref("Selfies"));
 			Assert.DoesNotContain("Exception", output);
 		}
 
@@ -234,12 +228,12 @@ namespace Tests
 			Assert.StartsWith("screen: StoreViewController", After(refused, "show"));
 			Assert.Contains("Coins: 19", After(refused, "show TopPanelController"));
 			Assert.Contains("priceLabel: <sprite name=coin>20", After(refused, "show", 1));
-			Assert.DoesNotContain("\"id\":3,", Prefs(poor, "Timeline"));
+			Assert.DoesNotContain("\"id\":3,", poor.Pref("Timeline"));
 
 			var exact = Player(20);
 			string bought = exact.Run("call AddTimelinePhotoView.OnBtnPressed", Buy, "show TopPanelController", "quit");
 			Assert.Contains("Coins: 0", After(bought, "show TopPanelController"));
-			Assert.Contains("\"id\":3,", Prefs(exact, "Timeline"));
+			Assert.Contains("\"id\":3,", exact.Pref("Timeline"));
 			Assert.DoesNotContain("Exception", refused + bought);
 		}
 	}

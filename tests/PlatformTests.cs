@@ -112,7 +112,7 @@ namespace Tests
 		public void FirebaseCloudGoesOnlineThenOfflineWithinTheMinuteAndRemoteConfigReplacesTheStoryConfig()
 		{
 			var run = new GameRun();
-			BoostTests.Player(run.DataDir, true, 2);
+			BoostTests.Player(run, true, 2);
 			string remote = Path.Combine(run.DataDir, "remote.json");
 			File.WriteAllText(remote, "{\"StoryConfig\":{\"durationHours\":6,\"boosterId\":1}}");
 			run.Env["MSS_REMOTE_CONFIG"] = remote;

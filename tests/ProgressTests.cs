@@ -32,24 +32,23 @@ namespace Tests
 			};
 			foreach (var (key, value) in more)
 				prefs[key] = value;
-			File.WriteAllText(Path.Combine(run.DataDir, "playerprefs.json"), prefs.ToJsonString());
+			run.SavePrefs(prefs);
 			return run;
 		}
 
 		static JsonObject Prefs(GameRun run, string key)
 		{
-			return JsonNode.Parse(JsonNode.Parse(run.File("playerprefs.json"))[key].GetValue<string>()).AsObject();
+			return JsonNode.Parse(run.Pref(key)).AsObject();
 		}
 
 		/// <summary>Time away: the boot time that RealDateTime keeps moves on by that much.</summary>
 		static void StayAway(GameRun run, int minutes)
 		{
-			string path = Path.Combine(run.DataDir, "playerprefs.json");
-			var prefs = JsonNode.Parse(File.ReadAllText(path));
+			var prefs = run.SavedPrefs();
 			var clock = JsonNode.Parse(prefs["RalmeNex.RealDateTime.Data"].GetValue<string>());
 			clock["lastOsRebootTimeTicks"] = clock["lastOsRebootTimeTicks"].GetValue<long>() + minutes * TicksPerMinute;
 			prefs["RalmeNex.RealDateTime.Data"] = clock.ToJsonString();
-			File.WriteAllText(path, prefs.ToJsonString());
+			run.SavePrefs(prefs);
 		}
 
 		/// <summary>What each run of that command printed, in order.</summary>
@@ -188,10 +187,10 @@ namespace Tests
 				+ "\"price\":{\"currencyId\":1,\"amount\":20},\"contentType\":0}]}}");
 			var run = new GameRun();
 			run.Env["MSS_REMOTE_CONFIG"] = config;
-			File.WriteAllText(Path.Combine(run.DataDir, "playerprefs.json"), new JsonObject
+			run.SavePrefs(new JsonObject
 			{
 				["Promotions"] = "{\"promotions\":[{\"id\":1,\"activationTime\":" + DateTime.UtcNow.Ticks + "}]}",
-			}.ToJsonString());
+			});
 			string output = run.Run("focus off", "quit");
 			var scheduled = Regex.Matches(output.Substring(0, output.IndexOf("> quit")), @"Notification scheduled #(\d+) in ([\d.:]+): (.*)")
 				.Select(m => (id: int.Parse(m.Groups[1].Value), delay: TimeSpan.Parse(m.Groups[2].Value), text: m.Groups[3].Value)).ToList();
@@ -200,7 +199,7 @@ namespace Tests
 			Assert.Equal((TimeSpan.FromMinutes(90), "Reminder_Offline30minutesWithPromo_Text_0"), (scheduled[1].delay, scheduled[1].text));
 
 			var off = new GameRun();
-			File.WriteAllText(Path.Combine(off.DataDir, "playerprefs.json"), new JsonObject { ["Settings"] = "{\"notificationsOn\":0}" }.ToJsonString());
+			off.SavePrefs(new JsonObject { ["Settings"] = "{\"notificationsOn\":0}" });
 			string silent = off.Run("focus off", "quit");
 			Assert.DoesNotContain("Notification scheduled", silent);
 		}

@@ -47,7 +47,7 @@ namespace Tests
 				["Timeline"] = JsonSerializer.Serialize(new { photos = new[] { new { id = 1, activationTime = ago(130), contentId = "Selfie0001" } }, photosOfYou = new object[0] }),
 				["Wallet"] = "{\"moneyList\":[{\"id\":1,\"count\":100},{\"id\":2,\"count\":5}]}",
 			};
-			File.WriteAllText(Path.Combine(run.DataDir, "playerprefs.json"), prefs.ToJsonString());
+			run.SavePrefs(prefs);
 			for (int i = 0; i + 1 < env.Length; i += 2)
 				run.Env[env[i]] = env[i + 1];
 			return run;
@@ -67,8 +67,8 @@ namespace Tests
 
 		static JsonNode Pref(GameRun run, string key)
 		{
-			var value = JsonNode.Parse(run.File("playerprefs.json"))[key];
-			return value == null ? null : JsonNode.Parse(value.GetValue<string>());
+			string value = run.Pref(key);
+			return value == null ? null : JsonNode.Parse(value);
 		}
 
 		static int[] Ids(JsonNode list)
@@ -238,7 +238,7 @@ namespace Tests
 				["Timeline"] = "{\"photos\":[{\"id\":1,\"activationTime\":" + now + ",\"contentId\":\"Selfie0001\"}],\"photosOfYou\":[]}",
 				["ProfileStatistic"] = statistic.ToJsonString(),
 			};
-			File.WriteAllText(Path.Combine(run.DataDir, "playerprefs.json"), prefs.ToJsonString());
+			run.SavePrefs(prefs);
 
 			// 9 followers, one selfie with no hashtag and no like (no growth).
 			run.Run("wait 2", "quit");
@@ -250,14 +250,14 @@ namespace Tests
 
 			// A later start with 10 followers, a hashtag and a bronze like: views 2/s x attraction
 			// 0.25 = 0.5 followers/s, over the top's 0.25.
-			var saved = JsonNode.Parse(run.File("playerprefs.json"));
+			var saved = run.SavedPrefs();
 			selfie["hashtags"] = new JsonArray(new JsonObject { ["id"] = 0, ["publishTime"] = now });
 			selfie["likes"] = new JsonArray(new JsonObject { ["likesCount"] = 10, ["rating"] = 1, ["attemptTime"] = now });
 			saved["Selfies"] = new JsonObject { ["selfieList"] = new JsonArray(selfie.DeepClone()) }.ToJsonString();
 			statistic["updatedTime"] = DateTime.UtcNow.Ticks;
 			statistic["followers"]["additionalCount"] = 10;
 			saved["ProfileStatistic"] = statistic.ToJsonString();
-			File.WriteAllText(Path.Combine(run.DataDir, "playerprefs.json"), saved.ToJsonString());
+			run.SavePrefs(saved);
 			string output = run.Run("wait 2", "quit");
 			Assert.Equal(new[] { 1, 2 }, Ids(Pref(run, "Timeline")["photos"]));
 			Assert.Equal(new[] { 0, 1, 2 }, Ids(Pref(run, "CommentsAuthors")["availableAuthors"]));
