@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
@@ -143,10 +142,7 @@ namespace UnityEngine
 		{
 			if (type.IsValueType)
 				return Activator.CreateInstance(type);
-			ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-			if (ctor != null)
-				return ctor.Invoke(null);
-			return RuntimeHelpers.GetUninitializedObject(type);
+			return Object.NewInstance(type);
 		}
 
 		/// <summary>Gives every null serialized field of a serializable class, list or array type a

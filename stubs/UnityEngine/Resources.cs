@@ -2,8 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
@@ -83,8 +81,7 @@ namespace UnityEngine
 		{
 			if (type.IsAbstract || type.IsInterface)
 				return null;
-			ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-			Object asset = ctor != null ? (Object)ctor.Invoke(null) : (Object)RuntimeHelpers.GetUninitializedObject(type);
+			Object asset = (Object)Object.NewInstance(type);
 			asset.name = name;
 			return asset;
 		}
