@@ -14,6 +14,8 @@ namespace Tests
 	{
 		public readonly string DataDir = Path.Combine(Path.GetTempPath(), "mss-test-" + Guid.NewGuid().ToString("N"));
 		public readonly Dictionary<string, string> Env = new Dictionary<string, string>();
+		/// <summary>Set by a test that expects a command to fail; else a printed error: line fails the run.</summary>
+		public bool ErrorExpected;
 
 		public GameRun()
 		{
@@ -45,7 +47,10 @@ namespace Tests
 					process.Kill();
 					throw new TimeoutException(output.Result);
 				}
-				return output.Result + error.Result;
+				string printed = output.Result + error.Result;
+				if (!ErrorExpected && ("\n" + printed).Contains("\nerror:"))
+					throw new Exception("The host printed an error:\n" + printed);
+				return printed;
 			}
 		}
 
