@@ -21,7 +21,7 @@ using LockerScenario = RalmeNex.MySelfieStory2.LikesLocker.ScenarioService;
 namespace Tests
 {
 	/// <summary>
-	/// Jobs 21-24 through the host: story booster, promotions, likes locker, interstitial pacing.
+	/// Through the host: story booster, promotions, likes locker, interstitial pacing.
 	/// </summary>
 	public class BoostTests
 	{

@@ -23,8 +23,7 @@ using Wallet = RalmeNex.MySelfieStory2.Wallet.DataService;
 namespace Tests
 {
 	/// <summary>
-	/// Jobs 17-20: store and wallet, privilege cards, magic boxes, fly bonuses; then the rules
-	/// they rest on.
+	/// Store and wallet, privilege cards, magic boxes, fly bonuses; then the rules they rest on.
 	/// </summary>
 	public class EconomyTests
 	{

@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Jobs 5-8: a selfie's level, pause or give up, play on, boosters; then the rules they rest on.
+	/// A selfie's level, pause or give up, play on, boosters; then the rules they rest on.
 	/// </summary>
 	public class GameTests
 	{

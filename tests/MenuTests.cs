@@ -8,8 +8,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Jobs 2-4 and 30: first-run tutorial, timeline tabs, publishing a photo, quit dialog; then
-	/// the rules they rest on.
+	/// First-run tutorial, timeline tabs, publishing a photo, quit dialog; then the rules they rest
+	/// on.
 	/// </summary>
 	public class MenuTests
 	{

@@ -18,8 +18,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Jobs 25-28 and 31-32 through the host: settings, social account, invite friends, rating,
-	/// Google Play Games, Firebase cloud; then the settings and sign-in rules they rest on.
+	/// Through the host: settings, social account, invite friends, rating, Google Play Games,
+	/// Firebase cloud; then the settings and sign-in rules they rest on.
 	/// </summary>
 	public class PlatformTests
 	{
@@ -159,7 +159,8 @@ namespace Tests
 	}
 
 	/// <summary>
-	/// Job 32's database call, jobs 33-34 and the remote config fallback, called in this process.
+	/// Firebase's database call, bundle loading, async steps and the remote config fallback, called
+	/// in this process.
 	/// </summary>
 	[Collection("InProcess")]
 	public class PlatformRuleTests

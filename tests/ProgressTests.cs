@@ -8,8 +8,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Jobs 14-16 and 29: offline report, notifications, achievements, reminders; then the rules
-	/// they rest on.
+	/// Offline report, notifications, achievements, reminders; then the rules they rest on.
 	/// </summary>
 	public class ProgressTests
 	{
@@ -65,7 +64,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job14_OfflineDialogShowsFollowersGainedWhileAway()
+		public void OfflineDialogShowsFollowersGainedWhileAway()
 		{
 			var run = PlayedGame();
 			run.Run("wait 2", "focus off", "quit");
@@ -79,7 +78,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job15_PopUpsShowOnMenuAndCentreListsThemAndMarksRead()
+		public void PopUpsShowOnMenuAndCentreListsThemAndMarksRead()
 		{
 			var run = PlayedGame();
 			string output = run.Run("show PopUpContainerView", "show UnreadNotificationBadge",
@@ -99,7 +98,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job16_AchievementsCountProgressBadgeAndFinishingPays()
+		public void AchievementsCountProgressBadgeAndFinishingPays()
 		{
 			var run = PlayedGame();
 			string output = run.Run("show CompletedAchievementsBadge", "call MainMenuViewController.OnAchievementsButton", "show",
@@ -114,7 +113,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job29_LeavingSchedulesRemindersAndReturningClearsThem()
+		public void LeavingSchedulesRemindersAndReturningClearsThem()
 		{
 			string output = new GameRun().Run("focus off", "focus on", "quit");
 			Assert.Contains("Notification scheduled #1 in 01:00:00: ", output);

@@ -15,8 +15,8 @@ using Selfies = RalmeNex.MySelfieStory2.Selfies.DataService;
 namespace Tests
 {
 	/// <summary>
-	/// Jobs 9-13: selfie details, buying a hashtag, buying a comment, sharing, profile growth;
-	/// then the unlock thresholds they rest on.
+	/// Selfie details, buying a hashtag, buying a comment, sharing, profile growth; then the
+	/// unlock thresholds they rest on.
 	/// </summary>
 	public class SelfieTests
 	{
@@ -269,8 +269,8 @@ namespace Tests
 	}
 
 	/// <summary>
-	/// The rules under jobs 10-13 taken in-process: the views and attraction polynomials of a
-	/// selfie, held entries counted once, and the comment price rate.
+	/// The rules under buying, sharing and growth taken in-process: the views and attraction
+	/// polynomials of a selfie, held entries counted once, and the comment price rate.
 	/// </summary>
 	[Collection("InProcess")]
 	public class SelfieTestsInProcess
