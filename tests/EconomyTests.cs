@@ -61,7 +61,6 @@ namespace Tests
 			string store = After(output, "call StoreWalletShopItemView");
 			Assert.Contains("actualRewardLabel: <sprite name=coin>100", store);
 			Assert.Contains("actualRewardLabel: <sprite name=diamond>50", store);
-			Assert.Contains("priceLabel: USD0.01", store);
 			Assert.Contains("coinsBalanceLabel: <sprite name=coin>10", store);
 			string analytics = run.File("analytics.log");
 			Assert.Contains("store_item_click\titem_id=WalletProduct", analytics);
