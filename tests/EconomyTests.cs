@@ -231,6 +231,7 @@ namespace Tests
 		[Fact]
 		public void AwardsAreDrawnByWeightFromWhatIsUnlocked()
 		{
+			UnityEngine.Random.InitState(1);
 			var flyIds = Enumerable.Range(0, 300).Select(i => FlyScenario.GetAwardId(0)).Distinct().ToList();
 			Assert.Equal(new List<int> { 1 }, flyIds);
 			var unlocked = Enumerable.Range(0, 600).Select(i => FlyScenario.GetAwardId(2)).GroupBy(id => id).ToDictionary(g => g.Key, g => g.Count());
