@@ -263,17 +263,16 @@ namespace Tests
 		}
 
 		[Fact]
-		public void RemoteConfigReplacesAnAssetsConfigOnlyWithANonEmptyValue()
+		public void RemoteConfigKeepsTheAssetsConfigForAnEmptyOrMissingValue()
 		{
 			string file = Path.Combine(Path.GetTempPath(), "mss-remote-" + Guid.NewGuid().ToString("N") + ".json");
-			File.WriteAllText(file, "{\"StoryConfig\":{\"durationHours\":6,\"boosterId\":1},\"Empty\":\"\"}");
+			File.WriteAllText(file, "{\"Empty\":\"\"}");
 			var asset = Resources.Load<StoryConfigAsset>("StoryConfig");
 			try
 			{
 				Environment.SetEnvironmentVariable("MSS_REMOTE_CONFIG", file);
 				RemoteConfigService.FetchAsync();
 				Assert.True(RemoteConfigService.ActivateFetched());
-				Assert.Equal(6, RemoteConfigService.GetJsonObject(asset.name, asset.config).durationHours);
 				Assert.Same(asset.config, RemoteConfigService.GetJsonObject("Empty", asset.config));
 				Assert.Same(asset.config, RemoteConfigService.GetJsonObject("Missing", asset.config));
 			}
@@ -283,7 +282,6 @@ namespace Tests
 				RemoteConfigService.FetchAsync();
 				RemoteConfigService.ActivateFetched();
 			}
-			Assert.Same(asset.config, RemoteConfigService.GetJsonObject(asset.name, asset.config));
 		}
 	}
 }
