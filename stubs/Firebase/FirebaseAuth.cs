@@ -6,21 +6,19 @@ namespace Firebase.Auth
 {
 	public class Credential
 	{
-		internal Credential(string provider, string token)
+		internal Credential(string provider)
 		{
 			Provider = provider;
-			Token = token;
 		}
 
 		internal string Provider { get; private set; }
-		internal string Token { get; private set; }
 	}
 
 	public static class FacebookAuthProvider
 	{
 		public static Credential GetCredential(string accessToken)
 		{
-			return new Credential("facebook.com", accessToken);
+			return new Credential("facebook.com");
 		}
 	}
 

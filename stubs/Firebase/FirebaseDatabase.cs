@@ -1,4 +1,4 @@
-// Stand-in for Firebase Realtime Database (Firebase.Database): references by path; GoOnline/GoOffline are recorded.
+// Stand-in for Firebase Realtime Database (Firebase.Database): GoOnline/GoOffline are printed.
 using System;
 
 namespace Firebase.Database
@@ -6,9 +6,6 @@ namespace Firebase.Database
 	public class FirebaseDatabase
 	{
 		private static FirebaseDatabase defaultInstance;
-
-		/// <summary>Connection state as last set by GoOnline/GoOffline; a fresh database is online.</summary>
-		public static bool IsOnline { get; private set; } = true;
 
 		public static FirebaseDatabase DefaultInstance
 		{
@@ -24,54 +21,45 @@ namespace Firebase.Database
 
 		public DatabaseReference GetReference(string path)
 		{
-			return new DatabaseReference(path);
+			return new DatabaseReference();
 		}
 
 		public void GoOnline()
 		{
-			IsOnline = true;
 			Console.WriteLine("Firebase Database online");
 		}
 
 		public void GoOffline()
 		{
-			IsOnline = false;
 			Console.WriteLine("Firebase Database offline");
 		}
 	}
 
 	public class DatabaseReference
 	{
-		internal DatabaseReference(string path)
+		internal DatabaseReference()
 		{
-			Path = path;
 		}
-
-		public string Path { get; private set; }
 	}
 
 	public class MutableData
 	{
-		public object Value { get; set; }
 	}
 
 	public class TransactionResult
 	{
-		private TransactionResult(bool isSuccess)
+		private TransactionResult()
 		{
-			IsSuccess = isSuccess;
 		}
-
-		public bool IsSuccess { get; private set; }
 
 		public static TransactionResult Success(MutableData resultData)
 		{
-			return new TransactionResult(true);
+			return new TransactionResult();
 		}
 
 		public static TransactionResult Abort()
 		{
-			return new TransactionResult(false);
+			return new TransactionResult();
 		}
 	}
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace UnityEngine.Purchasing
 {
@@ -104,30 +103,26 @@ namespace UnityEngine.Purchasing
 	/// <summary>This local store prices every product like a test store does: 0.01 USD.</summary>
 	public class ProductMetadata
 	{
-		internal ProductMetadata(string localizedPriceString, string isoCurrencyCode, decimal localizedPrice)
+		internal ProductMetadata(string isoCurrencyCode, decimal localizedPrice)
 		{
-			this.localizedPriceString = localizedPriceString;
 			this.isoCurrencyCode = isoCurrencyCode;
 			this.localizedPrice = localizedPrice;
 		}
 
-		public string localizedPriceString { get; private set; }
 		public string isoCurrencyCode { get; private set; }
 		public decimal localizedPrice { get; private set; }
 	}
 
 	public class Product
 	{
-		internal Product(ProductDefinition definition, ProductMetadata metadata, bool availableToPurchase)
+		internal Product(ProductDefinition definition, ProductMetadata metadata)
 		{
 			this.definition = definition;
 			this.metadata = metadata;
-			this.availableToPurchase = availableToPurchase;
 		}
 
 		public ProductDefinition definition { get; private set; }
 		public ProductMetadata metadata { get; private set; }
-		public bool availableToPurchase { get; private set; }
 		/// <summary>Null until this store issues a receipt for a paid purchase.</summary>
 		public string receipt { get; internal set; }
 		public string transactionID { get; internal set; }
@@ -225,7 +220,7 @@ namespace UnityEngine.Purchasing
 			var store = new LocalStore(listener);
 			foreach (ProductDefinition definition in builder.Products)
 			{
-				store.products.Add(new Product(definition, LocalStore.Price(), true));
+				store.products.Add(new Product(definition, LocalStore.Price()));
 			}
 			listener.OnInitialized(store, store);
 		}
@@ -251,8 +246,7 @@ namespace UnityEngine.Purchasing
 
 		internal static ProductMetadata Price()
 		{
-			decimal price = 0.01m;
-			return new ProductMetadata("$" + price.ToString("0.00", CultureInfo.InvariantCulture), "USD", price);
+			return new ProductMetadata("USD", 0.01m);
 		}
 
 		internal static IssuedReceipt FindIssued(string receipt)
@@ -269,7 +263,7 @@ namespace UnityEngine.Purchasing
 			Product product = productCollection.WithID(productId);
 			if (product == null)
 			{
-				var unknown = new Product(new ProductDefinition(productId, ProductType.Consumable), Price(), false);
+				var unknown = new Product(new ProductDefinition(productId, ProductType.Consumable), Price());
 				listener.OnPurchaseFailed(unknown, PurchaseFailureReason.ProductUnavailable);
 				return;
 			}
@@ -283,7 +277,7 @@ namespace UnityEngine.Purchasing
 				+ "\",\"Payload\":\"" + productId.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"}";
 			lock (gate)
 			{
-				issued[receipt] = new IssuedReceipt(transactionId, productId, DateTime.UtcNow);
+				issued[receipt] = new IssuedReceipt(transactionId);
 			}
 			product.receipt = receipt;
 			product.transactionID = transactionId;
@@ -307,15 +301,11 @@ namespace UnityEngine.Purchasing
 
 	internal class IssuedReceipt : Security.IPurchaseReceipt
 	{
-		internal IssuedReceipt(string transactionID, string productID, DateTime purchaseDate)
+		internal IssuedReceipt(string transactionID)
 		{
 			this.transactionID = transactionID;
-			this.productID = productID;
-			this.purchaseDate = purchaseDate;
 		}
 
 		public string transactionID { get; private set; }
-		public string productID { get; private set; }
-		public DateTime purchaseDate { get; private set; }
 	}
 }

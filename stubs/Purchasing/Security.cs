@@ -6,8 +6,6 @@ namespace UnityEngine.Purchasing.Security
 	public interface IPurchaseReceipt
 	{
 		string transactionID { get; }
-		string productID { get; }
-		DateTime purchaseDate { get; }
 	}
 
 	public class IAPSecurityException : Exception

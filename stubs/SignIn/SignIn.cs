@@ -1,4 +1,4 @@
-// Stand-in for the Facebook and VK sign-in SDKs: the signed-in account and its friends come from a local JSON file (MSS_SOCIAL_ACCOUNTS); invites, reposts and joins are recorded and printed.
+// Stand-in for the Facebook and VK sign-in SDKs: the signed-in account and its friends come from a local JSON file (MSS_SOCIAL_ACCOUNTS); invites, reposts and joins are printed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,7 +27,7 @@ namespace SignIn
 	/// <summary>
 	/// One client per network. The file named by MSS_SOCIAL_ACCOUNTS holds an entry per network
 	/// ("facebook", "vkontakte"): {"id","first_name","last_name","picture" (image path or URL),
-	/// "token","has_mobile","friends":[{same fields, "installed": true when the friend plays}]}.
+	/// "token","friends":[{same fields, "installed": true when the friend plays}]}.
 	/// Without the file or the entry every login is cancelled. The device keeps the session, so a
 	/// silent login succeeds until LogOut; an interactive login always asks the file again.
 	/// Users come back in each SDK's shape (see User). Everything answers at once.
@@ -38,11 +38,6 @@ namespace SignIn
 
 		public static readonly SignInClient Facebook = new SignInClient("facebook");
 		public static readonly SignInClient VKontakte = new SignInClient("vkontakte");
-
-		/// <summary>Friend ids invited, object ids reposted and community ids joined, in order.</summary>
-		public readonly List<string> Invites = new List<string>();
-		public readonly List<string> Reposts = new List<string>();
-		public readonly List<string> Joins = new List<string>();
 
 		private bool loggedOut;
 
@@ -130,7 +125,6 @@ namespace SignIn
 			{
 				return new SignInReply(SignInStatus.Failed, "Unknown friend " + friendId);
 			}
-			Invites.Add(friendId);
 			Console.WriteLine(Network + " invite to " + friendId + ": " + message);
 			return new SignInReply(SignInStatus.Done);
 		}
@@ -143,7 +137,6 @@ namespace SignIn
 			{
 				return reply;
 			}
-			Reposts.Add(objectId);
 			Console.WriteLine(Network + " repost of " + objectId + ": " + message);
 			return new SignInReply(SignInStatus.Done);
 		}
@@ -156,7 +149,6 @@ namespace SignIn
 			{
 				return reply;
 			}
-			Joins.Add(communityId);
 			Console.WriteLine(Network + " joined community " + communityId);
 			return new SignInReply(SignInStatus.Done);
 		}
@@ -209,7 +201,7 @@ namespace SignIn
 
 		/// <summary>
 		/// A user as this network's SDK gives it: Facebook graph fields (picture.data.url) or VK
-		/// fields (photo_100, has_mobile as 0 or 1).
+		/// fields (photo_100).
 		/// </summary>
 		private Dictionary<string, object> User(JObject entry)
 		{
@@ -228,7 +220,6 @@ namespace SignIn
 			else
 			{
 				user["photo_100"] = picture;
-				user["has_mobile"] = (bool?)entry["has_mobile"] == true ? 1 : 0;
 			}
 			return user;
 		}

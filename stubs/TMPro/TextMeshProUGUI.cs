@@ -22,12 +22,6 @@ namespace TMPro
 		}
 
 		/// <summary>Each character is half the font size wide; a line is one font size high.</summary>
-		public float fontSize
-		{
-			get { return m_fontSize; }
-			set { m_fontSize = value; }
-		}
-
 		private float CharWidth
 		{
 			get { return m_fontSize * 0.5f; }

@@ -4,12 +4,6 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform
-	{
-		IPhonePlayer = 8,
-		Android = 11
-	}
-
 	/// <summary>An Android player; the data folder comes from MSS_DATA_DIR.</summary>
 	public static class Application
 	{
@@ -31,11 +25,6 @@ namespace UnityEngine
 			get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
 		}
 
-		public static string dataPath
-		{
-			get { return AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar); }
-		}
-
 		public static string identifier
 		{
 			get { return "ru.ralmenex.game"; }
@@ -44,21 +33,6 @@ namespace UnityEngine
 		public static string productName
 		{
 			get { return "Photo Game"; }
-		}
-
-		public static string version
-		{
-			get { return "1.0"; }
-		}
-
-		public static RuntimePlatform platform
-		{
-			get { return RuntimePlatform.Android; }
-		}
-
-		public static bool isEditor
-		{
-			get { return false; }
 		}
 
 		public static int targetFrameRate { get; set; } = -1;

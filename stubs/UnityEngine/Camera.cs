@@ -13,7 +13,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
-		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
 
 		public override string ToString()
 		{
@@ -23,7 +22,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public float aspect = 0.5625f;
 
@@ -44,16 +42,6 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 pos)
 		{
 			return new Ray(new Vector3(pos.x, pos.y, pos.z), Vector3.forward);
-		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			return position;
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			return position;
 		}
 	}
 }

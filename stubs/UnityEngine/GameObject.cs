@@ -147,17 +147,6 @@ namespace UnityEngine
 			foreach (Transform child in go.m_Transform.m_Children)
 				Collect(child.gameObject, includeInactive, result);
 		}
-
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-			{
-				T found = t.gameObject.GetComponent<T>();
-				if (found != null)
-					return found;
-			}
-			return default(T);
-		}
 	}
 
 	public class Component : Object
@@ -190,24 +179,9 @@ namespace UnityEngine
 			return m_GameObject.GetComponent(type);
 		}
 
-		public T[] GetComponents<T>()
-		{
-			return m_GameObject.GetComponents<T>();
-		}
-
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
 			return m_GameObject.GetComponentInChildren<T>(includeInactive);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-		{
-			return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			return m_GameObject.GetComponentInParent<T>();
 		}
 	}
 

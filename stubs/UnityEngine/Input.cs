@@ -29,11 +29,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get; private set; }
 
-		public static int touchCount
-		{
-			get { return 0; }
-		}
-
 		public static DeviceOrientation deviceOrientation
 		{
 			get { return DeviceOrientation.Portrait; }
@@ -54,16 +49,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button)
 		{
 			return button == 0 && tapFrame == Time.frameCount;
-		}
-
-		public static bool GetMouseButton(int button)
-		{
-			return button == 0 && tapFrame == Time.frameCount;
-		}
-
-		public static bool GetMouseButtonUp(int button)
-		{
-			return button == 0 && tapFrame + 1 == Time.frameCount;
 		}
 	}
 

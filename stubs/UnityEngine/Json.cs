@@ -41,23 +41,6 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Sets only the fields the text names; the rest keep their values.</summary>
-		public static void FromJsonOverwrite(string json, object objectToOverwrite)
-		{
-			if (objectToOverwrite == null)
-				throw new ArgumentNullException("objectToOverwrite");
-			if (string.IsNullOrWhiteSpace(json))
-				return;
-			try
-			{
-				SerializedData.Populate(SerializedData.Parse(json), objectToOverwrite);
-			}
-			catch (JsonException e)
-			{
-				throw new ArgumentException("JSON parse error: " + e.Message, e);
-			}
-		}
-
 		public static string ToJson(object obj)
 		{
 			return ToJson(obj, false);

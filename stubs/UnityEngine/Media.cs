@@ -115,20 +115,10 @@ namespace UnityEngine
 	{
 	}
 
-	/// <summary>Keeps the values set on it.</summary>
 	public class Material : Object
 	{
-		private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-
 		public void SetFloat(string name, float value)
 		{
-			floats[name] = value;
-		}
-
-		public float GetFloat(string name)
-		{
-			float value;
-			return floats.TryGetValue(name, out value) ? value : 0f;
 		}
 	}
 
@@ -184,28 +174,18 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Keeps the parameters set on it (no states or clips). A trigger is a bool that stays set;
-	/// Rebind puts every parameter back to its default (false, 0).
+	/// Keeps the integers set on it (no states or clips); Rebind puts them back to 0.
 	/// </summary>
 	public class Animator : Behaviour
 	{
-		private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 
 		public void SetTrigger(string name)
 		{
-			bools[name] = true;
 		}
 
 		public void SetBool(string name, bool value)
 		{
-			bools[name] = value;
-		}
-
-		public bool GetBool(string name)
-		{
-			bool value;
-			return bools.TryGetValue(name, out value) && value;
 		}
 
 		public void SetInteger(string name, int value)
@@ -221,7 +201,6 @@ namespace UnityEngine
 
 		public void Rebind()
 		{
-			bools.Clear();
 			ints.Clear();
 		}
 	}
@@ -244,7 +223,7 @@ namespace UnityEngine
 		public static bool pause { get; set; }
 	}
 
-	/// <summary>Plays nothing; records what it was asked to play.</summary>
+	/// <summary>Plays nothing.</summary>
 	public class AudioSource : Behaviour
 	{
 		[SerializeField] private AudioClip m_Clip;
@@ -253,29 +232,10 @@ namespace UnityEngine
 		[SerializeField] private bool m_Mute;
 		[SerializeField] private bool m_IgnoreListenerVolume;
 
-		private bool playing;
-
-		/// <summary>Clips passed to PlayOneShot, in order.</summary>
-		public readonly List<AudioClip> PlayedOneShots = new List<AudioClip>();
-
-		/// <summary>How many times Play was called.</summary>
-		public int PlayCount;
-
-		/// <summary>How many clips PlayClipAtPoint was asked to play.</summary>
-		public static int ClipsPlayedAtPoint;
-
 		public AudioClip clip
 		{
 			get { return m_Clip; }
-			set
-			{
-				// Changing the clip stops the one playing.
-				if (m_Clip != value)
-				{
-					playing = false;
-				}
-				m_Clip = value;
-			}
+			set { m_Clip = value; }
 		}
 
 		public float volume
@@ -302,21 +262,12 @@ namespace UnityEngine
 			set { m_IgnoreListenerVolume = value; }
 		}
 
-		/// <summary>True from Play until Stop while the source has a clip and is active and enabled.</summary>
-		public bool isPlaying
-		{
-			get { return playing && m_Clip != null && isActiveAndEnabled; }
-		}
-
 		public void Play()
 		{
-			PlayCount++;
-			playing = true;
 		}
 
 		public void Stop()
 		{
-			playing = false;
 		}
 
 		public void PlayOneShot(AudioClip clip)
@@ -326,7 +277,6 @@ namespace UnityEngine
 
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
-			PlayedOneShots.Add(clip);
 		}
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
@@ -336,7 +286,6 @@ namespace UnityEngine
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
 		{
-			ClipsPlayedAtPoint++;
 		}
 	}
 }

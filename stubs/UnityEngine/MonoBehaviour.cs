@@ -57,32 +57,12 @@ namespace UnityEngine
 		/// <summary>Calls the named method (private ones too) after time seconds of game time.</summary>
 		public void Invoke(string methodName, float time)
 		{
-			Coroutines.AddInvoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Coroutines.AddInvoke(this, methodName, time, repeatRate);
+			Coroutines.AddInvoke(this, methodName, time);
 		}
 
 		public void CancelInvoke()
 		{
-			Coroutines.CancelInvokes(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Coroutines.CancelInvokes(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return Coroutines.IsInvoking(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Coroutines.IsInvoking(this, methodName);
+			Coroutines.CancelInvokes(this);
 		}
 	}
 
@@ -205,10 +185,8 @@ namespace UnityEngine
 		private class PendingInvoke
 		{
 			internal MonoBehaviour owner;
-			internal string name;
 			internal MethodInfo method;
 			internal double due;
-			internal float rate;
 			internal bool cancelled;
 		}
 
@@ -314,7 +292,7 @@ namespace UnityEngine
 			s_Running.RemoveAll(co => co.m_Done);
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string methodName, float time, float repeatRate)
+		internal static void AddInvoke(MonoBehaviour owner, string methodName, float time)
 		{
 			MethodInfo method = EngineLoop.FindMethod(owner.GetType(), methodName);
 			if (method == null || method.GetParameters().Length != 0)
@@ -324,30 +302,18 @@ namespace UnityEngine
 			}
 			PendingInvoke invoke = new PendingInvoke();
 			invoke.owner = owner;
-			invoke.name = methodName;
 			invoke.method = method;
 			invoke.due = EngineLoop.NowScaled + time;
-			invoke.rate = repeatRate;
 			s_Invokes.Add(invoke);
 		}
 
-		internal static void CancelInvokes(MonoBehaviour owner, string methodName)
+		internal static void CancelInvokes(MonoBehaviour owner)
 		{
 			foreach (PendingInvoke invoke in s_Invokes)
 			{
-				if (invoke.owner == owner && (methodName == null || invoke.name == methodName))
+				if (invoke.owner == owner)
 					invoke.cancelled = true;
 			}
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-		{
-			foreach (PendingInvoke invoke in s_Invokes)
-			{
-				if (!invoke.cancelled && invoke.owner == owner && (methodName == null || invoke.name == methodName))
-					return true;
-			}
-			return false;
 		}
 
 		internal static void RunInvokes()
@@ -356,16 +322,9 @@ namespace UnityEngine
 			{
 				if (invoke.cancelled || EngineLoop.NowScaled < invoke.due)
 					continue;
-				if (invoke.owner == null)
-				{
-					invoke.cancelled = true;
-					continue;
-				}
-				if (invoke.rate > 0f)
-					invoke.due += invoke.rate;
-				else
-					invoke.cancelled = true;
-				EngineLoop.Call(invoke.owner, invoke.method, null);
+				invoke.cancelled = true;
+				if (invoke.owner != null)
+					EngineLoop.Call(invoke.owner, invoke.method, null);
 			}
 			s_Invokes.RemoveAll(i => i.cancelled);
 		}

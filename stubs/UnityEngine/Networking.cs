@@ -39,10 +39,6 @@ namespace UnityEngine
 		{
 			return Resources.Placeholder(typeof(T), name) as T;
 		}
-
-		public void Unload(bool unloadAllLoadedObjects)
-		{
-		}
 	}
 
 	/// <summary>The bundle cache is always ready and holds nothing, so every bundle is read from its file.</summary>
@@ -109,7 +105,6 @@ namespace UnityEngine.Networking
 		public bool isNetworkError { get; private set; }
 		public bool isHttpError { get; private set; }
 		public bool isDone { get { return sent; } }
-		public long responseCode { get; private set; }
 		public DownloadHandler downloadHandler { get; private set; }
 
 		private UnityWebRequest(string url, bool forBundle)
@@ -163,7 +158,6 @@ namespace UnityEngine.Networking
 				error = "Cannot resolve destination host";
 				return;
 			}
-			responseCode = 200;
 			downloadHandler.bytes = File.ReadAllBytes(path);
 			if (forBundle)
 			{

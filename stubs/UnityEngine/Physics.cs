@@ -6,7 +6,6 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public Vector2 offset;
-		public bool isTrigger;
 
 		/// <summary>Collider origin in world space: the object's position plus offset.</summary>
 		internal Vector2 WorldOrigin
@@ -56,11 +55,6 @@ namespace UnityEngine
 		{
 			get { return (Vector2[])m_Points.Clone(); }
 			set { m_Points = value == null ? new Vector2[0] : (Vector2[])value.Clone(); }
-		}
-
-		public int pointCount
-		{
-			get { return m_Points.Length; }
 		}
 
 		internal override bool OverlapsCircle(Vector2 center, float circleRadius)

@@ -84,11 +84,6 @@ namespace UnityEngine
 			Set(key, new JValue((long)value));
 		}
 
-		public static void SetFloat(string key, float value)
-		{
-			Set(key, new JValue((double)value));
-		}
-
 		public static void SetString(string key, string value)
 		{
 			Set(key, new JValue(value ?? ""));
@@ -107,19 +102,6 @@ namespace UnityEngine
 			return defaultValue;
 		}
 
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			JValue value;
-			if (key != null && Values.TryGetValue(key, out value) && value.Type == JTokenType.Float)
-				return (float)(double)value;
-			return defaultValue;
-		}
-
 		public static string GetString(string key)
 		{
 			return GetString(key, "");
@@ -131,23 +113,6 @@ namespace UnityEngine
 			if (key != null && Values.TryGetValue(key, out value) && value.Type == JTokenType.String)
 				return (string)value;
 			return defaultValue;
-		}
-
-		public static bool HasKey(string key)
-		{
-			return key != null && Values.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			if (key != null && Values.Remove(key))
-				Write();
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Write();
 		}
 
 		/// <summary>Every change is already on disk; this writes the file once more.</summary>

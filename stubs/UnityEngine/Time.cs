@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine (engine): Time, advanced only by EngineLoop.Frame.
 namespace UnityEngine
 {
-	/// <summary>Clocks moved by the host's frames only. Within a frame, time/unscaledTime/
+	/// <summary>Clocks moved by the host's frames only. Within a frame, unscaledTime/
 	/// realtimeSinceStartup/frameCount are the values at the frame's start; they advance when it ends.</summary>
 	public static class Time
 	{
@@ -14,11 +14,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 
 		public static float unscaledDeltaTime { get; private set; }
-
-		public static float time
-		{
-			get { return (float)s_Time; }
-		}
 
 		public static float unscaledTime
 		{
@@ -37,8 +32,6 @@ namespace UnityEngine
 		}
 
 		public static int frameCount { get; private set; }
-
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 
 		internal static void BeginFrame(float dt)
 		{
