@@ -67,7 +67,7 @@ static class Program
 				timeline.tableItemPrefab.ratingView.ratingSprites = Sprites(4);
 			var details = menu.selfieDescriptionController;
 			details.ratingView.ratingSprites = Sprites(4);
-			foreach (var share in new[] { details.sharesPanelController.shareViewPrefab.networksBackgroundsSprites, details.sharesPanelController.shareViewPrefab.networksLogosSprites, details.shareAwardViewPrefab.networksBackgroundsSprites, details.shareAwardViewPrefab.networksLogosSprites })
+			foreach (var share in new[] { details.sharesPanelController.shareViewPrefab.networksBackgroundsSprites, details.sharesPanelController.shareViewPrefab.networksLogosSprites, details.shareAwardViewPrefab.networksBackgroundsSprites, details.shareAwardViewPrefab.networksLogosSprites, details.sharesView.shareViewPrefab.networksLogosSprites })
 				share.AddRange(Sprites(2));
 			for (int i = 0; i < 12; i++)
 				details.hashtagRouletteController.cells.Add(Child<HashtagsRouletteCell>(details.hashtagRouletteController, "Cell" + i));

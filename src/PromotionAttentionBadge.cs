@@ -13,7 +13,7 @@ namespace RalmeNex
         {
             public GameObject attentionView;
 
-            public PromotionsAttentionViewModel ViewModel { get; private set; }
+            private PromotionsAttentionViewModel ViewModel { get; set; }
 
             /// <summary>
             /// The view model keeps snapshots of the promotion time and growth, so a later Init

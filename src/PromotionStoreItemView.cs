@@ -23,7 +23,7 @@ namespace RalmeNex
             public GameObject activatedView;
             public GameObject finishedView;
 
-            public PromotionViewModel ViewModel { get; private set; }
+            private PromotionViewModel ViewModel { get; set; }
 
             /// <summary>
             /// Must be paired with SetInvisible, which disposes the view model.

@@ -10,7 +10,7 @@ namespace RalmeNex
         /// </summary>
         public class UnreadNotificationBadge : NotificationBadgeView
         {
-            public UnreadNotificationsViewModel ViewModel { get; private set; }
+            private UnreadNotificationsViewModel ViewModel { get; set; }
 
             public void Init()
             {

@@ -10,7 +10,7 @@ namespace RalmeNex.AdsMediation
 	/// </summary>
 	public static class Advertisment
 	{
-		public const string DefaultPlacement = "Default";
+		private const string DefaultPlacement = "Default";
 
 		private static List<IAdsProvider> providers;
 

@@ -139,9 +139,7 @@ namespace RalmeNex.Social
 					}
 					else
 					{
-						SocialProfile profile = MakeProfile(user);
-						profile.IsAppUser = true;
-						UserProfile = profile;
+						UserProfile = MakeProfile(user);
 						foreach (IAuthDelegate authDelegate in authDelegates.ToArray())
 						{
 							authDelegate.OnLoggedIn(this);

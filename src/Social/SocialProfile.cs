@@ -27,14 +27,14 @@ namespace RalmeNex.Social
 
 		public ISocialNetworkImage Photo { get; private set; }
 
-		public virtual bool HasMobile
+		public bool HasMobile
 		{
 			get { return false; }
 		}
 
-		/// <summary>
-		/// Set by the network for the signed-in user; friends offered for invites do not play.
-		/// </summary>
-		public bool IsAppUser { get; internal set; }
+		public bool IsAppUser
+		{
+			get { return false; }
+		}
 	}
 }

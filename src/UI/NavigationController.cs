@@ -25,10 +25,16 @@ namespace RalmeNex.UI
 
 		private static readonly List<UIViewController> screens = new List<UIViewController>();
 
+		private static bool isBackButtonEnabled = true;
+
 		/// <summary>
 		/// When false, the device back button is ignored.
 		/// </summary>
-		public static bool IsBackButtonEnabled { get; set; } = true;
+		public static bool IsBackButtonEnabled
+		{
+			get { return isBackButtonEnabled; }
+			set { isBackButtonEnabled = value; }
+		}
 
 		/// <summary>
 		/// The top screen, or null when the stack is empty.
@@ -47,11 +53,6 @@ namespace RalmeNex.UI
 		/// </summary>
 		public static void Push(UIViewController viewController)
 		{
-			if (viewController == null)
-			{
-				return;
-			}
-
 			RemoveDestroyed();
 
 			int index = screens.IndexOf(viewController);

@@ -72,15 +72,12 @@ namespace RalmeNex.UI
 		public List<Cell> AddDataList(IEnumerable dataList, TableScrollViewCell prefab)
 		{
 			var added = new List<Cell>();
-			if (dataList != null)
+			foreach (var data in dataList)
 			{
-				foreach (var data in dataList)
-				{
-					var cell = new Cell(data);
-					cells.Add(cell);
-					added.Add(cell);
-					ShowCell(cell, prefab);
-				}
+				var cell = new Cell(data);
+				cells.Add(cell);
+				added.Add(cell);
+				ShowCell(cell, prefab);
 			}
 			Layout();
 			return added;
@@ -91,11 +88,6 @@ namespace RalmeNex.UI
 		/// </summary>
 		public void RemoveCells(List<Cell> cellsToRemove)
 		{
-			if (cellsToRemove == null)
-			{
-				return;
-			}
-
 			foreach (var cell in cellsToRemove.ToArray())
 			{
 				if (cells.Remove(cell))

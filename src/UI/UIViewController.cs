@@ -13,11 +13,6 @@ namespace RalmeNex.UI
 
 		private ViewControllerState state = ViewControllerState.Hidden;
 
-		internal ViewControllerState State
-		{
-			get { return state; }
-		}
-
 		public virtual void ViewWillAppear()
 		{
 		}

@@ -45,12 +45,12 @@ namespace RalmeNex.Utils
 			private static readonly Queue<Action> mainQueue = new Queue<Action>();
 
 			/// <summary>
-			/// Runs the action on a background thread; an exception is logged.
+			/// Runs the action on a background thread.
 			/// </summary>
 			public static void Async(Action action)
 			{
 				GetHost();
-				ThreadPool.QueueUserWorkItem(state => Run(action));
+				ThreadPool.QueueUserWorkItem(state => action());
 			}
 
 			/// <summary>
@@ -81,19 +81,7 @@ namespace RalmeNex.Utils
 						}
 						action = mainQueue.Dequeue();
 					}
-					Run(action);
-				}
-			}
-
-			private static void Run(Action action)
-			{
-				try
-				{
 					action();
-				}
-				catch (Exception e)
-				{
-					Debug.LogException(e);
 				}
 			}
 		}

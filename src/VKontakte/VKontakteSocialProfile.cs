@@ -6,28 +6,19 @@ using RalmeNex.Social;
 namespace RalmeNex.VKontakte
 {
 	/// <summary>
-	/// A VKontakte user, made from the SDK's user fields (id, first_name, last_name, photo_100,
-	/// has_mobile as 0 or 1).
+	/// A VKontakte user, made from the SDK's user fields (id, first_name, last_name, photo_100).
 	/// </summary>
 	public class VKontakteSocialProfile : SocialProfile
 	{
-		private readonly bool hasMobile;
-
-		public VKontakteSocialProfile(string id, string firstName, string lastName, string photoUrl, bool hasMobile)
+		public VKontakteSocialProfile(string id, string firstName, string lastName, string photoUrl)
 			: base(id, firstName, lastName, photoUrl)
 		{
-			this.hasMobile = hasMobile;
-		}
-
-		public override bool HasMobile
-		{
-			get { return hasMobile; }
 		}
 
 		public static VKontakteSocialProfile FromUser(IDictionary<string, object> user)
 		{
 			return new VKontakteSocialProfile(Field(user, "id"), Field(user, "first_name"), Field(user, "last_name"),
-				Field(user, "photo_100"), Field(user, "has_mobile") == "1");
+				Field(user, "photo_100"));
 		}
 
 		private static string Field(IDictionary<string, object> user, string name)

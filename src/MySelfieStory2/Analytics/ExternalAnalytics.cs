@@ -4,13 +4,11 @@ using RalmeNex.MySelfieStory2.BallsGame;
 using RalmeNex.MySelfieStory2.Shop;
 using RalmeNex.Shop;
 using RalmeNex.Social;
-using UnityEngine;
 
 namespace RalmeNex.MySelfieStory2.Analytics
 {
 	/// <summary>
-	/// The game's analytics calls. Each goes to every backend in turn; a backend that fails is
-	/// logged and does not stop the others or the game.
+	/// The game's analytics calls. Each goes to every backend in turn.
 	/// </summary>
 	public static class ExternalAnalytics
 	{
@@ -238,14 +236,7 @@ namespace RalmeNex.MySelfieStory2.Analytics
 		{
 			foreach (ExternalAnalyticsImplemetation implementation in implementations)
 			{
-				try
-				{
-					log(implementation);
-				}
-				catch (Exception e)
-				{
-					Debug.LogException(e);
-				}
+				log(implementation);
 			}
 		}
 
@@ -272,19 +263,20 @@ namespace RalmeNex.MySelfieStory2.Analytics
 		/// </summary>
 		private static float ItemAmount(IProduct product)
 		{
-			switch (product)
+			if (product is BoosterProduct)
 			{
-				case BoosterProduct booster:
-					return booster.Count;
-				case WalletProduct wallet:
-					return wallet.MoneyAward != null ? wallet.MoneyAward.Amount : 0;
-				case FollowerBoosterProduct followerBooster:
-					return followerBooster.DurationSeconds;
-				case null:
-					return 0;
-				default:
-					return 1;
+				return (product as BoosterProduct).Count;
 			}
+			if (product is WalletProduct)
+			{
+				WalletProduct wallet = product as WalletProduct;
+				return wallet.MoneyAward != null ? wallet.MoneyAward.Amount : 0;
+			}
+			if (product is FollowerBoosterProduct)
+			{
+				return (product as FollowerBoosterProduct).DurationSeconds;
+			}
+			return product == null ? 0 : 1;
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace RalmeNex.MySelfieStory2.UI
 		public GameObject loadingView;
 		public SocialImageView photoView;
 
-		public ISocialProfile Profile { get; private set; }
+		private ISocialProfile Profile { get; set; }
 
 		public void Setup(ISocialProfile profile, Money award)
 		{

@@ -16,7 +16,7 @@ namespace RalmeNex.MySelfieStory2.UI
 		public TextMeshProUGUI descriptionLabel;
 		public ProgressBarView progressBar;
 
-		public StorePrivilegeCardViewModel.NextPrivilegeCard Card { get; private set; }
+		private StorePrivilegeCardViewModel.NextPrivilegeCard Card { get; set; }
 
 		/// <summary>
 		/// Showing the same card again keeps a single progress handler.

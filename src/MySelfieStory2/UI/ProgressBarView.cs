@@ -9,16 +9,14 @@ namespace RalmeNex.MySelfieStory2.UI
 	{
 		public RectTransform fillTransform;
 
-		public float Value { get; private set; }
-
 		/// <summary>
 		/// Values outside 0..1 are clamped, so an overfilled achievement shows a full bar.
 		/// </summary>
 		public void SetValue(float value)
 		{
-			Value = Mathf.Clamp01(value);
+			value = Mathf.Clamp01(value);
 			fillTransform.anchorMin = new Vector2(0f, fillTransform.anchorMin.y);
-			fillTransform.anchorMax = new Vector2(Value, fillTransform.anchorMax.y);
+			fillTransform.anchorMax = new Vector2(value, fillTransform.anchorMax.y);
 		}
 	}
 }

@@ -33,7 +33,6 @@ namespace RalmeNex.MySelfieStory2.UI
 		/// </summary>
 		public void OnStarBtn(int stars)
 		{
-			stars = Mathf.Clamp(stars, 1, 5);
 			ExternalAnalytics.LogRateStars(stars, Timeline.DataService.PublishedPhotosCount, Timeline.DataService.PublishedPhotosOfYouCount);
 			if (onRate != null)
 			{

@@ -21,7 +21,7 @@ namespace RalmeNex.MySelfieStory2.UI
 		public GameObject lockedView;
 		public GameObject newView;
 
-		public SelfieCommentsAuthorDescription ViewModel { get; private set; }
+		private SelfieCommentsAuthorDescription ViewModel { get; set; }
 
 		/// <summary>
 		/// Must be paired with SetInvisible, which drops the unlock handler and the buy button.

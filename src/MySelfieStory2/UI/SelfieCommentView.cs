@@ -20,7 +20,7 @@ namespace RalmeNex.MySelfieStory2.UI
 		public CanvasGroup canvasGroup;
 		public float showTime = 0.5f;
 
-		public SelfieCommentViewModel ViewModel { get; private set; }
+		private SelfieCommentViewModel ViewModel { get; set; }
 
 		public override void SetVisible(object data)
 		{

@@ -17,7 +17,7 @@ namespace RalmeNex.MySelfieStory2.UI
 		public TableScrollView scrollView;
 		public SelfieCommentView commentViewPrefab;
 
-		public SelfieDetailsCommentsViewModel ViewModel { get; private set; }
+		private SelfieDetailsCommentsViewModel ViewModel { get; set; }
 
 		private List<TableScrollView.Cell> cells = new List<TableScrollView.Cell>();
 

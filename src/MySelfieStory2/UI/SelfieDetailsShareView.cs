@@ -24,11 +24,7 @@ namespace RalmeNex.MySelfieStory2.UI
 			ViewModel = viewModel;
 
 			// The network id indexes the logos, which follow the network enum order.
-			int networkId = (int)ViewModel.NetworkId;
-			if (networksLogosSprites != null && networkId < networksLogosSprites.Count)
-			{
-				logoImage.sprite = networksLogosSprites[networkId];
-			}
+			logoImage.sprite = networksLogosSprites[(int)ViewModel.NetworkId];
 
 			viewsGrowthLabel.text = ViewModel.ViewsGrowthRateText;
 			SetShared(ViewModel.IsShared);

@@ -21,7 +21,7 @@ namespace RalmeNex.MySelfieStory2.UI
 		public SubstrateLabelView trendFeatureView;
 		public FlowLayout layout = new FlowLayout();
 
-		public SelfieFeaturesViewModel ViewModel { get; private set; }
+		private SelfieFeaturesViewModel ViewModel { get; set; }
 
 		/// <summary>
 		/// Must be paired with Terminate, or the ticker keeps a handler.

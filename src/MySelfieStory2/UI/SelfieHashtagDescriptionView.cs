@@ -22,7 +22,7 @@ namespace RalmeNex.MySelfieStory2.UI
 		public GameObject newView;
 		public GameObject publishedView;
 
-		public SelfieHashtagDescription ViewModel { get; private set; }
+		private SelfieHashtagDescription ViewModel { get; set; }
 
 		public override void SetVisible(object data)
 		{

@@ -19,7 +19,7 @@ namespace RalmeNex.MySelfieStory2.UI
 		public SelfieDetailsHashtagView hashtagViewPrefab;
 		public FlowLayout layout = new FlowLayout();
 
-		public SelfieDetailsHashtagsViewModel ViewModel { get; private set; }
+		private SelfieDetailsHashtagsViewModel ViewModel { get; set; }
 
 		private List<SelfieDetailsHashtagView> views = new List<SelfieDetailsHashtagView>();
 

@@ -21,9 +21,9 @@ namespace RalmeNex.MySelfieStory2.UI
 		public TextMeshProUGUI commentsLabel;
 		public TextMeshProUGUI lastCommentLabel;
 
-		public string SelfieId { get; private set; }
-		public SelfieGridItemViewModel GridViewModel { get; private set; }
-		public SelfieListItemViewModel ListViewModel { get; private set; }
+		private string SelfieId { get; set; }
+		private SelfieGridItemViewModel GridViewModel { get; set; }
+		private SelfieListItemViewModel ListViewModel { get; set; }
 
 		/// <summary>
 		/// The data is the selfie id; anything else leaves the cell empty.

@@ -5,7 +5,7 @@ namespace RalmeNex.Shop.IAP
 {
 	/// <summary>
 	/// The program's one entry to in-app purchases, over the Unity IAP store. Prices asked before
-	/// the store is ready are answered once it is; purchases and restores asked before then fail.
+	/// the store is ready are answered once it is.
 	/// </summary>
 	public class IAPService
 	{
@@ -50,28 +50,7 @@ namespace RalmeNex.Shop.IAP
 		/// </summary>
 		public void Purchase(InAppProduct product, Action<bool, string> callback)
 		{
-			if (!store.IsInitialized)
-			{
-				if (callback != null)
-				{
-					callback(false, string.Empty);
-				}
-				return;
-			}
 			Platform.Purchase(product, callback);
-		}
-
-		public void RestorePurchases(Action<bool> callback)
-		{
-			if (!store.IsInitialized)
-			{
-				if (callback != null)
-				{
-					callback(false);
-				}
-				return;
-			}
-			Platform.RestorePurchases(callback);
 		}
 
 		public void SubscribeForPurchaseStarted(Action action)
@@ -79,19 +58,9 @@ namespace RalmeNex.Shop.IAP
 			Platform.SubscribeForPurchaseStarted(action);
 		}
 
-		public void UnsubscribeForPurchaseStarted(Action action)
-		{
-			Platform.UnsubscribeForPurchaseStarted(action);
-		}
-
 		public void SubscribeForPurchaseFinished(Action action)
 		{
 			Platform.SubscribeForPurchaseFinished(action);
-		}
-
-		public void UnsubscribeForPurchaseFinished(Action action)
-		{
-			Platform.UnsubscribeForPurchaseFinished(action);
 		}
 	}
 }
