@@ -4,18 +4,18 @@ using SignIn;
 
 namespace RalmeNex.VKontakte
 {
-	/// <summary>
-	/// VKontakte; users come as VK user fields.
-	/// </summary>
-	public class VKontakteSocialNetwork : SocialNetworkBase
-	{
-		public VKontakteSocialNetwork() : base(SignInClient.VKontakte)
-		{
-		}
+    /// <summary>
+    /// VKontakte; users come as VK user fields.
+    /// </summary>
+    public class VKontakteSocialNetwork : SocialNetworkBase
+    {
+        public VKontakteSocialNetwork() : base(SignInClient.VKontakte)
+        {
+        }
 
-		protected override SocialProfile MakeProfile(Dictionary<string, object> user)
-		{
-			return VKontakteSocialProfile.FromUser(user);
-		}
-	}
+        protected override SocialProfile MakeProfile(Dictionary<string, object> user)
+        {
+            return VKontakteSocialProfile.FromUser(user);
+        }
+    }
 }
