@@ -78,16 +78,11 @@ static class Program
 			menu.quitDialog = Scene<QuitAppDialogViewController>();
 			foreach (var toggle in new[] { menu.gridViewToggle, menu.listViewToggle, menu.photosOfYouViewToggle })
 				toggle.group = menu.timelineViewTabs;
-			var story = menu.storyController;
-			story.followersGrowthLabel.transform.SetParent(story.availableView.transform, false);
-			story.activeFollowersGrowthLabel.transform.SetParent(story.activeView.transform, false);
-			story.elapsedTimeLabel.transform.SetParent(story.activeView.transform, false);
 			menu.promotionBadge.attentionView.AddComponent<TextMeshProUGUI>().text = "!";
 			foreach (string slot in new[] { "Slot1", "Slot2", "Slot3" })
 				menu.likesLockerController.selfieViewParents.Add(Child<RectTransform>(menu.likesLockerController, slot));
 			menu.likesLockerController.selfieViewPrefab.ratingView.ratingSprites = Sprites(4);
 			menu.likesLockerController.attentionInterval = 2;
-			menu.promotionsController.emptyLabel.transform.SetParent(menu.promotionsController.noPromoViews.transform, false);
 			var popUps = Scene<PopUpNotificationsController>();
 			foreach (RalmeNex.MySelfieStory2.NotificationCenter.ContentTypeId type in Enum.GetValues(typeof(RalmeNex.MySelfieStory2.NotificationCenter.ContentTypeId)))
 			{
@@ -108,21 +103,35 @@ static class Program
 			gameScreen.boostersController.boostersPanelView = gameScreen.boostersPanelView;
 			Scene<LoadingViewController>();
 			Scene<StoreViewController>().privilegeCardController.cardSprites = Sprites(5);
-			var daily = menu.dailyBoxController;
-			daily.elapsedTimeLabel.transform.SetParent(daily.elapsedTimeView.transform, false);
-			var box = daily.magicBoxController;
-			box.freeShopItemView.transform.SetParent(box.buttonsContainer.transform, false);
-			box.unlockShopItemView.transform.SetParent(box.buttonsContainer.transform, false);
-			box.closeBtnLabel.transform.SetParent(box.closeButtonGo.transform, false);
-			box.elapsedTimeLabel.transform.SetParent(box.elapsedTimeView.transform, false);
 			var settings = Scene<SettingsViewController>();
-			Scene<InviteFriendsViewController>().inviteAward = new WalletMoney(WalletMoneyType.Coins, 5);
+			var invite = Scene<InviteFriendsViewController>();
+			invite.inviteAward = new WalletMoney(WalletMoneyType.Coins, 5);
+			// What a view shows in one state only sits under that state's object, as in the scene.
+			var (story, daily, box) = (menu.storyController, menu.dailyBoxController, menu.dailyBoxController.magicBoxController);
+			var (promos, promo, centre) = (menu.promotionsController, menu.promotionsController.promoItemPrefab, menu.notificationCenterController);
+			var (hashtags, hashtag, author) = (details.hashtagPanelController, details.hashtagPanelController.hashtagViewPrefab, details.commentsPanelController.authorViewPrefab);
+			var achievement = menu.achievementsController.achievementViewPrefab;
+			foreach (var (part, state) in new (Component, GameObject)[]
+			{
+				(story.followersGrowthLabel, story.availableView), (story.activeFollowersGrowthLabel, story.activeView), (story.elapsedTimeLabel, story.activeView),
+				(daily.elapsedTimeLabel, daily.elapsedTimeView), (box.elapsedTimeLabel, box.elapsedTimeView), (box.closeBtnLabel, box.closeButtonGo),
+				(box.freeShopItemView, box.buttonsContainer), (box.unlockShopItemView, box.buttonsContainer),
+				(promos.emptyLabel, promos.noPromoViews), (promo.buyButtonView, promo.availableView), (centre.emptyLabel, centre.noNotificationsViews),
+				(hashtags.matchHashtagLabel, hashtags.matchHashtagView), (hashtags.noHashtagsLabel, hashtags.noHashtagsView),
+				(hashtag.unlockLabel, hashtag.lockedView), (hashtag.newLabel, hashtag.newView), (hashtag.publishedLabel, hashtag.publishedView),
+				(author.unlockLabel, author.lockedView), (author.newLabel, author.newView),
+				(achievement.getRewardBtnLabel, achievement.completedView), (achievement.finishedLabel, achievement.finishView),
+				(invite.fbButtonLabel, invite.selectSocialNetworksArea), (invite.vkButtonLabel, invite.selectSocialNetworksArea),
+				(invite.noFriendsLabel, invite.noFriendsTitleView), (invite.noFriendsTitleView.transform, invite.friendsArea),
+			})
+				part.transform.SetParent(state.transform, false);
 			foreach (var network in new[] { RalmeNex.Social.SocialNetworkType.Facebook, RalmeNex.Social.SocialNetworkType.VKontakte })
 			{
 				var panel = Child<SocialNetworkPanelController>(settings.linkedAccountsSection.transform, network.ToString());
 				panel.networkType = network;
 				panel.connetctToLabel.transform.SetParent(panel.connectToStateView.transform, false);
-				panel.userNameText.transform.SetParent(panel.connectedStateView.transform, false);
+				foreach (var label in new[] { panel.userNameText, panel.inviteFriendsLabel, panel.logoutLabel })
+					label.transform.SetParent(panel.connectedStateView.transform, false);
 				settings.socialPanelsCtrls.Add(panel);
 			}
 			settings.soundToggle.onValueChanged.AddListener(on => settings.OnSoundToggle());
@@ -191,8 +200,8 @@ static class Program
 	}
 
 	/// <summary>
-	/// What a scene button does: the public method on the active instance of that component;
-	/// a type with no instance in the scene is called statically or through its Instance.
+	/// What a scene button does: the public method on the active instance of that component (`Type#N`:
+	/// the N-th); a type with no instance in the scene is called statically or through its Instance.
 	/// </summary>
 	static void Call(string target, string[] args)
 	{
@@ -201,11 +210,17 @@ static class Program
 		object instance = Find(typeName);
 		Type type = instance != null ? instance.GetType() : AppDomain.CurrentDomain.GetAssemblies()
 			.SelectMany(a => a.GetTypes()).First(t => t.Name == typeName);
-		// `Type.field.Method`: a control that component holds, as a tap on that toggle or button does.
+		// `Type.field.Method`: a control that component holds, as a tap on that toggle or button does;
+		// a control that is not shown takes no tap.
 		foreach (string member in target.Substring(dot + 1, last - dot).Split('.', StringSplitOptions.RemoveEmptyEntries))
 		{
 			instance = type.GetField(member) != null ? type.GetField(member).GetValue(instance) : type.GetProperty(member).GetValue(instance);
 			type = instance.GetType();
+			if (instance is Component control && !control.gameObject.activeInHierarchy)
+			{
+				Console.WriteLine("not shown: " + member);
+				return;
+			}
 		}
 		MethodInfo method = type.GetMethods().First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
 		if (instance == null && !method.IsStatic)
@@ -218,12 +233,17 @@ static class Program
 			Console.WriteLine("= " + result);
 	}
 
-	/// <summary>The current screen's own instance first: the one the player sees on it.</summary>
-	static Component Find(string typeName)
+	/// <summary>
+	/// The active instance the player sees: the current screen's own first, in the order `show`
+	/// prints them; `Type#N` is the N-th (from 1).
+	/// </summary>
+	static Component Find(string target)
 	{
-		var all = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.GetType().Name == typeName).ToList();
+		string[] name = target.Split('#');
 		var screen = NavigationController.CurrentScreen;
-		return all.FirstOrDefault(c => (object)c == screen) ?? all.FirstOrDefault(c => screen != null && c.transform.IsChildOf(screen.transform)) ?? all.FirstOrDefault();
+		var own = screen != null ? screen.GetComponentsInChildren<MonoBehaviour>() : new MonoBehaviour[0];
+		return own.Concat(UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()).Where(c => c.GetType().Name == name[0]).Distinct()
+			.Skip(name.Length > 1 ? int.Parse(name[1]) - 1 : 0).FirstOrDefault();
 	}
 
 	/// <summary>
