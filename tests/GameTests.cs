@@ -115,7 +115,7 @@ namespace Tests
 		{
 			var run = Published(new[] { "Selfie0002" });
 			string output = run.Run("call TimelineItemView.OnSelectBtn", "call SelfieDetailsViewController.OnCollectLikesButton",
-				"wait 1", "touch -2.4 0", "wait 1", "show", BuyPlayOn, "show TopPanelController", "call Game.get_State", "quit");
+				"wait 1", "back", "touch -2.4 0", "wait 1", "show", BuyPlayOn, "show TopPanelController", "call Game.get_State", "quit");
 			// Four red balls pop (1+2+3+4) with the only step: short of bronze, one red short of the task.
 			string offer = After(output, "show");
 			Assert.Contains("screen: PlayOnViewController", offer);
