@@ -191,7 +191,7 @@ namespace Tests
 				Assert.Equal(1f, growth.ValueAt(Minutes(61)));
 
 				AdsStandIn.ReadyAndFinished = false;
-				EngineLoop.Frame(3600f);
+				EngineLoop.Frame(3601f);
 				EngineLoop.Frame(1f);
 				Assert.False(story.activeView.activeSelf);
 			}
