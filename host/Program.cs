@@ -241,7 +241,7 @@ static class Program
 	{
 		string[] name = target.Split('#');
 		var screen = NavigationController.CurrentScreen;
-		var own = screen != null ? screen.GetComponentsInChildren<MonoBehaviour>() : new MonoBehaviour[0];
+		var own = screen != null ? screen.gameObject.GetComponentsInChildren<MonoBehaviour>() : new MonoBehaviour[0];
 		return own.Concat(UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()).Where(c => c.GetType().Name == name[0]).Distinct()
 			.Skip(name.Length > 1 ? int.Parse(name[1]) - 1 : 0).FirstOrDefault();
 	}
