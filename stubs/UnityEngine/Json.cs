@@ -231,42 +231,29 @@ namespace UnityEngine
 			List<FieldInfo> fields;
 			lock (fieldsByType)
 			{
-				if (fieldsByType.TryGetValue(type, out fields))
-					return fields;
-			}
-			fields = FindSerializedFields(type);
-			lock (fieldsByType)
-			{
-				fieldsByType[type] = fields;
+				if (!fieldsByType.TryGetValue(type, out fields))
+				{
+					fields = FindSerializedFields(type);
+					fieldsByType[type] = fields;
+				}
 			}
 			return fields;
 		}
 
+		/// <summary>Object's serialized fields run from the derived class down; a derived field
+		/// hides a base one of its name.</summary>
 		private static List<FieldInfo> FindSerializedFields(Type type)
 		{
-			List<Type> chain = new List<Type>();
-			for (Type t = type; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType)
-				chain.Insert(0, t);
-			List<FieldInfo> fields = new List<FieldInfo>();
+			List<FieldInfo> kept = new List<FieldInfo>();
 			HashSet<string> names = new HashSet<string>();
-			for (int c = chain.Count - 1; c >= 0; c--)
+			foreach (FieldInfo field in Object.SerializedFields(type))
 			{
-				FieldInfo[] declared = chain[c].GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				List<FieldInfo> kept = new List<FieldInfo>();
-				foreach (FieldInfo field in declared)
-				{
-					if (field.IsInitOnly || field.IsLiteral || field.IsDefined(typeof(NonSerializedAttribute), false))
-						continue;
-					if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), true))
-						continue;
-					if (!IsSerializableType(field.FieldType))
-						continue;
-					if (!names.Add(field.Name))
-						continue;
+				if (IsSerializableType(field.FieldType) && names.Add(field.Name))
 					kept.Add(field);
-				}
-				fields.InsertRange(0, kept);
 			}
+			List<FieldInfo> fields = new List<FieldInfo>();
+			for (Type t = type; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType)
+				fields.InsertRange(0, kept.FindAll(field => field.DeclaringType == t));
 			return fields;
 		}
 
