@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Text.Json.Nodes;
 
 namespace Tests
@@ -71,6 +72,12 @@ namespace Tests
 		{
 			JsonNode value = SavedPrefs()[key];
 			return value == null ? null : value.ToString();
+		}
+
+		/// <summary>How often a part stands in a text.</summary>
+		public static int Count(string text, string part)
+		{
+			return Regex.Matches(text, Regex.Escape(part)).Count;
 		}
 
 		public string File(string name)

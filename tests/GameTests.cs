@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
-using System.Text.RegularExpressions;
 using RalmeNex.MySelfieStory2.BallsGame;
 using UnityEngine;
 using Xunit;
@@ -51,11 +50,6 @@ namespace Tests
 				at = output.IndexOf("> " + command, at + 1, StringComparison.Ordinal);
 			int end = output.IndexOf("\n> ", at + 1, StringComparison.Ordinal);
 			return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
-		}
-
-		static int Count(string text, string what)
-		{
-			return Regex.Matches(text, Regex.Escape(what)).Count;
 		}
 
 		[Fact]
@@ -154,8 +148,8 @@ namespace Tests
 			// Bought 3, one spent at the start and two with the button; bought 3 more, one spent.
 			Assert.Contains("{\"id\":3,\"count\":2,\"selected\":1}", run.Pref("Boosters"));
 			string analytics = run.File("analytics.log");
-			Assert.Equal(1, Count(analytics, "booster_spent\tbooster=MegaLike\tlevel_id=Level0001\tduring_game=0"));
-			Assert.Equal(3, Count(analytics, "booster_spent\tbooster=MegaLike\tlevel_id=Level0001\tduring_game=1"));
+			Assert.Equal(1, GameRun.Count(analytics, "booster_spent\tbooster=MegaLike\tlevel_id=Level0001\tduring_game=0"));
+			Assert.Equal(3, GameRun.Count(analytics, "booster_spent\tbooster=MegaLike\tlevel_id=Level0001\tduring_game=1"));
 			Assert.DoesNotContain("Exception", output);
 		}
 
@@ -201,7 +195,7 @@ namespace Tests
 			Assert.Contains("screen: ConsumableViewController", After(second, "show"));
 			Assert.Contains("{\"id\":3,\"count\":0,\"selected\":1}", run.Pref("Boosters"));
 			string analytics = run.File("analytics.log");
-			Assert.Equal(1, Count(analytics, "booster_spent"));
+			Assert.Equal(1, GameRun.Count(analytics, "booster_spent"));
 			Assert.Contains("boosters_store_opened\tlevel_id=Level0001\tduring_game=0", analytics);
 		}
 	}

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -66,11 +65,6 @@ namespace Tests
 			return output.Split("> " + command + "\n")[n + 1].Split("\n> ")[0];
 		}
 
-		static int Count(string text, string part)
-		{
-			return Regex.Matches(text, Regex.Escape(part)).Count;
-		}
-
 		const string Cell = "label: Selfie_Performance_Hint_Text";
 		const string Buy = "call UnlockTimelinePhotoView.buyButtonView.buyButton.onClick.Invoke";
 
@@ -127,15 +121,15 @@ namespace Tests
 				"call TimelineItemView.OnSelectBtn", "show", "quit");
 			string list = After(output, "show MainMenuViewController", 0);
 			Assert.Contains("listViewToggle: on", list);
-			Assert.Equal(2, Count(list, Cell));
+			Assert.Equal(2, GameRun.Count(list, Cell));
 			Assert.Contains("hashtagsLabel: #Beach", list);
 			Assert.Contains("lastCommentLabel: Comment_1", list);
 			string ofYou = After(output, "show MainMenuViewController", 1);
 			Assert.Contains("photosOfYouViewToggle: on", ofYou);
-			Assert.Equal(1, Count(ofYou, Cell));
+			Assert.Equal(1, GameRun.Count(ofYou, Cell));
 			string grid = After(output, "show MainMenuViewController", 2);
 			Assert.Contains("gridViewToggle: on", grid);
-			Assert.Equal(2, Count(grid, Cell));
+			Assert.Equal(2, GameRun.Count(grid, Cell));
 			Assert.DoesNotContain("hashtagsLabel", grid);
 			string details = After(output, "show", 0);
 			Assert.StartsWith("screen: SelfieDetailsViewController", details);
@@ -173,7 +167,7 @@ namespace Tests
 			Assert.Contains("quitBtnLabel: Quit_Button_Label", dialog);
 			Assert.StartsWith("screen: MainMenuViewController", After(output, "show", 1));
 			// The program ended at the quit button: the last "show" never ran; quitting was heard.
-			Assert.Equal(2, Count(output, "> show\n"));
+			Assert.Equal(2, GameRun.Count(output, "> show\n"));
 			Assert.Contains("Notification scheduled #1", output.Split("> call QuitAppDialogViewController.OnQuitBtn")[1]);
 			Assert.DoesNotContain("Exception", output);
 		}
@@ -191,9 +185,9 @@ namespace Tests
 				"back", "show MainMenuViewController",
 				"call AddTimelinePhotoView.OnBtnPressed", Buy, "call TakeShotViewController.OnTakeShotBtn", "wait 1.5",
 				"back", "show", "quit");
-			Assert.Equal(2, Count(After(output, "show MainMenuViewController", 0), Cell));
-			Assert.Equal(0, Count(After(output, "show MainMenuViewController", 1), Cell));
-			Assert.Equal(2, Count(After(output, "show MainMenuViewController", 2), Cell));
+			Assert.Equal(2, GameRun.Count(After(output, "show MainMenuViewController", 0), Cell));
+			Assert.Equal(0, GameRun.Count(After(output, "show MainMenuViewController", 1), Cell));
+			Assert.Equal(2, GameRun.Count(After(output, "show MainMenuViewController", 2), Cell));
 			Assert.StartsWith("screen: MainMenuViewController", After(output, "show"));
 			Assert.DoesNotContain("Exception", output);
 		}

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Text.RegularExpressions;
 using RalmeNex;
 using RalmeNex.AssetBundles;
 using RalmeNex.AssetBundles.Loader;
@@ -33,11 +32,6 @@ namespace Tests
 				+ "\"vkontakte\":{\"id\":\"vk1\",\"first_name\":\"Anna\",\"last_name\":\"Vk\"}}");
 			run.Env["MSS_SOCIAL_ACCOUNTS"] = path;
 			return run;
-		}
-
-		static int Count(string text, string part)
-		{
-			return Regex.Matches(text, Regex.Escape(part)).Count;
 		}
 
 		[Fact]
@@ -94,7 +88,7 @@ namespace Tests
 			string log = run.File("analytics.log");
 			Assert.Contains("rate_stars\tstars=5", log);
 			Assert.Contains("rate_stars\tstars=2", log);
-			Assert.Equal(1, Count(log, "send_feedback\tstars=2"));
+			Assert.Equal(1, GameRun.Count(log, "send_feedback\tstars=2"));
 		}
 
 		[Fact]
@@ -150,8 +144,8 @@ namespace Tests
 			var run = WithAccounts();
 			string output = run.Run("call MainMenuViewController.OnSettingsButton", "call SocialNetworkPanelController.OnLogoutBtn",
 				"call SocialNetworkPanelController.OnLogoutBtn", "quit");
-			Assert.Equal(1, Count(output, "Firebase Auth signed in with facebook.com"));
-			Assert.Equal(1, Count(output, "Firebase Auth signed out"));
+			Assert.Equal(1, GameRun.Count(output, "Firebase Auth signed in with facebook.com"));
+			Assert.Equal(1, GameRun.Count(output, "Firebase Auth signed out"));
 			string log = run.File("analytics.log");
 			Assert.Contains("sign_up\tmethod=VKontakte", log);
 			Assert.Contains("sign_up\tmethod=Facebook", log);
