@@ -37,10 +37,10 @@ public class SpriteBlur : MonoBehaviour
 		{
 			yield return null;
 			
+			timer += Time.deltaTime;
 			float d = Mathf.Lerp (blurDistance, 0, Mathf.Clamp01(timer / fadeTime));
 			SetBlur (d);
 			
-			timer += Time.deltaTime;
 			if(timer > fadeTime)
 				yield break;
 		}

@@ -78,6 +78,21 @@ namespace Tests
 			Assert.DoesNotContain("Exception", output);
 		}
 
+		/// <summary>The details count up to a won level's likes; a selfie opened before the count-up
+		/// ends shows its own count.</summary>
+		[Fact]
+		public void ASelfieOpenedWhileTheLikesCountUpRunsShowsItsOwnCount()
+		{
+			var run = Published(new[] { "Selfie0001", "Selfie0002" }, "Selfies", "{\"selfieList\":[{\"id\":\"Selfie0001\",\"publishedTime\":0,"
+				+ "\"likes\":[{\"likesCount\":10,\"rating\":1}],\"hashtags\":[{\"id\":0}],\"comments\":[{\"authorId\":0,\"commentId\":1}]},"
+				+ "{\"id\":\"Selfie0002\",\"publishedTime\":0}]}");
+			string output = run.Run("call TimelineItemView.OnSelectBtn", "call SelfieDetailsViewController.OnCollectLikesButton", "wait 1",
+				"touch 0 0", "wait 3", "call SelfieLikesAwardView.OnOkButton", "back", "call TimelineItemView#2.OnSelectBtn", "wait 1.5",
+				"show SelfieLikesCountView", "quit");
+			Assert.Contains("countLabel: 0", After(output, "show SelfieLikesCountView"));
+			Assert.DoesNotContain("Exception", output);
+		}
+
 		[Fact]
 		public void BackOrThePauseButtonPausesTheLevelResumeGoesOnAndGivingUpFailsIt()
 		{

@@ -212,6 +212,36 @@ namespace Tests
 			Assert.DoesNotContain("Exception", second + third);
 		}
 
+		/// <summary>
+		/// Leaving the details while the comments step awaits its comment (to play the level)
+		/// leaves no panel or listener behind: back on the details the step starts once again, and
+		/// the bought comment then finishes the tutorial once.
+		/// </summary>
+		[Fact]
+		public void PhotoDetailsStepLeftMidwayStartsOnceAgainOnReturn()
+		{
+			const string Tutorial = "call SelfieDetailsViewController.tutorialController.";
+			var run = Player(100);
+			var prefs = run.SavedPrefs();
+			var selfies = JsonNode.Parse((string)prefs["Selfies"]);
+			selfies["selfieList"][0]["comments"] = new JsonArray();
+			prefs["Selfies"] = selfies.ToJsonString();
+			run.SavePrefs(prefs);
+			string output = run.Run("call TimelineItemView.OnSelectBtn", "wait 2.5", Tutorial + "commentsBtn.onClick.Invoke", "wait 1",
+				"call SelfieDetailsViewController.OnCollectLikesButton", "wait 2", "touch 0 0", "wait 3",
+				"call SelfieLikesAwardView.OnOkButton", "wait 3", "show PhotoDetailsTutorialController",
+				Tutorial + "commentsBtn.onClick.Invoke", "call SelfieDetailsViewController.OnCommentsButton",
+				"call ShopItemButtonView.buyButton.onClick.Invoke", "wait 2", "call SelfieCommentAwardView.OnOkButton", "wait 3",
+				"show PhotoDetailsTutorialController", "quit");
+			string again = After(output, "show PhotoDetailsTutorialController");
+			Assert.Contains("descriptionLabel: UITutorial_Step6_1_Description", again);
+			Assert.DoesNotContain("UITutorial_Step6_2_Description", again);
+			string finish = After(output, "show PhotoDetailsTutorialController", 1);
+			Assert.Equal(1, GameRun.Count(finish, "UITutorial_Step7_1_Description"));
+			Assert.DoesNotContain("UITutorial_Step6_2_Description", finish);
+			Assert.DoesNotContain("Exception", output);
+		}
+
 		/// <summary>A locked slot costs its price in coins: one coin short is refused and opens the
 		/// store, the exact price buys it.</summary>
 		[Fact]

@@ -7,6 +7,8 @@ using System.Text.Json.Nodes;
 using RalmeNex.MySelfieStory2.CommentsAuthors;
 using RalmeNex.MySelfieStory2.ProfileActivity;
 using RalmeNex.Social;
+using RalmeNex.UI;
+using UnityEngine;
 using Xunit;
 using SelfieData = RalmeNex.MySelfieStory2.Selfies.SelfieData;
 using SelfieConfigs = RalmeNex.MySelfieStory2.Selfies.ConfigService;
@@ -373,6 +375,23 @@ namespace Tests
 			{
 				activity.UnsubscribeFromUpdates();
 			}
+		}
+
+		/// <summary>
+		/// The features and hashtags flow: its measured size wraps its rows inside the side padding
+		/// as its layout does, so both give the same height.
+		/// </summary>
+		[Fact]
+		public void FlowLayoutMeasuresTheHeightItsLayoutGives()
+		{
+			var layout = new FlowLayout { verticalSpace = 5, horizontalSpace = 10, padding = new Padding { left = 10, right = 10, top = 10, bottom = 10 } };
+			var parent = (RectTransform)new GameObject("Flow").transform;
+			parent.sizeDelta = new Vector2(100, 0);
+			var views = Enumerable.Range(0, 2).Select(i => (RectTransform)new GameObject("View").transform).ToList();
+			views.ForEach(v => v.sizeDelta = new Vector2(40, 20));
+			layout.LayoutViews(parent, views);
+			Assert.Equal(65f, parent.sizeDelta.y);
+			Assert.Equal(new Vector2(100, 65), layout.GetSize(parent, views.Select(v => v.sizeDelta).ToList()));
 		}
 
 		/// <summary>

@@ -62,13 +62,13 @@ namespace RalmeNex.UI
 
         public Vector2 GetSize(RectTransform parent, List<Vector2> subviewSizes)
         {
-            // Unlike LayoutViews, this measures against the full width with no horizontal padding
-            // taken off, so it can wrap differently.
+            // As in LayoutViews, rows are measured against the width inside the padding, so they
+            // wrap the same way.
             float width = parent.rect.width;
-            var rows = GetRows(width, subviewSizes);
+            var rows = GetRows(width - padding.left - padding.right, subviewSizes);
 
             // Example: three rows of height 20 with verticalSpace 5 and padding 10 top and bottom
-            // give 10 + 20 + 25 + 20 + 25 + 20 + 10... that is, 2 gaps of 5 plus 60 plus 20, for a
+            // give 10 + 20 + 5 + 20 + 5 + 20 + 10, that is, 2 gaps of 5 plus 60 plus 20, for a
             // total of 90.
             float height = rows.Count > 0 ? verticalSpace * (rows.Count - 1) : 0;
             height += padding.top + padding.bottom;

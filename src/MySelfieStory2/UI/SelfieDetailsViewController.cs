@@ -265,7 +265,8 @@ namespace RalmeNex.MySelfieStory2.UI
 
 		/// <summary>
 		/// Each award flow closes panels, locks Back and restores the previous Back state when the
-		/// animation ends, so an award started while Back was already locked keeps it locked.
+		/// animation ends (at once when there is no view to animate), so an award started while
+		/// Back was already locked keeps it locked.
 		/// </summary>
 		private void ShowHashtagRoulette(HashtagId hashtag, SelfieDetailsHashtagView view)
 		{
@@ -318,6 +319,7 @@ namespace RalmeNex.MySelfieStory2.UI
 			else
 			{
 				viewCell.DoNotHide = false;
+				backEnabled = backWasEnabled;
 			}
 		}
 
@@ -344,6 +346,10 @@ namespace RalmeNex.MySelfieStory2.UI
                     backEnabled = backWasEnabled;
 					Destroy(shareAwardView.gameObject);
 				});
+			}
+			else
+			{
+				backEnabled = backWasEnabled;
 			}
 		}
 

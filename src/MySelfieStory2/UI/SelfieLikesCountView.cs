@@ -20,11 +20,10 @@ namespace RalmeNex.MySelfieStory2.UI
 		public void SetLikesCount(int count, bool animate = false)
 		{
 			// Only increases animate; a lower or equal count, or animate false, is written at
-			// once.
+			// once. Any running count-up is stopped first, so it never overwrites the new count.
+			StopAllCoroutines();
 			if (currentLikesCount < count && animate)
 			{
-				// Stops any running count-up so two coroutines never write the label together.
-				StopAllCoroutines();
 				StartCoroutine(UpdateCountProgress(count));
 			}
 			else

@@ -16,6 +16,7 @@ namespace RalmeNex.MySelfieStory2.UI
 		public float updateAnimationTime = 0.5f;
 
 		private int currentRating;
+		private Vector3? baseScale;
 		public RectTransform rectTransform;
 
 	    public RectTransform RectTransform
@@ -51,9 +52,13 @@ namespace RalmeNex.MySelfieStory2.UI
 		IEnumerator UpdateRatingEffect()
 		{
 			float timer = 0;
-			// The start scale is read when the bounce starts, so a restart mid-bounce takes the
-			// enlarged scale as its base.
-			Vector3 initialScale = RectTransform.localScale;
+			// The start scale is read at the first bounce and kept, so a restart mid-bounce keeps
+			// the resting scale as its base rather than the enlarged one.
+			if (baseScale == null)
+			{
+				baseScale = RectTransform.localScale;
+			}
+			Vector3 initialScale = baseScale.Value;
 
 			while (true)
 			{

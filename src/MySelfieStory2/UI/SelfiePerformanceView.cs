@@ -73,7 +73,7 @@ namespace RalmeNex.MySelfieStory2.UI
 
 		private void UpdatePerformance(float performance)
 		{
-			Quaternion initialRotation = arrowTransform.localRotation;
+			Vector3 initialRotation = arrowTransform.localEulerAngles;
 			// The arrow angle is a linear map of performance from arrowMinAngle to arrowMaxAngle.
 			arrowTransform.localEulerAngles = new Vector3(initialRotation.x, initialRotation.y, 
 				Mathf.Lerp(arrowMinAngle, arrowMaxAngle, performance));
@@ -108,8 +108,10 @@ namespace RalmeNex.MySelfieStory2.UI
 				float deltaPerf = Mathf.Sign(targetPerformance - currentPerformance);
 				float increment = deltaPerf * performanceUpdateSpeed * Time.unscaledDeltaTime;
 
-				// The clamp keeps the result between 0 and the target.
-				float currentPerf = Mathf.Clamp(increment + currentPerformance, 0, targetPerformance);
+				// The clamp keeps the result between the current value and the target, so it eases
+				// down as well as up and stops on the target.
+				float currentPerf = Mathf.Clamp(increment + currentPerformance,
+					Mathf.Min(currentPerformance, targetPerformance), Mathf.Max(currentPerformance, targetPerformance));
 				UpdatePerformance(currentPerf);
 			}
 		}

@@ -55,6 +55,15 @@ namespace RalmeNex.MySelfieStory2.UI
             return CalculateSizeWithLabel(labelTextWrapper);
         }
 
+        private void OnDestroy()
+        {
+            // The measuring copy sits at the scene root, so it goes with this view.
+            if (labelTextWrapper != null)
+            {
+                Destroy(labelTextWrapper.gameObject);
+            }
+        }
+
         protected Vector2 CalculateSizeWithLabel(TMPro.TextMeshProUGUI labelView)
         {
             if (labelView == null)

@@ -50,7 +50,8 @@ namespace RalmeNex.MySelfieStory2.UI
 
         /// <summary>
         /// The avatar is copied under avatarParent rather than moved, so the original view stays
-        /// where it is; the copy is destroyed when this view disappears.
+        /// where it is; the copy, like the follower label copies, is destroyed when this view
+        /// disappears.
         /// </summary>
         public void InitWithCloseCallback(GameObject avatarView, Action callback)
         {
@@ -94,6 +95,8 @@ namespace RalmeNex.MySelfieStory2.UI
                 finishCallback = null;
             }
             Destroy(avatarViewGo);
+            Destroy(followersLabelGo);
+            Destroy(followersGrowthLabelGo);
         }
 
         /// <summary>

@@ -74,6 +74,7 @@ namespace RalmeNex.MySelfieStory2.UI
             {
                 Destroy(followersGrowthLbl.gameObject);
             }
+            Destroy(coinBalanceLabelGo);
             base.ViewDidDisappear();
             if (finishCallback != null)
             {

@@ -89,17 +89,40 @@ namespace RalmeNex.MySelfieStory2.Tutorial.UITutorial
 
 
 		/// <summary>
-		/// Stops pending steps, but only likes and finish visuals are destroyed here; intro panels
-		/// and subscriptions are left as they are.
+		/// Stops pending steps, destroys every step's visuals and drops the button listeners and
+		/// selfie subscriptions that a step awaiting input left, so a later Init starts clean.
 		/// </summary>
 		public void Terminate()
 		{
 			StopAllCoroutines();
+			likesIntroPanel.Destroy();
+			likesIntroHandPointer.Destroy();
 			likesPanel.Destroy();
 			likesHandPointer.Destroy();
+			hashtagsIntroPanel.Destroy();
+			hashtagsIntroHandPointer.Destroy();
+			hashtagsPanel.Destroy();
+			hashtagsHandPointer.Destroy();
+			commentsIntroPanel.Destroy();
+			commentsIntroHandPointer.Destroy();
+			commentsPanel.Destroy();
+			commentsHandPointer.Destroy();
 			finishPanel.Destroy();
 			finishHandPointer.Destroy();
+			likesBtn.onClick.RemoveListener( FinishLikesIntro );
+			hashtagsBtn.onClick.RemoveListener( FinishHashtagsIntro );
+			commentsBtn.onClick.RemoveListener( FinishCommentsIntro );
+			DataService.UnsubscribeForHashtagAddedOrUnholded( HashtagAddedHandler );
+			DataService.UnsubscribeForCommentAddedOrUnholded( CommentAddedHandler );
 			EnableButtons( true );
+		}
+
+
+		private void OnDestroy()
+		{
+			// The selfie service outlives the scene; the buttons and their listeners go with it.
+			DataService.UnsubscribeForHashtagAddedOrUnholded( HashtagAddedHandler );
+			DataService.UnsubscribeForCommentAddedOrUnholded( CommentAddedHandler );
 		}
 
 
