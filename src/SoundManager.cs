@@ -28,8 +28,9 @@ public class SoundManager : MonoBehaviour
 
 	public void SwitchMusic(AudioClip clip)
     {
-        // Asking for the clip that is already playing does nothing, so the track does not restart.
-        if(musicSource.clip != clip)
+        // Asking for the clip that is already playing, or already being faded to, does nothing, so
+        // the track does not restart.
+        if(CurrentMusic != clip)
         {
             // Stops an earlier fade so two fades cannot both lower the volume at once.
             StopAllCoroutines();
@@ -98,6 +99,12 @@ public class SoundManager : MonoBehaviour
 		DataService.SubscribeForSound(UpdateSoundState);
 
 		musicSource.Play();
+		// Resumes a fade that disabling the object stopped, as the only fade running.
+		if (musicSource.clip != CurrentMusic)
+		{
+			StopAllCoroutines();
+			StartCoroutine(SwitchMusicClip());
+		}
 	}
 
 	void OnDisable()

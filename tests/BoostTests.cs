@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading;
+using RalmeNex.AdsMediation;
 using RalmeNex.MySelfieStory2.Advertisment;
 using RalmeNex.MySelfieStory2.Promotions;
 using RalmeNex.MySelfieStory2.ProfileActivity;
@@ -281,6 +282,29 @@ namespace Tests
 			Assert.True(AdsScenario.IsInterstitialAdsAvailable);
 			AdsScenario.RegisterAdsImpression();
 			Assert.False(AdsScenario.IsInterstitialAdsAvailable);
+		}
+
+		[Fact]
+		public void AShownInterstitialIsUsedUpAndTheNextCacheLoadsAFreshOne()
+		{
+			var unit = new FacebookInterstitialAdUnit("interstitial_default");
+			AdsStandIn.ReadyAndFinished = true;
+			try
+			{
+				unit.Cache();
+				unit.Show(null);
+				Assert.False(unit.IsAvailable);
+
+				unit.Cache();
+				AdsShowResult.State? shown = null;
+				unit.Show(r => { shown = r.finishState; unit.Cache(); });
+				Assert.Equal(AdsShowResult.State.Finished, shown);
+				Assert.True(unit.IsAvailable);
+			}
+			finally
+			{
+				AdsStandIn.ReadyAndFinished = false;
+			}
 		}
 	}
 }

@@ -212,6 +212,7 @@ namespace Tests
 			Assert.Equal(diamonds, Wallet.GetMoney(WalletMoneyType.Diamonds).Amount);
 
 			int reward = pack.ActualReward.Amount;
+			string log = Path.Combine(Application.persistentDataPath, "analytics.log");
 			StandardPurchasingModule.TestPaysPurchases = true;
 			try
 			{
@@ -226,6 +227,8 @@ namespace Tests
 			Assert.Equal(points + 20, Points.TotalPoints);
 			Assert.Equal(Cards.GetCurrentCard(points + 20), CardService.CurrentCard);
 			Assert.NotEqual(CardType.None, CardService.CurrentCard);
+			// The new card changed the pack's product; the purchase is logged with the one applied.
+			Assert.Contains("item_purchased\titem_id=WalletProduct\titem_type=Wallet\tamount=" + reward + "\t", File.ReadAllText(log));
 		}
 
 		[Fact]

@@ -167,6 +167,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void GetUserAnswersAtOnceWhenSignedInElseAtTheNextSignIn()
+		{
+			FirebaseAuth.Instance.OnLogout(null);
+			Firebase.Auth.FirebaseUser waited = null, signedIn = null;
+			FirebaseAuth.Instance.GetUser(user => waited = user);
+			Assert.Null(waited);
+
+			Firebase.Auth.FirebaseAuth.DefaultInstance.SignInAnonymouslyAsync();
+			FirebaseAuth.Instance.GetUser(user => signedIn = user);
+			Assert.NotNull(FirebaseAuth.Instance.User);
+			Assert.Same(FirebaseAuth.Instance.User, waited);
+			Assert.Same(FirebaseAuth.Instance.User, signedIn);
+		}
+
+		[Fact]
 		public void DatabaseTransactionTakesItsReference()
 		{
 			var output = new StringWriter();

@@ -27,18 +27,19 @@ namespace RalmeNex.AdsMediation
         public bool IsAvailable { get; private set; }
 
         private InterstitialAd interstitial;
+        private GameObject handlerGameObject;
         private Action<AdsShowResult> completedDelegate;
 
         /// <summary>
         /// Does nothing while an ad object already exists, so repeated calls never start a second
-        /// load. A new handler GameObject is created on each fresh load.
+        /// load. Each fresh load gets a new handler GameObject, destroyed with the ad.
         /// </summary>
         public void Cache()
         {
             if (interstitial == null)
             {
                 interstitial = new InterstitialAd(Id);
-                GameObject handlerGameObject = new GameObject("FBAdsHandler");
+                handlerGameObject = new GameObject("FBAdsHandler");
                 interstitial.Register(handlerGameObject);
                 interstitial.InterstitialAdDidLoad = () =>
                 {
@@ -52,14 +53,16 @@ namespace RalmeNex.AdsMediation
                     Debug.Log(error);
                     DestroyInterstitial();
                 };
-                // The impression, not the close, is reported as Finished. The ad is torn down only
-                // when a show is pending, because completedDelegate is set only by Show.
+                // The impression, not the close, is reported as Finished. The shown ad is torn down
+                // first, with or without a callback, so a Cache call (also from the callback) loads a
+                // fresh one.
                 interstitial.InterstitialAdWillLogImpression = () =>
                 {
-                    if (completedDelegate != null)
+                    Action<AdsShowResult> callback = completedDelegate;
+                    DestroyInterstitial();
+                    if (callback != null)
                     {
-                        completedDelegate(new AdsShowResult(NetworkId, Id, AdsShowResult.State.Finished));
-                        DestroyInterstitial();
+                        callback(new AdsShowResult(NetworkId, Id, AdsShowResult.State.Finished));
                     }
                 };
 
@@ -94,6 +97,7 @@ namespace RalmeNex.AdsMediation
             {
                 interstitial.Dispose();
                 interstitial = null;
+                GameObject.Destroy(handlerGameObject);
             }
             IsAvailable = false;
             completedDelegate = null;

@@ -28,6 +28,7 @@ namespace RalmeNex.AdsMediation
         public bool IsAvailable { get; private set; }
 
         private RewardedVideoAd rewardedVideo;
+        private GameObject handlerGameObject;
         private Action<AdsShowResult> completedDelegate;
         private bool rewardedVideoCompleted;
 
@@ -36,7 +37,7 @@ namespace RalmeNex.AdsMediation
             if (rewardedVideo == null)
             {
                 rewardedVideo = new RewardedVideoAd(Id);
-                GameObject handlerGameObject = new GameObject("FBAdsHandler");
+                handlerGameObject = new GameObject("FBAdsHandler");
                 rewardedVideo.Register(handlerGameObject);
                 rewardedVideo.RewardedVideoAdDidLoad = () => { IsAvailable = true; };
                 rewardedVideo.RewardedVideoAdDidFailWithError = error =>
@@ -89,6 +90,7 @@ namespace RalmeNex.AdsMediation
             {
                 rewardedVideo.Dispose();
                 rewardedVideo = null;
+                GameObject.Destroy(handlerGameObject);
             }
             IsAvailable = false;
             rewardedVideoCompleted = false;

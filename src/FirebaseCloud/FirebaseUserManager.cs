@@ -8,13 +8,17 @@ namespace RalmeNex.FirebaseCloud {
         private Firebase.Auth.FirebaseAuth auth;
 
         /// <summary>
-        /// auth is set only if Firebase was ready when Instance was first read. Both handlers use
-        /// auth without a null check, so they must not run before that.
+        /// auth is taken once Firebase is ready: when Instance is first read, or else when a
+        /// handler runs; until then both handlers return without acting.
         /// </summary>
         private FirebaseUserManager() {
-            if (RalmeNex.FirebaseUtils.FirebaseAppInitializer.IsInitialized) {
+            Attach();
+        }
+        private bool Attach() {
+            if (auth == null && RalmeNex.FirebaseUtils.FirebaseAppInitializer.IsInitialized) {
                 auth = Firebase.Auth.FirebaseAuth.DefaultInstance;
             }
+            return auth != null;
         }
         public static FirebaseUserManager Instance
         {
@@ -27,12 +31,17 @@ namespace RalmeNex.FirebaseCloud {
         }
 
         public void OnLoggedIn(ISocialNetwork network) {
+            if (!Attach()) { return; }
             var credential = FacebookAuthProvider.GetCredential(network.AccessToken);
             // With no current user, sign in directly. Otherwise the Facebook credential is linked
             // to the existing account, such as the anonymous one from logout, so it keeps its
-            // UserId.
+            // UserId. A failed sign-in is logged.
             if (auth.CurrentUser == null) {
-                auth.SignInWithCredentialAsync(credential);
+                auth.SignInWithCredentialAsync(credential).ContinueWith(task => {
+                    if (task.IsFaulted) {
+                        UnityEngine.Debug.LogError("SignInWithCredentialAsync encountered an error: " + task.Exception);
+                    }
+                });
             } else {
                 auth.CurrentUser.LinkWithCredentialAsync(credential).ContinueWith(task => {
                     if (task.IsCanceled) {
@@ -56,6 +65,7 @@ namespace RalmeNex.FirebaseCloud {
         public void OnLogout(ISocialNetwork network) {
             // Logout does not sign out. It starts a new anonymous session, so the next login takes
             // the linking path.
+            if (!Attach()) { return; }
             auth.SignInAnonymouslyAsync();
         }
     }

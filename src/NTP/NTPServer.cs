@@ -89,16 +89,16 @@ namespace RalmeNex.NTP
 							int hour=int.Parse(text.Substring(16,2));
 							int minute=int.Parse(text.Substring(19,2));
 							int second=int.Parse(text.Substring(22,2));
-							// Modified Julian Day 51544 is 1 Jan 2000, so days after it take the
-							// 2000s and earlier ones the 1900s.
-							bool flag3=num>51544;
+							// Modified Julian Day 51544 is 1 Jan 2000, so it and the days after it
+							// take the 2000s and earlier ones the 1900s.
+							bool flag3=num>=51544;
 							if(flag3)
 							{
 								year+=2000;
 							}
 							else
 							{
-								year+=1999;
+								year+=1900;
 							}
 							// The resulting DateTime has Kind Unspecified, although its value is
 							// UTC.

@@ -138,10 +138,11 @@ namespace RalmeNex.Shop
         public void BeginBuy(string source)
         {
             var pSource = source;
-            // The method and product are captured now, so the callback uses the ones in place when
-            // the purchase began even if they change later.
+            // The method, product and price are captured now, so the callback uses the ones in
+            // place when the purchase began even if they change later.
             var method = PaymentMethod;
             var product = Product;
+            var price = Price;
 
             State = ShopItemState.Purchasing;
 
@@ -149,18 +150,18 @@ namespace RalmeNex.Shop
 
             method.BeginBuy(receipt =>
             {
-                receipt.Id = Id;
-                receipt.Name = Title;
-                receipt.Price = Price;
+                receipt.Id = product.Id;
+                receipt.Name = product.Title;
+                receipt.Price = price;
                 if (receipt.Status == PurchaseStatus.OK)
                 {
                     if (product != null)
                     {
                         // A paid purchase that cannot be applied is cancelled and reported as
-                        // Canceled instead of Success.
+                        // Canceled instead of OK.
                         if (product.TryApply())
                         {
-                            ExternalAnalytics.LogItemPurchased(Product, receipt.Price, pSource);
+                            ExternalAnalytics.LogItemPurchased(product, receipt.Price, pSource);
                             method.ConfirmBuyOperation(receipt);
                         }
                         else
