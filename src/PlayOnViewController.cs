@@ -34,6 +34,7 @@ namespace RalmeNex
                 ViewModel.Refresh(game);
 
                 quitCallBack = callback;
+                IsQuit = true;
                 titleLabel.text = ViewModel.Title;
 
                 targetPanelView.SetupTasks(ViewModel.Tasks);
@@ -87,15 +88,16 @@ namespace RalmeNex
                 if (quitCallBack != null)
                 {
                     // true means the player quit; false means play on was bought. The callback is
-                    // not cleared, so it fires on every disappearance.
+                    // cleared, so it fires once per InitWithGame.
                     quitCallBack(IsQuit);
+                    quitCallBack = null;
                 }
 
             }
 
             /// <summary>
-            /// Keeps its last value between games; only the quit button and a successful purchase
-            /// set it.
+            /// Set to true by each InitWithGame, so leaving without a purchase (back or the quit
+            /// button) reports a quit; only a successful purchase clears it.
             /// </summary>
             bool IsQuit = false;
             void OnPurchaseFinished(Receipt receipt)

@@ -123,6 +123,13 @@ namespace Tests
 			Assert.Contains("= Playing", After(output, "call Game.get_State"));
 			Assert.Contains("item_purchased\titem_id=PlayOn", run.File("analytics.log"));
 			Assert.DoesNotContain("Exception", output);
+
+			// Back on the offer buys nothing: the level fails and its result shows.
+			output = Published(new[] { "Selfie0002" }).Run("call TimelineItemView.OnSelectBtn", "call SelfieDetailsViewController.OnCollectLikesButton",
+				"wait 1", "back", "touch -2.4 0", "wait 1", "back", "call Game.get_State", "wait 2.5", "show", "quit");
+			Assert.Contains("= Failed", After(output, "call Game.get_State"));
+			Assert.Contains("screen: SelfieDetailsViewController", After(output, "show"));
+			Assert.DoesNotContain("Exception", output);
 		}
 
 		[Fact]

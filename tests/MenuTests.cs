@@ -136,6 +136,20 @@ namespace Tests
 			Assert.Contains("label: #Beach", details);
 			Assert.Contains("commentLabel: Comment_1", details);
 			Assert.DoesNotContain("Exception", output);
+
+			// A second photo of you comes two minutes after the first while its tab is shown; the
+			// tab shown again lists it once.
+			var later = Player(10);
+			string remote = Path.Combine(later.DataDir, "remote.json");
+			File.WriteAllText(remote, "{\"TimelineScenario\":{\"photos\":[],\"photosOfYou\":[{\"id\":1,\"selfieId\":\"Selfie0004\",\"timeMinutes\":1},"
+				+ "{\"id\":2,\"selfieId\":\"Selfie0003\",\"timeMinutes\":2}]}}");
+			later.Env["MSS_REMOTE_CONFIG"] = remote;
+			output = later.Run("call MainMenuViewController.photosOfYouViewToggle.set_isOn True", "wait 125", "show MainMenuViewController",
+				"call MainMenuViewController.gridViewToggle.set_isOn True", "call MainMenuViewController.photosOfYouViewToggle.set_isOn True",
+				"show MainMenuViewController", "quit");
+			Assert.Equal(2, GameRun.Count(After(output, "show MainMenuViewController", 0), Cell));
+			Assert.Equal(2, GameRun.Count(After(output, "show MainMenuViewController", 1), Cell));
+			Assert.DoesNotContain("Exception", output);
 		}
 
 		[Fact]

@@ -144,6 +144,16 @@ namespace Tests
 			Assert.Contains("Coins: 90", output);
 			Assert.Equal(2, Pref(run, "Selfies")["selfieList"][0]["hashtags"].AsArray().Count);
 			Assert.DoesNotContain("Exception", output);
+
+			// Every unlocked hashtag is relevant to the selfie or already on it: the roulette spins
+			// the relevant ones alone and still stops on one.
+			string remote = Path.Combine(Path.GetTempPath(), "mss-remote-" + Guid.NewGuid().ToString("N") + ".json");
+			File.WriteAllText(remote, "{\"HashtagsScenario\":{\"hashtagPacks\":[{\"id\":1,\"hashtags\":[0,50,44,58,48],\"selfieCountToUnlock\":1}]}}");
+			output = Player("MSS_REMOTE_CONFIG", remote).Run(Open, "wait 1", "call SelfieDetailsViewController.OnHashtagButton",
+				"call ShopItemButtonView.buyButton.onClick.Invoke", "wait 1", "call HashtagsRouletteController.Stop", "wait 1",
+				"show HashtagsRouletteAwardView", "quit");
+			Assert.Contains("viewsGrowthLabel: +", After(output, "show HashtagsRouletteAwardView"));
+			Assert.DoesNotContain("Exception", output);
 		}
 
 		[Fact]

@@ -85,6 +85,11 @@ namespace RalmeNex.MySelfieStory2.UI
         public override void ViewDidAppear()
         {
             base.ViewDidAppear();
+            // With no selfie set there is no Game to start.
+            if(string.IsNullOrEmpty(SelfieId))
+            {
+                return;
+            }
             // The game starts only after the bonus screen closes; the tutorial runs only when the
             // previous rating is 0, meaning the level has no earlier rating.
             bonusesViewController.Init(levelResult.LevelConfig.LevelId, () => { Game.StartGame(); ExternalAnalytics.LogLevelStart(levelResult.LevelConfig.LevelId, levelResult.Attempts, levelResult.PreviousRating); if(levelResult.PreviousRating == 0) { tutorial.InitWithGame(Game); } });
@@ -99,6 +104,12 @@ namespace RalmeNex.MySelfieStory2.UI
 
         public override void ViewDidDisappear()
         {
+            // With no selfie set ViewWillAppear wired nothing, so there is nothing to undo.
+            if(string.IsNullOrEmpty(SelfieId))
+            {
+                base.ViewDidDisappear();
+                return;
+            }
             topPanelController.onPauseButton -= OnPauseBtnHandler;
             topPanelController.gameStateController.Terminate();
             topPanelController.SetMainState();
@@ -122,6 +133,8 @@ namespace RalmeNex.MySelfieStory2.UI
         public override void Back()
         {
             if(!backEnabled) { return; }
+            // With no selfie set there is no Game to pause; back just leaves.
+            if(string.IsNullOrEmpty(SelfieId)) { base.Back(); return; }
             // Remembers the pause state so cancelling the quit prompt restores it instead of
             // always resuming.
             bool wasPaused = Game.IsPaused;

@@ -231,11 +231,15 @@ namespace RalmeNex.MySelfieStory2.UI
                     }
                 }
 
-                // If every cell is busy, the popped item is dropped and not shown.
+                // If every cell is busy, the popped item goes back on the stack for the next turn.
                 if (freeCells.Count > 0)
                 {
                     int index = UnityEngine.Random.Range(0, freeCells.Count);
                     freeCells[index].Show(cellItem);
+                }
+                else
+                {
+                    cellItems.Push(cellItem);
                 }
             }
         }
@@ -255,12 +259,11 @@ namespace RalmeNex.MySelfieStory2.UI
 
             foreach (var relevant in relevanceHashtags)
             {
-                for (int i = 0; i < idleBettwenRelevance; i++)
+                for (int i = 0; i < idleBettwenRelevance && idleHashtags.Count > 0; i++)
                 {
                     // For each relevant hashtag, idleBettwenRelevance idle items are pushed below
                     // it, so the output runs 5 idle, 1 relevant when the value is 5. The i % Count
-                    // wraps through a short idle list, and an empty idle list throws a
-                    // divide-by-zero.
+                    // wraps through a short idle list; an empty idle list pushes no idle items.
                     cellItems.Push(new CellItem(idleHashtags[i % idleHashtags.Count], false, false));
                 }
 

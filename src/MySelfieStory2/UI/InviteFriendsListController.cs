@@ -81,12 +81,14 @@ namespace RalmeNex.MySelfieStory2.UI
                 {
                     // Falls back to a plain "Error" when the network gives no message.
                     messageLabel.text = string.IsNullOrEmpty(state.errorMessage) ? "Error" : state.errorMessage;
+                    messageLabel.gameObject.SetActive(true);
                 }
                 else
                 {
                     if (friendList.Count == 0)
                     {
                         messageLabel.text = NoFriendsMessage;
+                        messageLabel.gameObject.SetActive(true);
                     }
 
                     foreach (var friend in friendList)
@@ -107,18 +109,23 @@ namespace RalmeNex.MySelfieStory2.UI
 
         private void OnFriendInvited(ISocialProfile friend)
         {
-            friendViews[friend].SetLoadingState();
+            InviteFriendView friendView = friendViews[friend];
+            friendView.SetLoadingState();
             socialNetwork.InviteFriend(friend, InviteFriendMessage, (SocialNetworkRequestState state) =>
             {
+                // The view is gone when the list was closed before the reply; the invite still counts.
                 if (state.state == SocialNetworkRequestState.RequestState.Complete)
                 {
-                    friendViews[friend].SetInvitedState();
+                    if (friendView != null)
+                    {
+                        friendView.SetInvitedState();
+                    }
                     // The award is given only after the network confirms the invite.
                     DataService.Deposit(inviteAward);
                 }
-                else
+                else if (friendView != null)
                 {
-                    friendViews[friend].SetErrorState();
+                    friendView.SetErrorState();
                 }
             });
         }

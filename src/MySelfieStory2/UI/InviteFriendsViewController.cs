@@ -201,13 +201,18 @@ namespace RalmeNex.MySelfieStory2.UI
 
         void OnFriendInvited (ISocialProfile friend)
         {
-            friendViews[friend].SetLoadingState();
+            InviteFriendView friendView = friendViews[friend];
+            friendView.SetLoadingState();
             SocialNetwork.InviteFriend(friend, InviteFriendMessage, (state) =>
             {
+                // The view is gone when the screen was left before the reply; the invite still counts.
                 if(state.IsSuccessful)
                 {
                     // Recorded per network so this friend is left out on the next load.
-                    friendViews[friend].SetInvitedState();
+                    if(friendView != null)
+                    {
+                        friendView.SetInvitedState();
+                    }
                     invitedFriendsIds[selectedSocialNetwork].Add(friend.Id);
                     DataService.Deposit(inviteAward);
                     // The deposit happens even for a zero award, but the reward analytics event is
@@ -222,9 +227,9 @@ namespace RalmeNex.MySelfieStory2.UI
                         audioSource.PlayOneShot(inviteAwardSfx);
                     }
                 }
-                else
+                else if(friendView != null)
                 {
-                    friendViews[friend].SetErrorState();
+                    friendView.SetErrorState();
                 }
             });
         }

@@ -24,7 +24,7 @@ namespace RalmeNex.MySelfieStory2.UI
         public int columnNum = 1;
 
         /// <summary>
-        /// Tracks only the cells this controller added on activation, so hiding removes just those.
+        /// Tracks only the cells this controller added, so hiding removes just those.
         /// </summary>
         private List<TableScrollView.Cell> cells = new List<TableScrollView.Cell>();
         
@@ -41,8 +41,8 @@ namespace RalmeNex.MySelfieStory2.UI
             {
                 tableView.rowSize = columnNum;
                 var cells = tableView.AddDataList(ViewModel.PublishedPhotoIds, tableItemPrefab);
-                // Photos added while active go through AddData and are not put in this list, so
-                // RemoveCells on hide will not include them.
+                // Photos added while active go through AddData and join this list too, so
+                // RemoveCells on hide removes them as well.
                 this.cells.AddRange(cells);
                 
                 if (!string.IsNullOrEmpty(lastPhotoId))
@@ -87,7 +87,7 @@ namespace RalmeNex.MySelfieStory2.UI
         
         private void OnPhotoAddedHandler(string photoId)
         {
-            tableView.AddData(photoId, tableItemPrefab);
+            cells.Add(tableView.AddData(photoId, tableItemPrefab));
         }
 
         private void OnCellInitialized(TableScrollViewCell cell)
