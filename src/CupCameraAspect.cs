@@ -25,10 +25,9 @@ public class CupCameraAspect : MonoBehaviour
         backgroundSpriteRenderer.drawMode = SpriteDrawMode.Sliced;
         backgroundSpriteRenderer.size = Vector2.one * width;
 
-        // Aligns the cup's top edge with the top of the view.
+        // Moves the camera so the bottom of the view meets the cup's bottom edge.
         Vector3 cameraOffset = Vector3.up * (cup.localScale.y * 0.5f - cam.orthographicSize);
 
-        cup.position += cameraOffset;
         cam.transform.position -= cameraOffset;
 	}
 }

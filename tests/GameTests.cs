@@ -284,6 +284,50 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ARandomInGameBoosterSpendsOneAndAddsOneBall()
+		{
+			var game = Start("Level0001", new List<Game.GameState>());
+			try
+			{
+				RalmeNex.MySelfieStory2.Boosters.DataService.AddBooster(BallType.MegaLike, 1);
+				int stock = RalmeNex.MySelfieStory2.Boosters.DataService.GetBoosterCount(BallType.MegaLike);
+				int balls = game.cupController.BallsCount;
+				game.AddBooster();
+				Assert.Equal(stock - 1, RalmeNex.MySelfieStory2.Boosters.DataService.GetBoosterCount(BallType.MegaLike));
+				Assert.Equal(balls + 1, game.cupController.BallsCount);
+			}
+			finally
+			{
+				UnityEngine.Object.DestroyImmediate(game.gameObject);
+			}
+		}
+
+		[Fact]
+		public void TheCameraFitsTheCupsWidthAndSitsTheCupOnTheViewsBottom()
+		{
+			var aspect = new GameObject("Game").AddComponent<CupCameraAspect>();
+			aspect.cam = new GameObject("Camera").AddComponent<Camera>();
+			aspect.cup = new GameObject("Cup").transform;
+			aspect.backgroundTransform = (RectTransform)new GameObject("Background").transform;
+			aspect.backgroundSpriteRenderer = new GameObject("BackgroundSprite").AddComponent<SpriteRenderer>();
+			aspect.cam.aspect = 0.5f;
+			aspect.cup.localScale = new Vector3(4.5f, 6f, 1f);
+			try
+			{
+				EngineLoop.Frame(Frame);
+				// A cup 4.5 wide on a screen half as wide as high: a view 9 high, whose bottom meets
+				// the cup's (3 below its centre).
+				Assert.Equal(4.5f, aspect.cam.orthographicSize, 3);
+				Assert.Equal(aspect.cam.transform.position.y - 4.5f, aspect.cup.position.y - 3f, 3);
+			}
+			finally
+			{
+				foreach (Component c in new Component[] { aspect, aspect.cam, aspect.cup, aspect.backgroundTransform, aspect.backgroundSpriteRenderer })
+					UnityEngine.Object.DestroyImmediate(c.gameObject);
+			}
+		}
+
+		[Fact]
 		public void TheLastStepsComboMayStillWinLeftStepsBecomeBonusBallsThatFireBeforeTheWinOtherwisePlayOnIsAsked()
 		{
 			var states = new List<Game.GameState>();

@@ -11,6 +11,8 @@ using Xunit;
 using SelfieData = RalmeNex.MySelfieStory2.Selfies.SelfieData;
 using SelfieConfigs = RalmeNex.MySelfieStory2.Selfies.ConfigService;
 using Selfies = RalmeNex.MySelfieStory2.Selfies.DataService;
+using SelfieShares = RalmeNex.MySelfieStory2.Selfies.SelfieSharesViewModel;
+using SelfieTrend = RalmeNex.MySelfieStory2.Selfies.SelfieTrendFeatureViewModel;
 
 namespace Tests
 {
@@ -342,6 +344,7 @@ namespace Tests
 		{
 			Selfies.TryAddSelfie(Id);
 			var activity = new SelfieActivity(Selfies.GetSelfieData(Id));
+			SelfieActivity loaded = null;
 			activity.SubscribeForUpdates();
 			try
 			{
@@ -354,6 +357,11 @@ namespace Tests
 				Assert.True(Selfies.TryPublishComment(Id, AuthorId.CrazyBob, 1));
 				Assert.True(Selfies.TryAddShare(Id, network));
 				Assert.True(Selfies.TryAddCollectLikesAttempt(Id, 10, 2));
+				// A selfie's activity built meanwhile holds them back too.
+				loaded = new SelfieActivity(Selfies.GetSelfieData(Id));
+				loaded.SubscribeForUpdates();
+				Assert.Equal(comments, loaded.Attraction.Comments.Count);
+				Assert.Equal(likes, loaded.Attraction.LikesRating.LikeFuncs.Count);
 				Assert.Equal(hashtags, activity.Views.Hashtags.Count);
 				Assert.Equal(comments, activity.Attraction.Comments.Count);
 				Assert.Equal(shares, activity.Views.Shares.Count);
@@ -368,10 +376,47 @@ namespace Tests
 				Assert.Equal(comments + 1, activity.Attraction.Comments.Count);
 				Assert.Equal(shares + 1, activity.Views.Shares.Count);
 				Assert.Equal(likes + 1, activity.Attraction.LikesRating.LikeFuncs.Count);
+				Assert.Equal(comments + 1, loaded.Attraction.Comments.Count);
+				Assert.Equal(likes + 1, loaded.Attraction.LikesRating.LikeFuncs.Count);
 			}
 			finally
 			{
 				activity.UnsubscribeFromUpdates();
+				loaded?.UnsubscribeFromUpdates();
+			}
+		}
+
+		/// <summary>
+		/// A cell's view models refreshed for another selfie follow that one: its trend is active,
+		/// and the share rows of the selfie before no longer react to its shares.
+		/// </summary>
+		[Fact]
+		public void ViewModelsRefreshedForAnotherSelfieFollowIt()
+		{
+			Selfies.TryAddSelfie("Selfie0002");
+			Selfies.TryAddSelfie("Selfie0004");
+			// Trend 2 needs #15, which only Selfie0002 has.
+			Assert.True(Selfies.TryPublishHashtag("Selfie0002", (RalmeNex.MySelfieStory2.Hashtags.HashtagId)15));
+			Selfies.UnholdHashtags("Selfie0002");
+			RalmeNex.MySelfieStory2.HashtagTrends.DataService.AddTrend(2);
+			var trend = new SelfieTrend("Selfie0004");
+			var shares = new SelfieShares("Selfie0004");
+			var before = shares.Shares.ToList();
+			try
+			{
+				Assert.False(trend.IsActive);
+				trend.Refresh("Selfie0002");
+				Assert.True(trend.IsActive);
+
+				shares.Refresh("Selfie0002");
+				Assert.True(Selfies.TryAddShare("Selfie0004", SocialNetworkType.Facebook));
+				Selfies.UnholdShares("Selfie0004");
+				Assert.DoesNotContain(before, row => row.IsShared);
+			}
+			finally
+			{
+				trend.Dispose();
+				shares.Dispose();
 			}
 		}
 

@@ -31,6 +31,9 @@ namespace RalmeNex.MySelfieStory2 {
 		/// </summary>
 		public void Refresh(string selfieId) {
 			if (selfieId != Id) {
+				if (Image != null) {
+					Image.Dispose ();
+				}
 				this.Id = selfieId;
 				SelfieConfig config = ConfigService.GetConfig (Id);
 				Image = new BundleSprite (config.ImageId, config.SmallImageUrl, null);
@@ -51,6 +54,7 @@ namespace RalmeNex.MySelfieStory2 {
 		#region Disposing
 		public void Dispose() {
 			Performance.Dispose ();
+			Image.Dispose ();
 		}
 		#endregion
 	}

@@ -138,10 +138,7 @@ namespace RalmeNex.MySelfieStory2.BallsGame
             // try to take new booster
             if (DataService.TrySpendBooster(booster))
             {
-                for (int j = 0; j < 70; j++)
-                {
-                    AddBooster(booster);
-                }
+                AddBooster(booster);
                 // add to used
                 activatedBoosters.Add(booster.ToString());
             }

@@ -60,7 +60,7 @@ namespace RalmeNex.MySelfieStory2.CommentsAuthors
 
 		public override bool IsTriggered(string selfieId)
 		{
-			// Counts the selfie's likes and compares them with the attempts bounds.
+			// Each likes entry is one level attempt, so the list's length is the attempts count.
 			int selfieLikesCount = RalmeNex.MySelfieStory2.Selfies.DataService.GetSelfieData(selfieId).likes.Count;
 
 			return selfieLikesCount >= minAttempts && selfieLikesCount <= maxAttempts;

@@ -17,8 +17,9 @@ namespace RalmeNex.MySelfieStory2.ProfileActivity
             LikeFuncs = new List<InfinityFunc>();
             foreach(var ld in likesData)
             {
-                // In the constructor, every entry in likesData is added, with no check on holdded
-                // or rating.
+                // A held like counts only once it is released, as in the handler below.
+                if (ld.holdded)
+                    continue;
                 var attraction = ConfigService.GetAttractionForSelfieRating(SelfieId, ld.rating);
                 LikeFuncs.Add(new InfinityFunc(attraction, ld.attemptTime));
             }

@@ -22,6 +22,8 @@ namespace RalmeNex.MySelfieStory2.ProfileActivity
             Comments = new List<CommentActivity>();
             foreach (var item in data.comments)
             {
+                // A held comment counts only once it is released, as in CommentAddedHandler.
+                if (item.holdded) continue;
                 Comments.Add(new CommentActivity(SelfieId, item));
             }
 

@@ -74,8 +74,8 @@ namespace RalmeNex.MySelfieStory2.Selfies {
 
 		#region Event handlers
 		/// <summary>
-		/// Counts each held comment event as a new one, so the same comment arriving twice is
-		/// counted twice.
+		/// A comment is counted when it is added (held), as Refresh counts held comments too; its
+		/// release raises the event again and is not counted.
 		/// </summary>
 		private void OnCommentsAddedHandler(SelfieData.SelfieCommentData commentData, SelfieData selfieData) {
 			if (selfieData.id == SelfieId && commentData.holdded == true) {

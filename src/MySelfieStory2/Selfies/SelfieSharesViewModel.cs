@@ -37,8 +37,10 @@ namespace RalmeNex.MySelfieStory2.Selfies {
 			this.SelfieId = selfieId;
 
 			List<SocialNetworkType> networkIds = ConfigService.GetAvailableNetworksForSelfieShare (selfieId);
-			// The old children are cleared without Dispose, so their data service subscriptions
-			// stay active.
+			// The old children are disposed, so they drop their data service subscriptions.
+			foreach (SelfieShareViewModel share in this.Shares) {
+				share.Dispose ();
+			}
 			this.Shares.Clear ();
 
 			foreach (SocialNetworkType networkId in networkIds) {

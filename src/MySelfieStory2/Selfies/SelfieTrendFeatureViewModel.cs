@@ -12,12 +12,12 @@ namespace RalmeNex.MySelfieStory2.Selfies
 		public SelfieTrendFeatureViewModel(string selfieId)
 		{
 			Title = LocalizationManager.GetTranslation("Selfie_Feature_Trend_Title");
-			SelfieId = selfieId;
 			Refresh(selfieId);
 		}
 		
 		public override void Refresh(string selfieId)
 		{
+			SelfieId = selfieId;
 			// Rebuilds the trend list, so any matched flags are recomputed from the current
 			// hashtags.
 			var trendsData = HashtagTrends.DataService.GetExistingTrends();
