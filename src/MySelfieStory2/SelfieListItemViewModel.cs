@@ -73,6 +73,9 @@ namespace RalmeNex.MySelfieStory2 {
 		#region Main methods
 		public void Refresh(string selfieId) {
 			if (selfieId != Id) {
+				if (Image != null) {
+					Image.Dispose ();
+				}
 				this.Id = selfieId;
 				SelfieConfig config = ConfigService.GetConfig (Id);
 				// Unlike the grid cell, this uses the large image URL with the small one as the

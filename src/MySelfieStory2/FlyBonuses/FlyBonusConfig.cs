@@ -220,6 +220,7 @@ public class FollowersFlyBonus : FlyBonus {
 
   public FollowersFlyBonus(FollowersFlyBonusAwardConfig config) : base(config) {
     int upgradeLevel = DataService.GetUpgradeLevelForAward(config.id);
+    UpgradeLevel = upgradeLevel;
     float upgradeMult = 1.0f;
     foreach (FlyBonusAwardConfig.FlyBonusAwardUpgrade upgrade in config.upgrades) {
       if (upgrade.upgradeId == upgradeLevel) {
@@ -235,7 +236,6 @@ public class FollowersFlyBonus : FlyBonus {
   }
 
   public override void Apply() {
-    // UpgradeLevel is never assigned here, so this logs its default value.
     Analytics.ExternalAnalytics.LogItemCraftedFromFlyBonus(UpgradeLevel.ToString(), "followers", FollowersCount);
     ProfileStatistic.DataService.AddFollowers(FollowersCount);
   }

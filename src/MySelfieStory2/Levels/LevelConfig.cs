@@ -206,8 +206,8 @@ namespace RalmeNex.MySelfieStory2.Levels
         }
 
         /// <summary>
-        /// Weighted random spawn colour. With weights 100 and 100, r in 0..199: 0..100 picks the
-        /// first and 101..199 the second. Brown is the fallback when the loop ends without a match.
+        /// Weighted random spawn colour. With weights 100 and 100, r in 0..199: 0..99 picks the
+        /// first and 100..199 the second. Brown is the fallback when the loop ends without a match.
         /// </summary>
         public BallColor RandomColor
         {
@@ -222,7 +222,7 @@ namespace RalmeNex.MySelfieStory2.Levels
                 var r = UnityEngine.Random.Range(0, colorsWeight);
                 foreach (var item in color)
                 {
-                    if (r - item.weight > 0)
+                    if (r - item.weight >= 0)
                     {
                         r -= item.weight;
                     }

@@ -38,6 +38,7 @@ namespace RalmeNex.MySelfieStory2.Privilege
 		public void Refresh()
 		{
 			var currentCard = CardService.CurrentCard;
+			currentCard = currentCard == CardType.None ? CardType.Pink : currentCard;
 			if(currentCard != Card.CardType)
 			{
 				Card = new PrivilegeCardDetailsViewModel(currentCard);

@@ -142,6 +142,7 @@ namespace RalmeNex.MySelfieStory2.Selfies
         {
             DataService.UnsubscribeForDataChanged(OnSelfieChangedHandler);
             RalmeNex.MySelfieStory2.CommentsAuthors.DataService.UnsubscribeForDataAdded(OnAuthorUnlockedHandler);
+            Avatar.Dispose();
         }
 
         /// <summary>
