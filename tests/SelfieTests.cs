@@ -374,6 +374,8 @@ namespace Tests
 				loaded.SubscribeForUpdates();
 				Assert.Equal(comments, loaded.Attraction.Comments.Count);
 				Assert.Equal(likes, loaded.Attraction.LikesRating.LikeFuncs.Count);
+				Assert.Equal(hashtags, loaded.Views.Hashtags.Count);
+				Assert.Equal(shares, loaded.Views.Shares.Count);
 				Assert.Equal(hashtags, activity.Views.Hashtags.Count);
 				Assert.Equal(comments, activity.Attraction.Comments.Count);
 				Assert.Equal(shares, activity.Views.Shares.Count);
@@ -390,6 +392,8 @@ namespace Tests
 				Assert.Equal(likes + 1, activity.Attraction.LikesRating.LikeFuncs.Count);
 				Assert.Equal(comments + 1, loaded.Attraction.Comments.Count);
 				Assert.Equal(likes + 1, loaded.Attraction.LikesRating.LikeFuncs.Count);
+				Assert.Equal(hashtags + 1, loaded.Views.Hashtags.Count);
+				Assert.Equal(shares + 1, loaded.Views.Shares.Count);
 			}
 			finally
 			{

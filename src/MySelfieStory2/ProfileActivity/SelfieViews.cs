@@ -44,12 +44,16 @@ namespace RalmeNex.MySelfieStory2.ProfileActivity
             Hashtags = new List<HashtagActivity>();
             foreach (var item in data.hashtags)
             {
+                // A held hashtag counts only once it is released, as in HashtagAddedHandler.
+                if (item.holdded) continue;
                 Hashtags.Add(new HashtagActivity(SelfieId, item));
             }
 
             Shares = new List<ShareActivity>();
             foreach (var item in data.shares)
             {
+                // A held share counts only once it is released, as in ShareAddedHandler.
+                if (item.holdded) continue;
                 Shares.Add(new ShareActivity(SelfieId, item));
             }
         }
