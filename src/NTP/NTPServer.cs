@@ -64,8 +64,7 @@ namespace RalmeNex.NTP
 						IAsyncResult result=client.BeginConnect(host,NTPServer.port,null,null);
 						// Waits up to 10 seconds per host, so a full failure across all 14 hosts
 						// can take several minutes.
-						bool flag=result.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(10.0));
-						if(!flag)
+						if(!result.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(10.0)))
 						{
 							throw new TimeoutException("failed to connect");
 						}
@@ -77,12 +76,11 @@ namespace RalmeNex.NTP
 						string text=streamReader.ReadToEnd();
 						// Only accepts a reply longer than 47 characters with "UTC(NIST)" at
 						// offset 38, so the fixed offsets below are valid to parse.
-						bool flag2=text.Length>47&&text.Substring(38,9).Equals("UTC(NIST)");
-						if(flag2)
+						if(text.Length>47&&text.Substring(38,9).Equals("UTC(NIST)"))
 						{
 							// These are the Modified Julian Day and the two-digit year, month, day
 							// and time fields at fixed offsets.
-							int num=int.Parse(text.Substring(1,5));
+							int modifiedJulianDay=int.Parse(text.Substring(1,5));
 							int year=int.Parse(text.Substring(7,2));
 							int month=int.Parse(text.Substring(10,2));
 							int day=int.Parse(text.Substring(13,2));
@@ -91,8 +89,7 @@ namespace RalmeNex.NTP
 							int second=int.Parse(text.Substring(22,2));
 							// Modified Julian Day 51544 is 1 Jan 2000, so it and the days after it
 							// take the 2000s and earlier ones the 1900s.
-							bool flag3=num>=51544;
-							if(flag3)
+							if(modifiedJulianDay>=51544)
 							{
 								year+=2000;
 							}
@@ -116,36 +113,31 @@ namespace RalmeNex.NTP
 					}
 					finally
 					{
-						bool flag4=client!=null;
-						if(flag4)
+						if(client!=null)
 						{
 							client.Close();
 							client=null;
 						}
-						bool flag5=networkStream!=null;
-						if(flag5)
+						if(networkStream!=null)
 						{
 							networkStream.Close();
 							networkStream=null;
 						}
-						bool flag6=streamReader!=null;
-						if(flag6)
+						if(streamReader!=null)
 						{
 							streamReader.Close();
 							streamReader=null;
 						}
 					}
 					// Stops at the first host that succeeded; otherwise it tries the next host.
-					bool flag7=string.IsNullOrEmpty(resultError);
-					if(flag7)
+					if(string.IsNullOrEmpty(resultError))
 					{
 						break;
 					}
 				}
 				Network.Dispatch.OnMain(delegate
 				{
-					bool flag8=callback!=null;
-					if(flag8)
+					if(callback!=null)
 					{
 						callback(resultDate,resultError);
 					}
