@@ -47,17 +47,17 @@ namespace RalmeNex.Polynomials
 		/// </summary>
 		public float ValueAt(long t)
 		{
-			float num=1f;
-			foreach(IFunc current in this.Multipliers)
+			float scale=1f;
+			foreach(IFunc multiplier in this.Multipliers)
 			{
-				num*=current.ValueAt(t);
+				scale*=multiplier.ValueAt(t);
 			}
-			float num2=0f;
-			foreach(IFunc current2 in this.Monomials)
+			float sum=0f;
+			foreach(IFunc monomial in this.Monomials)
 			{
-				num2+=current2.ValueAt(t)*num;
+				sum+=monomial.ValueAt(t)*scale;
 			}
-			return num2;
+			return sum;
 		}
 
 		/// <summary>
@@ -65,26 +65,24 @@ namespace RalmeNex.Polynomials
 		/// </summary>
 		public long RefreshTime(long t)
 		{
-			long num=9223372036854775807L;
-			foreach(IFunc current in this.Multipliers)
+			long earliest=long.MaxValue;
+			foreach(IFunc multiplier in this.Multipliers)
 			{
-				long num2=current.RefreshTime(t);
-				bool flag=num2<num;
-				if(flag)
+				long refreshTime=multiplier.RefreshTime(t);
+				if(refreshTime<earliest)
 				{
-					num=num2;
+					earliest=refreshTime;
 				}
 			}
-			foreach(IFunc current2 in this.Monomials)
+			foreach(IFunc monomial in this.Monomials)
 			{
-				long num3=current2.RefreshTime(t);
-				bool flag2=num3<num;
-				if(flag2)
+				long refreshTime=monomial.RefreshTime(t);
+				if(refreshTime<earliest)
 				{
-					num=num3;
+					earliest=refreshTime;
 				}
 			}
-			return num;
+			return earliest;
 		}
 	}
 }
