@@ -22,8 +22,7 @@ namespace RalmeNex.RemoteConfig
 
 		public static void FetchAsync()
 		{
-			bool isInitialized=RemoteConfigService.IsInitialized;
-			if(isInitialized)
+			if(RemoteConfigService.IsInitialized)
 			{
 				// A zero cache expiry asks for fresh values on every fetch; the task is not
 				// awaited.
@@ -36,14 +35,12 @@ namespace RalmeNex.RemoteConfig
 		/// </summary>
 		public static bool ActivateFetched()
 		{
-			bool isInitialized=RemoteConfigService.IsInitialized;
-			return isInitialized&& FirebaseRemoteConfig.ActivateFetched();
+			return RemoteConfigService.IsInitialized&& FirebaseRemoteConfig.ActivateFetched();
 		}
 
 		public static void SetDefaults(IDictionary<string,object> defaults,string nameSpace=null)
 		{
-			bool isInitialized=RemoteConfigService.IsInitialized;
-			if(isInitialized)
+			if(RemoteConfigService.IsInitialized)
 			{
 				FirebaseRemoteConfig.SetDefaults(defaults,nameSpace);
 			}
@@ -54,12 +51,10 @@ namespace RalmeNex.RemoteConfig
 		/// </summary>
 		private static string GetStringValue(string key,string nameSpace=null)
 		{
-			bool isInitialized=RemoteConfigService.IsInitialized;
 			string result;
-			if(isInitialized)
+			if(RemoteConfigService.IsInitialized)
 			{
-				ConfigValue firebaseValue=RemoteConfigService.GetFirebaseValue(key,nameSpace);
-				result=firebaseValue.StringValue;
+				result=RemoteConfigService.GetFirebaseValue(key,nameSpace).StringValue;
 			}
 			else
 			{
@@ -75,20 +70,15 @@ namespace RalmeNex.RemoteConfig
 		public static T GetJsonObject<T>(string key,T defaultObj,string nameSpace=null)
 		{
 			string stringValue=RemoteConfigService.GetStringValue(key,nameSpace);
-			bool flag=!string.IsNullOrEmpty(stringValue);
-			T result;
-			if(flag)
+			if(!string.IsNullOrEmpty(stringValue))
 			{
-				T t=JsonUtility.FromJson<T>(stringValue);
-				bool flag2=t!=null;
-				if(flag2)
+				T value=JsonUtility.FromJson<T>(stringValue);
+				if(value!=null)
 				{
-					result=t;
-					return result;
+					return value;
 				}
 			}
-			result=defaultObj;
-			return result;
+			return defaultObj;
 		}
 
 		private static ConfigValue GetFirebaseValue(string key,string nameSpace=null)
