@@ -67,8 +67,7 @@ public class SoundManager : MonoBehaviour
 
 	private void UpdateSoundState(bool isOn)
 	{        
-		float volume = 1f;
-		AudioListener.volume = isOn ? volume : 0f;
+		AudioListener.volume = isOn ? 1f : 0f;
 	}
 
 	private void UpdateMusicState(bool isOn)

@@ -21,18 +21,16 @@ namespace RalmeNex.AdsMediation
         /// </summary>
         private FacebookInterstitialAdUnit GetInterstitialUnit(string placementId)
         {
-            FacebookInterstitialAdUnit unit = interstitialAdUnits.ContainsKey(placementId)
+            return interstitialAdUnits.ContainsKey(placementId)
                 ? interstitialAdUnits[placementId]
                 : defaultInterstitialAdUnit;
-            return unit;
         }
 
         private FacebookRewardedVideoAdUnit GetRewardedVideoUnit(string placementId)
         {
-            FacebookRewardedVideoAdUnit unit = rewardedVideoAdUnits.ContainsKey(placementId)
+            return rewardedVideoAdUnits.ContainsKey(placementId)
                 ? rewardedVideoAdUnits[placementId]
                 : defaultRewardedVideoAdUnit;
-            return unit;
         }
 
         #endregion

@@ -22,18 +22,16 @@ namespace RalmeNex.AdsMediation
         /// </summary>
         private UnityAdUnit GetInterstitialUnit(string placementId)
         {
-            UnityAdUnit unit = interstitialAdUnits.ContainsKey(placementId)
+            return interstitialAdUnits.ContainsKey(placementId)
                 ? interstitialAdUnits[placementId]
                 : defaultInterstitialAdUnit;
-            return unit;
         }
 
         private UnityAdUnit GetRewardedVideoUnit(string placementId)
         {
-            UnityAdUnit unit = rewardedVideoAdUnits.ContainsKey(placementId)
+            return rewardedVideoAdUnits.ContainsKey(placementId)
                 ? rewardedVideoAdUnits[placementId]
                 : defaultRewardedVideoAdUnit;
-            return unit;
         }
 
         #endregion

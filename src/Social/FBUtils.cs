@@ -37,9 +37,7 @@ namespace RalmeNex.Social
                 }
             }
 
-            FacebookSocialProfile socialProfile = new FacebookSocialProfile(fbID, fbFirstName, fbLastName, fbPhotoURL);
-
-            return socialProfile;
+            return new FacebookSocialProfile(fbID, fbFirstName, fbLastName, fbPhotoURL);
         }
         #endregion
 
