@@ -13,12 +13,12 @@ namespace RalmeNex.AssetBundles
 	{
 		private Action<Sprite> onSpriteLoaded;
 		
-		private BundleLoadRequest currentQueue;
+		private BundleLoadRequest currentRequest;
 
 		public void LoadBundleSprite(string assetId, string url, bool allowRemoteLoad)
 		{
-			BundleLoadRequest queue = new BundleLoadRequest (url, allowRemoteLoad);
-			queue.SubscribeOnBundleLoaded((loadRequest, bundle) =>
+			BundleLoadRequest request = new BundleLoadRequest (url, allowRemoteLoad);
+			request.SubscribeOnBundleLoaded((loadRequest, bundle) =>
 			{
 				// With no subscriber left, the asset is never loaded from the bundle.
 				if (onSpriteLoaded != null)
@@ -42,7 +42,7 @@ namespace RalmeNex.AssetBundles
 				}
 			});
 
-			BundleLoader.Instance.Load(queue);
+			BundleLoader.Instance.Load(request);
 		}
 
         private IEnumerator LoadBundleAsset(AssetBundleRequest request, Action<bool> callback)

@@ -84,11 +84,11 @@ namespace RalmeNex.AssetBundles.Loader
 				// A bundle that is already loaded is handed over again without another request.
 				if(loadedBundles.ContainsKey(fullUrl))
 				{
-					AssetBundle newBundle = loadedBundles[fullUrl];
+					AssetBundle existingBundle = loadedBundles[fullUrl];
 					
-					if(newBundle != null)
+					if(existingBundle != null)
 					{
-						currentLoadFromCacheRequest.NotifyBundleLoaded(newBundle);
+						currentLoadFromCacheRequest.NotifyBundleLoaded(existingBundle);
 						bundleAlreadyExist = true;
 					}
 				}
@@ -152,11 +152,11 @@ namespace RalmeNex.AssetBundles.Loader
 				bool bundleAlreadyExist = false;
 				if(loadedBundles.ContainsKey(fullUrl))
 				{
-					AssetBundle newBundle = loadedBundles[fullUrl];
+					AssetBundle existingBundle = loadedBundles[fullUrl];
 					
-					if(newBundle != null)
+					if(existingBundle != null)
 					{
-						currentRemoteLoadRequest.NotifyBundleLoaded(newBundle);
+						currentRemoteLoadRequest.NotifyBundleLoaded(existingBundle);
 						bundleAlreadyExist = true;
 					}
 				}
