@@ -51,7 +51,7 @@ namespace RalmeNex.FirebaseCloud {
             // online again.
             if (DateTime.UtcNow.CompareTo(offlineTill) >= 0) {
                 FirebaseDatabase.DefaultInstance.GoOnline();
-                offlineTill = DateTime.UtcNow.AddMinutes(1);
+                offlineTill = DateTime.UtcNow.AddMinutes(ONLINE_SYNC_INTERVAL);
             } else {
                 FirebaseDatabase.DefaultInstance.GoOffline();
             }
