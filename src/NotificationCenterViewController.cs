@@ -40,9 +40,9 @@ namespace RalmeNex
 
                 }
                 ViewModel.Refresh();
-                foreach(var notoification in ViewModel.Notifications)
+                foreach(var notification in ViewModel.Notifications)
                 {
-                    AddNotification(notoification);
+                    AddNotification(notification);
                 }
 
                 // Notifications arriving while open are appended live; removed on disappearance so

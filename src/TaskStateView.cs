@@ -38,7 +38,7 @@ public class TaskStateView : MonoBehaviour
 
         // Remaining count clamped to 0..targetCount; e.g. 7 of 5 shows 0, and a negative count
         // shows targetCount.
-        int needWatch = Mathf.Clamp(targetCount - count, 0, targetCount);
-        countText.text = needWatch.ToString();
+        int remainingCount = Mathf.Clamp(targetCount - count, 0, targetCount);
+        countText.text = remainingCount.ToString();
 	}
 }

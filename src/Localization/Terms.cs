@@ -582,14 +582,14 @@ namespace RalmeNex.Localization
 			// Counts up to 20 are used directly so 11 to 14 take the plural; 21 to 100 use the
 			// last digit; above 100 the last two digits when they are 20 or less, else the last
 			// digit. Examples: 3 gives 3, 23 gives 3, 112 gives 12, 101 gives 1, 122 gives 2.
-			int num=(count<=20)?count:((count<=100||count%100>20)?(count%10):(count%100));
+			int lastDigits=(count<=20)?count:((count<=100||count%100>20)?(count%10):(count%100));
 			// One form; covers 1, 21, 31 and 101.
-			if(num==1)
+			if(lastDigits==1)
 			{
 				return string.Format("{0}{1}",baseTerm,"_Nominative");
 			}
 			// Two to four form; covers 2 to 4, 22 to 24, 102 to 104 and 122 to 124.
-			if(num>1&&num<5)
+			if(lastDigits>1&&lastDigits<5)
 			{
 				return string.Format("{0}{1}",baseTerm,"_Genetive_Singular");
 			}
