@@ -45,8 +45,8 @@ public class BallCrop : Ball {
         {
             // Swaps each outside ball for a grey default ball that gives no combo bonus; this is
             // skipped until a game has been set.
-            var rv = game.cupController.ReplaceBall(ball, game.ballPrefabs.GetPrefab(BallType.Default), BallColor.GreyForCrop);
-            rv.bonusForCombo = false;
+            var replacement = game.cupController.ReplaceBall(ball, game.ballPrefabs.GetPrefab(BallType.Default), BallColor.GreyForCrop);
+            replacement.bonusForCombo = false;
         }
     }
 
@@ -57,14 +57,14 @@ public class BallCrop : Ball {
 			var middle = new Vector2(GoTransform.position.x, GoTransform.position.y);
 			// Leaves a default ball in the crop's place; it is grey if the crop sits outside its
 			// own rect, otherwise a random level colour.
-			Ball rv = game.cupController.SpawnBall(game.ballPrefabs.GetPrefab(BallType.Default), GoTransform.position, true);
+			Ball spawnedBall = game.cupController.SpawnBall(game.ballPrefabs.GetPrefab(BallType.Default), GoTransform.position, true);
 			if (!cropRect.Contains(middle))
 			{
-				rv.SetColor(BallColor.GreyForCrop);
-				rv.bonusForCombo = false;
+				spawnedBall.SetColor(BallColor.GreyForCrop);
+				spawnedBall.bonusForCombo = false;
 			}
             else {
-                rv.SetColor(game.LevelConfig.RandomColor);
+                spawnedBall.SetColor(game.LevelConfig.RandomColor);
             }
 		}        
     }
