@@ -232,17 +232,17 @@ namespace RalmeNex
                     // then becomes the last result.
                     if (returnValue is Async)          // recursive flow call, run the next flow on stack
                     {
-                        Async c = (Async)returnValue;
-                        c.Then(_ =>
+                        Async subFlow = (Async)returnValue;
+                        subFlow.Then(_ =>
                         {
                             this.ContinueWithResult(_.Value);
                         });
-                        if (!c.completed)
+                        if (!subFlow.completed)
                         {
-                            c.RunFlow();
+                            subFlow.RunFlow();
                             // Pauses here; the continuation added above restarts this flow through
                             // ContinueWithResult.
-                            if (!c.completed) // for now, wait until sub flow completes
+                            if (!subFlow.completed) // for now, wait until sub flow completes
                             {
                                 this.PauseRunning();
                                 return;
