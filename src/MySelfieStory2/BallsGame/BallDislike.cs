@@ -79,39 +79,39 @@ namespace RalmeNex.MySelfieStory2.BallsGame
                     if(!item.disableOnThisCombo){
                         // Gathers dislikes still unlocked, meaning they were not locked by a
                         // PerformGameChanges call during this combo.
-                        needToRemoveFromCurrentCombo.Add((b as BallDislike));
+                        needToRemoveFromCurrentCombo.Add(item);
                     }
                 }
             }
             if (needToRemoveFromCurrentCombo.Count > 0){
                 // Picks one at random, so at most one dislike spreads for each finished combo.
                 var i = UnityEngine.Random.Range(0, needToRemoveFromCurrentCombo.Count);
-                var item1 = needToRemoveFromCurrentCombo[i];
+                var chosenDislike = needToRemoveFromCurrentCombo[i];
                 var nearBalls = new List<Ball>();
                 // Uses the chosen ball's own radius, which is a field on the instance whose
                 // transform is used here.
-                var balls = Physics2D.OverlapCircleAll(item1.GoTransform.position, radius);
-                foreach (Collider2D ball in balls)
+                var colliders = Physics2D.OverlapCircleAll(chosenDislike.GoTransform.position, radius);
+                foreach (Collider2D collider in colliders)
                 {
-                    var _ball = ball.GetComponent<Ball>();
+                    var ball = collider.GetComponent<Ball>();
 
-                    if (_ball != null && !_ball.isActivated)
+                    if (ball != null && !ball.isActivated)
                     {
                         // Dislike and stone balls are never converted.
-                        if (_ball.ballType != BallType.Dislike
-                            && _ball.ballType != BallType.StoneLight
-                            && _ball.ballType != BallType.StoneMedium
-                            && _ball.ballType != BallType.StoneHard)
+                        if (ball.ballType != BallType.Dislike
+                            && ball.ballType != BallType.StoneLight
+                            && ball.ballType != BallType.StoneMedium
+                            && ball.ballType != BallType.StoneHard)
                         {
-                            nearBalls.Add(_ball);
+                            nearBalls.Add(ball);
                         }
                     }
                 }
                 // Locks the chosen ball even when it has no eligible neighbour.
-                item1.disableOnThisCombo = true;
-                foreach (var item2 in nearBalls)
+                chosenDislike.disableOnThisCombo = true;
+                foreach (var nearBall in nearBalls)
                 {
-                    game.cupController.ReplaceBall(item2, game.ballPrefabs.GetPrefab(BallType.Dislike), BallColor.AnyColor);
+                    game.cupController.ReplaceBall(nearBall, game.ballPrefabs.GetPrefab(BallType.Dislike), BallColor.AnyColor);
                     break;
                 }
             }

@@ -52,9 +52,9 @@ namespace RalmeNex.MySelfieStory2.BallsGame
             } else {
                 // The flag config chooses a colour from this ball's colour and the target's
                 // position; NOColor leaves the target as it is.
-                BallColor sp = flagColors.GetBallColor(ballColor, ball.GoTransform.position );
-				if (sp != BallColor.NOColor) {
-					ball.SetColor(sp);
+                BallColor flagColor = flagColors.GetBallColor(ballColor, ball.GoTransform.position );
+				if (flagColor != BallColor.NOColor) {
+					ball.SetColor(flagColor);
 				}
 			}
 		}

@@ -35,13 +35,13 @@ namespace RalmeNex.MySelfieStory2.BallsGame
 			var rv = new List<Ball>();
 			if (isActivated)
 			{
-				var balls = Physics2D.OverlapCircleAll(GoTransform.position, radius);
-				foreach (Collider2D ball in balls)
+				var colliders = Physics2D.OverlapCircleAll(GoTransform.position, radius);
+				foreach (Collider2D collider in colliders)
 				{
-					var _ball = ball.GetComponent<Ball>();
-					if (_ball != null && CheckEmission(_ball))
+					var ball = collider.GetComponent<Ball>();
+					if (ball != null && CheckEmission(ball))
 					{
-						rv.Add(_ball);
+						rv.Add(ball);
 					}
 				}
 				// Random ordering with new Guids, so the trimming below keeps a random subset.

@@ -104,9 +104,9 @@ namespace RalmeNex.MySelfieStory2.BallsGame
             this.ScoreMultiplier = scoreMultiplier;
             comboItems = new List<ComboItem>();
             comboTime = 0;
-            List<ComboItem> comboItls = new List<ComboItem>();
-            comboItls.Add(new ComboItem(ball, null, ScoreMultiplier));
-            AddComboItems(comboItls);
+            List<ComboItem> firstItems = new List<ComboItem>();
+            firstItems.Add(new ComboItem(ball, null, ScoreMultiplier));
+            AddComboItems(firstItems);
             IsActive = true;
         }
 

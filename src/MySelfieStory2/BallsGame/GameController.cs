@@ -21,7 +21,7 @@ namespace RalmeNex.MySelfieStory2.BallsGame
             Game.onStateUpdated += OnGameStateUpdated;
             // Only in time games while Playing: more than 5 seconds left plays the tick effect,
             // otherwise the time-is-over effect.
-            Game.Progress.onStepChanged += ((GameProgress obj) => { if (Game.IsTimeGame && Game.State == Game.GameState.Playing) { if (obj.Steps > 5) { Instantiate(timeTickEffectPrefab, Vector3.zero, Quaternion.identity); } else { Instantiate(timeIsOverEffectPrefab, Vector3.zero, Quaternion.identity); } } });
+            Game.Progress.onStepChanged += ((GameProgress progress) => { if (Game.IsTimeGame && Game.State == Game.GameState.Playing) { if (progress.Steps > 5) { Instantiate(timeTickEffectPrefab, Vector3.zero, Quaternion.identity); } else { Instantiate(timeIsOverEffectPrefab, Vector3.zero, Quaternion.identity); } } });
         }
 
         private void OnComboActivatedHandler(bool isActive)

@@ -22,27 +22,27 @@ namespace RalmeNex.MySelfieStory2.BallsGame
             {
                 var ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 var point = new Vector2(ray.origin.x, ray.origin.y);
-                var dists = Physics2D.OverlapCircleAll(point, touchRadius);
-                Ball item = null;
+                var colliders = Physics2D.OverlapCircleAll(point, touchRadius);
+                Ball nearestBall = null;
                 var minShift = float.MaxValue;
-                foreach (var dist in dists)
+                foreach (var collider in colliders)
                 {
-                    var tempBall = dist.GetComponent<Ball>();
-                    if (tempBall != null)
+                    var ball = collider.GetComponent<Ball>();
+                    if (ball != null)
                     {
-                        var shift = (tempBall.transform.position - ray.origin).sqrMagnitude;
+                        var shift = (ball.transform.position - ray.origin).sqrMagnitude;
                         if (shift < minShift)
                         {
                             minShift = shift;
-                            item = tempBall;
+                            nearestBall = ball;
                         }
                     }
                 }
                 // If that nearest ball is not touchable, the tap is dropped, with no fallback to
                 // other balls.
-                if (item != null && item.IsTouchable && onBallTouched != null)
+                if (nearestBall != null && nearestBall.IsTouchable && onBallTouched != null)
                 {
-                    onBallTouched(item);
+                    onBallTouched(nearestBall);
                     return;
                 }
             }
