@@ -17,8 +17,7 @@ namespace RalmeNex.MySelfieStory2.BallsGame
         public override bool CheckEmission(Ball ball)
         {
             // Pops every neighbour in range except Europe balls, whatever their colour.
-            bool rv = ball.ballType != BallType.Europe;
-            return rv;
+            return ball.ballType != BallType.Europe;
         }
 
         public override int GetScoreWithComboNum(int comboNum)

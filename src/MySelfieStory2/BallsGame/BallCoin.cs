@@ -17,8 +17,7 @@ namespace RalmeNex.MySelfieStory2.BallsGame
 
         public override List< Ball > GetEmissionBalls() 
         {
-            var ball = new List<Ball>();
-            return ball;
+            return new List<Ball>();
         }
 
         public override void SetColor(BallColor color)

@@ -13,8 +13,7 @@ namespace RalmeNex.MySelfieStory2.BallsGame
 
         public override List<Ball> GetEmissionBalls()
         {
-			var rv = new List<Ball>();
-			return rv;
+			return new List<Ball>();
 		}
 
         public override int GetScoreWithComboNum(int comboNum)

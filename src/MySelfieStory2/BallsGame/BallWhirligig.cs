@@ -10,8 +10,7 @@ namespace RalmeNex.MySelfieStory2.BallsGame
             {
                 // The asset path is built from the ball type and colour, so each colour needs its
                 // own prefab under that folder; Resources.Load returns null when none exists.
-                GameObject effect = Resources.Load("Effects/" + ballType.ToString() + "/Destroy/" + ballColor.ToString(), typeof(GameObject)) as GameObject;
-                return effect;
+                return Resources.Load("Effects/" + ballType.ToString() + "/Destroy/" + ballColor.ToString(), typeof(GameObject)) as GameObject;
             }
         }
 

@@ -65,7 +65,7 @@ namespace RalmeNex.MySelfieStory2.BallsGame
 
                         case GameState.BonusActiving:
                             {
-                                StartCoroutine(AtivateFinishBonuses());
+                                StartCoroutine(ActivateFinishBonuses());
                                 break;
                             }
 
@@ -340,7 +340,7 @@ namespace RalmeNex.MySelfieStory2.BallsGame
             }
         }
 
-        private IEnumerator AtivateFinishBonuses()
+        private IEnumerator ActivateFinishBonuses()
         {
             // The first yield lets the state setter finish and announce BonusActiving before the
             // next state change. Bonus balls then fire one at a time, one second apart, and when
