@@ -105,8 +105,7 @@ public class ConfigService {
   }
 
   public static string GetBoosterImagePath(BallType id) {
-    string androidSpritesLocalPath = string.Empty;
-    androidSpritesLocalPath = System.IO.Path.Combine(Application.streamingAssetsPath, androidLocalImageRootUrl);
+    string androidSpritesLocalPath = System.IO.Path.Combine(Application.streamingAssetsPath, androidLocalImageRootUrl);
 
     // The file name uses lowercase "ball" while the image id uses "Ball".
     return System.IO.Path.Combine(androidSpritesLocalPath, string.Format("ball{0:D3}", (int)id));
@@ -173,16 +172,16 @@ public class BuyViewModel {
 
     Id = boosterId;
 
-    Shop.BoosterProduct BoosterProduct = ConfigService.GetBoosterProduct(Id);
-    RalmeNex.Shop.IPaymentMethod BoosterPaymentMethod = ConfigService.GetBoosterPaymentMethod(Id);
+    Shop.BoosterProduct boosterProduct = ConfigService.GetBoosterProduct(Id);
+    RalmeNex.Shop.IPaymentMethod boosterPaymentMethod = ConfigService.GetBoosterPaymentMethod(Id);
 
     // Update if created before
     if (ShopItem != null) {
-      ShopItem.SetProduct(BoosterProduct);
-      ShopItem.SetPaymentMethod(BoosterPaymentMethod);
+      ShopItem.SetProduct(boosterProduct);
+      ShopItem.SetPaymentMethod(boosterPaymentMethod);
     }
     else {
-      ShopItem = new RalmeNex.Shop.ShopItem(BoosterProduct, BoosterPaymentMethod);
+      ShopItem = new RalmeNex.Shop.ShopItem(boosterProduct, boosterPaymentMethod);
     }
 
     // The old sprite is released before its replacement is created.
@@ -192,7 +191,7 @@ public class BuyViewModel {
     Icon = new AssetBundles.BundleSprite(ConfigService.GetBoosterImageId(Id), ConfigService.GetBoosterImagePath(Id));
     
     // Displays the pack size, for example "x3".
-    CountText = string.Format("x{0}", BoosterProduct.Count);
+    CountText = string.Format("x{0}", boosterProduct.Count);
   }
 
 }

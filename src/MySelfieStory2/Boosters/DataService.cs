@@ -118,8 +118,7 @@ namespace RalmeNex.MySelfieStory2.Boosters {
         }
 
         BoostersData LoadDataFromPrefs() {
-            const string key=BOOSTERS_DATA_PLAYERPREFS_KEY;
-            string json = PlayerPrefs.GetString(key);
+            string json = PlayerPrefs.GetString(BOOSTERS_DATA_PLAYERPREFS_KEY);
             if (!string.IsNullOrEmpty(json)) {
                 return JsonUtility.FromJson<BoostersData>(json);
             }

@@ -64,9 +64,9 @@ namespace RalmeNex.MySelfieStory2.Levels
         public static List<BallType> GetBallTypesInLevels(List<string> levelIds, bool excludeBoosters = false)
         {
             var resultBallTypes = new List<BallType>();
-            foreach (var levelName in levelIds)
+            foreach (var levelId in levelIds)
             {
-                var config = GetConfig(levelName);
+                var config = GetConfig(levelId);
 
                 if (!resultBallTypes.Contains(config.DefaultBallType))
                 {

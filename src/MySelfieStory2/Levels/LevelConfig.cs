@@ -153,9 +153,9 @@ namespace RalmeNex.MySelfieStory2.Levels
         /// are expected in rising ballsInCombo order: once an entry at or above the count is taken,
         /// later ones are skipped. Example: entries 5, 8, 12 with 9 balls give the reward for 8.
         /// </summary>
-        public bool GetRewardBallType(int activatedBalls, out BallType balltype)
+        public bool GetRewardBallType(int activatedBalls, out BallType ballType)
         {
-            balltype = BallType.Default;
+            ballType = BallType.Default;
             
             bool found = false;
             int lastBallCount = 0;
@@ -167,7 +167,7 @@ namespace RalmeNex.MySelfieStory2.Levels
                 }
 
                 lastBallCount = comboReward.ballsInCombo;
-                balltype = comboReward.ballType;
+                ballType = comboReward.ballType;
                 found = true;
             }
             return found;
@@ -213,14 +213,14 @@ namespace RalmeNex.MySelfieStory2.Levels
         {
             get
             {
-                var color = balanceConfig.spawnBallColors;
+                var spawnColors = balanceConfig.spawnBallColors;
                 var colorsWeight = 0;
-                foreach (var c in color)
+                foreach (var c in spawnColors)
                 {
                     colorsWeight += c.weight;
                 }
                 var r = UnityEngine.Random.Range(0, colorsWeight);
-                foreach (var item in color)
+                foreach (var item in spawnColors)
                 {
                     if (r - item.weight >= 0)
                     {
