@@ -19,8 +19,8 @@ namespace RalmeNex.MySelfieStory2.AuthorTrends
 				if (authorTrendConfigs == null)
 				{
 
-					var config = Resources.Load<AuthorTrendsConfigAsset>(path: TREND_CONFIGS_ASSET_PATH);
-					authorTrendConfigs = RemoteConfigService.GetJsonObject(config.name, config.config);
+					var asset = Resources.Load<AuthorTrendsConfigAsset>(path: TREND_CONFIGS_ASSET_PATH);
+					authorTrendConfigs = RemoteConfigService.GetJsonObject(asset.name, asset.config);
 				}
 				return authorTrendConfigs;
 			}

@@ -18,8 +18,8 @@ namespace RalmeNex.MySelfieStory2.AuthorTrends
 				// bundled scenario.
 				if (scenarioConfig == null)
 				{
-					var config = Resources.Load<AuthorTrendsScenarioAsset>(path: SCENARIO_ASSET_PATH);
-					scenarioConfig = RemoteConfigService.GetJsonObject(config.name, config.scenarioConfig);
+					var asset = Resources.Load<AuthorTrendsScenarioAsset>(path: SCENARIO_ASSET_PATH);
+					scenarioConfig = RemoteConfigService.GetJsonObject(asset.name, asset.scenarioConfig);
 				}
 				return scenarioConfig;
 			}

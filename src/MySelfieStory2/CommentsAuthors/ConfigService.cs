@@ -33,8 +33,8 @@ namespace RalmeNex.MySelfieStory2.CommentsAuthors
 			get {
 				if (authorConfigs == null)
 				{
-					var config = Resources.Load<CommentsAuthorConfigsAsset>(path: COMMENTS_AUTHOR_CONFIGS_ASSET_PATH);
-					authorConfigs = RemoteConfigService.GetJsonObject(config.name, config.config);
+					var asset = Resources.Load<CommentsAuthorConfigsAsset>(path: COMMENTS_AUTHOR_CONFIGS_ASSET_PATH);
+					authorConfigs = RemoteConfigService.GetJsonObject(asset.name, asset.config);
 				}
 				return authorConfigs;
 			}
@@ -46,8 +46,8 @@ namespace RalmeNex.MySelfieStory2.CommentsAuthors
 			{
 				if (authorsScenario == null)
 				{
-					var config = Resources.Load<CommentsAuthorsScenarioAsset>(path: COMMENTS_AUTHORS_SCENARIO_ASSET_PATH);
-					authorsScenario = RemoteConfigService.GetJsonObject(config.name, config.scenarioConfig);
+					var asset = Resources.Load<CommentsAuthorsScenarioAsset>(path: COMMENTS_AUTHORS_SCENARIO_ASSET_PATH);
+					authorsScenario = RemoteConfigService.GetJsonObject(asset.name, asset.scenarioConfig);
 				}
 				return authorsScenario;
 			}
@@ -76,7 +76,7 @@ namespace RalmeNex.MySelfieStory2.CommentsAuthors
 		/// </summary>
 		public static string GetAuthorImageId(AuthorId id)
 		{
-			return string.Format(format: "CommentAuthor{0:D3}", arg0: ((int)id)).ToString();
+			return string.Format("CommentAuthor{0:D3}", (int)id);
 		}
 
 		/// <summary>
@@ -84,16 +84,14 @@ namespace RalmeNex.MySelfieStory2.CommentsAuthors
 		/// </summary>
 		public static string GetAuthorSmallAvatarPath(AuthorId id)
 		{
-			string spriteLocalPath = string.Empty;
-			spriteLocalPath = Path.Combine(Application.streamingAssetsPath, androidLocalAvatarRootUrl);
-			return Path.Combine(spriteLocalPath, string.Format(format: "commentauthor{0:D3}", arg0: ((int)id)));
+			string spriteLocalPath = Path.Combine(Application.streamingAssetsPath, androidLocalAvatarRootUrl);
+			return Path.Combine(spriteLocalPath, string.Format("commentauthor{0:D3}", (int)id));
 		}
 
 		public static string GetAuthorLargeAvatarPath(AuthorId id)
 		{
-			string spriteLocalPath = string.Empty;
-			spriteLocalPath = Path.Combine(Application.streamingAssetsPath, androidLocalAvatarRootUrl);
-			return Path.Combine(spriteLocalPath, string.Format(format: "commentauthor{0:D3}", arg0: ((int)id)));
+			string spriteLocalPath = Path.Combine(Application.streamingAssetsPath, androidLocalAvatarRootUrl);
+			return Path.Combine(spriteLocalPath, string.Format("commentauthor{0:D3}", (int)id));
 		}
 
 		public static AuthorFame GetAuthorFame(AuthorId id)
