@@ -38,7 +38,7 @@ namespace RalmeNex.MySelfieStory2.HashtagTrends {
         /// example, nextId 5 gives entry 5 and leaves 6.
         /// </summary>
         public static void AddTrend(int trendId) {
-            TrendData trend = new TrendData(Instance.Data.nextId, trendId, (long)RalmeNex.RealTime.RealDateTime.UtcNow.Ticks);
+            TrendData trend = new TrendData(Instance.Data.nextId, trendId, RalmeNex.RealTime.RealDateTime.UtcNow.Ticks);
             Instance.Data.unlockedTrends.Add(trend);
             Instance.Data.nextId += 1;
             Instance.SaveDataToPrefs();

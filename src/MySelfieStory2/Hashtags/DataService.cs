@@ -36,19 +36,19 @@ namespace RalmeNex.MySelfieStory2.Hashtags {
         }
 
         public static List<int> GetUnlockedHashtagPackIds() {
-            var hashtags = new List<int>();
+            var packIds = new List<int>();
             foreach(var data in Instance.Data.hashtagPacks) {
-                hashtags.Add(data.id);
+                packIds.Add(data.id);
             }
-            return hashtags;
+            return packIds;
         }
 
         public static List<HashtagPackData> GetUnlockedHashtagPacks() {
-            var hashtags = new List<HashtagPackData>();
+            var packs = new List<HashtagPackData>();
             foreach(var data in Instance.Data.hashtagPacks) {
-                hashtags.Add(data);
+                packs.Add(data);
             }
-            return hashtags;
+            return packs;
         }
 
         public static void UnlockHashtagPack(int packId) {
@@ -87,9 +87,9 @@ namespace RalmeNex.MySelfieStory2.Hashtags {
             }
         }
 
-        private void NotifyDataAdded(HashtagPackData hashtagData) {
+        private void NotifyDataAdded(HashtagPackData hashtagPack) {
             if(onDataAdded != null)
-                onDataAdded(hashtagData);
+                onDataAdded(hashtagPack);
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace RalmeNex.MySelfieStory2.Hashtags {
         /// </summary>
         public void AddHashtagPack(int packId) {
             if(!IsHashtagPackUnlocked(packId)) {
-                HashtagPackData hashtagPack = new HashtagPackData(packId, (long)RalmeNex.RealTime.RealDateTime.UtcNow.Ticks);
+                HashtagPackData hashtagPack = new HashtagPackData(packId, RalmeNex.RealTime.RealDateTime.UtcNow.Ticks);
                 Data.hashtagPacks.Add(hashtagPack);
                 SaveDataToPrefs();
                 NotifyDataAdded(hashtagPack);
@@ -109,11 +109,11 @@ namespace RalmeNex.MySelfieStory2.Hashtags {
         /// Duplicate ids in the input add only one pack, because each check sees packs added
         /// earlier in the same loop. An empty list, or one with only known ids, skips the save.
         /// </summary>
-        public void AddHashtagPacks(List<int> hashtags) {
+        public void AddHashtagPacks(List<int> packIds) {
             bool saveNeeded = false;
-            foreach(var hashtag in hashtags) {
-                if(!IsHashtagPackUnlocked(hashtag)) {
-                    HashtagPackData hashtagPack = new HashtagPackData(hashtag, (long)RalmeNex.RealTime.RealDateTime.UtcNow.Ticks);
+            foreach(var packId in packIds) {
+                if(!IsHashtagPackUnlocked(packId)) {
+                    HashtagPackData hashtagPack = new HashtagPackData(packId, RalmeNex.RealTime.RealDateTime.UtcNow.Ticks);
                     Data.hashtagPacks.Add(hashtagPack);
                     saveNeeded = true;
                     // Listeners hear about each pack before the single save at the end, so they
