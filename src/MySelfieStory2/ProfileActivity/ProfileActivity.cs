@@ -19,9 +19,9 @@ namespace RalmeNex.MySelfieStory2.ProfileActivity
             Selfies = new List<SelfieActivity>();
             
             var unlockedSelfies = MySelfieStory2.Selfies.DataService.GetUnlockedSelfieIds();
-            foreach(var s in unlockedSelfies)
+            foreach(var selfieId in unlockedSelfies)
             {
-                var selfieData = MySelfieStory2.Selfies.DataService.GetSelfieData(s);
+                var selfieData = MySelfieStory2.Selfies.DataService.GetSelfieData(selfieId);
                 Selfies.Add(new SelfieActivity(selfieData));
             }
 
@@ -86,8 +86,7 @@ namespace RalmeNex.MySelfieStory2.ProfileActivity
                         }
                         attractionPoly.Multiply(FollowerBoosters.GetPolynomial());
 
-                        var p = new SelfieActivityPolynomial(selfie.SelfieId, viewsPoly, attractionPoly);
-                        polynomials.Add(p);
+                        polynomials.Add(new SelfieActivityPolynomial(selfie.SelfieId, viewsPoly, attractionPoly));
                     }
 
                     selfiePolynomials = polynomials;

@@ -72,11 +72,11 @@ namespace RalmeNex.MySelfieStory2.ProfileActivity
                     var viewsTime = Math.Min(polynomialSelfie.ViewsPolynomial.RefreshTime(from), time);
                     var attractionTime = Math.Min(polynomialSelfie.AttractionPolynomial.RefreshTime(from), time);
                     var to = Math.Min(viewsTime, attractionTime);
-                    var previoslyUpdateTime = to - from;
+                    var segmentTicks = to - from;
                     // Ticks are 100 ns, so scaling by 1e-7 turns the segment length into seconds.
                     // A one-minute segment is 600,000,000 ticks, which gives a progress of 60. The
                     // clamp keeps a negative span at 0.
-                    var progress = 0.0000001f * Mathf.Clamp(previoslyUpdateTime, 0, this.onlineDurationTicks);
+                    var progress = 0.0000001f * Mathf.Clamp(segmentTicks, 0, this.onlineDurationTicks);
 
                     selfieStatistic.viewsGrowth = polynomialSelfie.ViewsPolynomial.ValueAt(from);
                     selfieStatistic.viewsAmount = selfieStatistic.viewsGrowth * progress;
@@ -120,13 +120,13 @@ namespace RalmeNex.MySelfieStory2.ProfileActivity
                     var viewsTime = Math.Min(polynomialSelfie.ViewsPolynomial.RefreshTime(from), targetTime);
                     var attractionTime = Math.Min(polynomialSelfie.AttractionPolynomial.RefreshTime(from), targetTime);
                     var to = Math.Min(viewsTime, attractionTime);
-                    var previoslyUpdateTime = to - from;
-                    var progress = 0.0000001f * Mathf.Clamp(previoslyUpdateTime, 0, this.onlineDurationTicks);
+                    var segmentTicks = to - from;
+                    var progress = 0.0000001f * Mathf.Clamp(segmentTicks, 0, this.onlineDurationTicks);
 
-                    var viewsGrouth = polynomialSelfie.ViewsPolynomial.ValueAt(from);
+                    var viewsGrowth = polynomialSelfie.ViewsPolynomial.ValueAt(from);
                     var attraction = polynomialSelfie.AttractionPolynomial.ValueAt(from);
 
-                    var followersGrowthInTime = viewsGrouth * attraction;
+                    var followersGrowthInTime = viewsGrowth * attraction;
                     followersGrowth += (followersGrowthInTime * progress);
 
                     from = to + 1;
