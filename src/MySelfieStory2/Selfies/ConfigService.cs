@@ -166,8 +166,7 @@ namespace RalmeNex.MySelfieStory2.Selfies {
             // The price grows by powers of priceRate, e.g. a base of 10 with rate 1.5 after 2
             // comments gives round(22.5) = 22, using Unity's round-half-to-even.
             var priceAmount = Mathf.RoundToInt(basePrice.Amount * Mathf.Pow(commentsConfig.priceRate, publishedCommentsCount));
-            var price = new WalletMoney(basePrice.CurrencyId, priceAmount);
-            return price;
+            return new WalletMoney(basePrice.CurrencyId, priceAmount);
         }
 
         public static List<HashtagId> GetAvailableHashtagsForSelfie(string selfieId)
@@ -194,7 +193,7 @@ namespace RalmeNex.MySelfieStory2.Selfies {
             return hashtagsConfig.relevanceRate.GetRate(hashtagsConfig.GetRelevanceForHashtag(hashtagId));
         }
 
-        public static WalletMoney GetPriceForSelfieHeshtag(string selfieId)
+        public static WalletMoney GetPriceForSelfieHashtag(string selfieId)
         {
             var hashtagsConfig = HashtagConfigs.GetHashtagsConfigForSelfie(selfieId);
             return hashtagsConfig.price;

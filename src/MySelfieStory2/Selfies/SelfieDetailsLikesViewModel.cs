@@ -34,14 +34,14 @@ namespace RalmeNex.MySelfieStory2.Selfies
 		{
 			SelfieId = selfieId;
 			var levelConfig = Levels.ConfigService.GetConfig(ConfigService.GetLevelIdForSelfie(SelfieId));
-			var rate = DataService.GetRatingForSelfieData(DataService.GetSelfieData(SelfieId));
+			var rating = DataService.GetRatingForSelfieData(DataService.GetSelfieData(SelfieId));
 			var attractionRate = ConfigService.GetLikeAttractionForSelfie(SelfieId);
 			
 			// Tier n counts as completed once rating reaches n; for example, rating 2 marks bronze
 			// and silver completed but not gold.
-			BronzeLike = new LikeDescription(levelConfig.LevelLikes.bronzeLikeScore, attractionRate.bronzeRatingRate, levelConfig.GetAward(1), rate >= 1);
-			SilverLike = new LikeDescription(levelConfig.LevelLikes.silverLikeScore, attractionRate.silverRatingRate, levelConfig.GetAward(2), rate >= 2);
-			GoldLike = new LikeDescription(levelConfig.LevelLikes.goldLikeScore, attractionRate.goldRatingRate, levelConfig.GetAward(3), rate >= 3);
+			BronzeLike = new LikeDescription(levelConfig.LevelLikes.bronzeLikeScore, attractionRate.bronzeRatingRate, levelConfig.GetAward(1), rating >= 1);
+			SilverLike = new LikeDescription(levelConfig.LevelLikes.silverLikeScore, attractionRate.silverRatingRate, levelConfig.GetAward(2), rating >= 2);
+			GoldLike = new LikeDescription(levelConfig.LevelLikes.goldLikeScore, attractionRate.goldRatingRate, levelConfig.GetAward(3), rating >= 3);
 			
 			// Copies the boosters into a new list, so edits to Boosters do not touch the level
 			// config.

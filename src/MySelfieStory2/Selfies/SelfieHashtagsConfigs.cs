@@ -86,11 +86,11 @@ namespace RalmeNex.MySelfieStory2.Selfies
         /// </summary>
         public HashtagsConfig GetHashtagsConfigForSelfie(string selfieId)
         {
-            foreach (var hashtag in selfieHashtags)
+            foreach (var selfieConfig in selfieHashtags)
             {
-                if (hashtag.selfieId == selfieId)
+                if (selfieConfig.selfieId == selfieId)
                 {
-                    return hashtag.config;
+                    return selfieConfig.config;
                 }
             }
             return null;

@@ -47,7 +47,6 @@ namespace RalmeNex.MySelfieStory2.Selfies {
 		public SelfieHashtagsMatchViewModel(string selfieId) {
 			this.SelfieId = selfieId;
 
-			SelfieConfig config = ConfigService.GetConfig (SelfieId);
 			Hashtags = new List<SelfieHashtagDescription>();
 			foreach (HashtagId hashtag in ConfigService.GetAvailableHashtagsForSelfie (SelfieId)) {
 				SelfieHashtagDescription desc = new SelfieHashtagDescription (hashtag, SelfieId);
@@ -88,7 +87,7 @@ namespace RalmeNex.MySelfieStory2.Selfies {
 			// The ShopItem and its price are created once. Later matches only swap the product, so
 			// views holding the item keep the same reference.
 			if (ShopItem == null) {
-				WalletPaymentMethod paymentMethod = new WalletPaymentMethod (ConfigService.GetPriceForSelfieHeshtag (SelfieId));
+				WalletPaymentMethod paymentMethod = new WalletPaymentMethod (ConfigService.GetPriceForSelfieHashtag (SelfieId));
 				ShopItem = new ShopItem (product, paymentMethod);
 			} else {
 				ShopItem.SetProduct (product);
@@ -107,8 +106,8 @@ namespace RalmeNex.MySelfieStory2.Selfies {
 			MatchHashtag ();
 		}
 
-		private void OnHashtagAdded(SelfieData.SelfieHashtagData htData, SelfieData data) {
-			if (data.id == SelfieId && htData.holdded == false) {
+		private void OnHashtagAdded(SelfieData.SelfieHashtagData hashtagData, SelfieData data) {
+			if (data.id == SelfieId && hashtagData.holdded == false) {
 				SortHashtags ();
 				MatchHashtag ();
 			}

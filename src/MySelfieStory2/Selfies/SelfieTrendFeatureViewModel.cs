@@ -83,10 +83,10 @@ namespace RalmeNex.MySelfieStory2.Selfies
 			UpdateTrends();
 		}
 		
-		private void OnHashtagAddedHandler(SelfieData.SelfieHashtagData hashtagsData, SelfieData selfieData)
+		private void OnHashtagAddedHandler(SelfieData.SelfieHashtagData hashtagData, SelfieData selfieData)
 		{
 			// Only hashtags that are not holdded can newly match a trend.
-			if (hashtagsData.holdded)
+			if (hashtagData.holdded)
 				return;
 				
 			UpdateTrends();

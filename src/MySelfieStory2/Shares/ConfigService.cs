@@ -48,10 +48,10 @@ namespace RalmeNex.MySelfieStory2.Shares
             public string objectId;
             public string message;
 
-            public ShareObject(string objectId, string messageId)
+            public ShareObject(string objectId, string message)
             {
                 this.objectId = objectId;
-                this.message = messageId;
+                this.message = message;
             }
         }
 
