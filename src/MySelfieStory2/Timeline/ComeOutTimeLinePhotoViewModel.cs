@@ -6,8 +6,6 @@ using RalmeNex.Shop;
 using System;
 using UnityEngine;
 
-using SelfieBundleSprite = RalmeNex.AssetBundles.BundleSprite;
-
 namespace RalmeNex.MySelfieStory2.Timeline
 {
     /// <summary>
@@ -31,7 +29,7 @@ namespace RalmeNex.MySelfieStory2.Timeline
             private set;
         }
 
-        public SelfieBundleSprite Image;
+        public BundleSprite Image;
 
         public bool IsAvailable
         {

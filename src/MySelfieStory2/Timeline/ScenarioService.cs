@@ -117,7 +117,6 @@ namespace RalmeNex.MySelfieStory2.Timeline
                 return 0;
             }
 
-            NextPhotoOfYou nextPhoto = Instance.nextPhotoOfYou;
             if (Instance.nextPhotoOfYou.includedBalls.Count == 0)
             {
                 return Instance.nextPhotoOfYou.activationTime;
