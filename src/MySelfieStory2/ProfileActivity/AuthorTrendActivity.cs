@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using RalmeNex.Polynomials;
 using RalmeNex.MySelfieStory2.CommentsAuthors;
@@ -22,7 +23,7 @@ namespace RalmeNex.MySelfieStory2.ProfileActivity
             // units, the same scale as EndingFunc.DurationSeconds (10,000,000 per second).
             var durationMinutes = AuthorTrends.ConfigService.GetDurationMinutes(TrendId);
             // For example, a 5 minute trend starting at T ends at T + 3,000,000,000.
-            FinishTime = 10 * 60 * 1000000L * durationMinutes + InitialTime;
+            FinishTime = TimeSpan.TicksPerMinute * durationMinutes + InitialTime;
             
             AuthorId = AuthorTrends.ConfigService.GetAuthorId(TrendId);
             AuthorFame = CommentsAuthors.ConfigService.GetAuthorFame(AuthorId);

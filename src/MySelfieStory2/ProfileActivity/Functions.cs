@@ -1,4 +1,5 @@
 using UnityEngine;
+using System;
 using System.Collections.Generic;
 using RalmeNex.Polynomials;
 
@@ -66,7 +67,7 @@ namespace RalmeNex.MySelfieStory2.ProfileActivity
             {
                 // 10,000,000 units per second. For example, 60 seconds gives InitialTime +
                 // 600,000,000.
-                FinishTime = 10000000L * value + InitialTime;
+                FinishTime = TimeSpan.TicksPerSecond * value + InitialTime;
             }
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using RalmeNex.MySelfieStory2.BallsGame;
@@ -154,7 +155,7 @@ namespace RalmeNex.MySelfieStory2.Timeline
                     // 3,000,000,000 ticks to the latest photo-of-you activation time. With no
                     // photos of you yet the base is 0, so the first one's time is long past and it
                     // waits only on balls.
-                    nextPhotoOfYou.activationTime = 600000000L * config.timeMinutes + DataService.GetLastPhotoOfYouActivationTime();
+                    nextPhotoOfYou.activationTime = TimeSpan.TicksPerMinute * config.timeMinutes + DataService.GetLastPhotoOfYouActivationTime();
                     string levelId = RalmeNex.MySelfieStory2.Selfies.ConfigService.GetLevelIdForSelfie(config.selfieId);
                     nextPhotoOfYou.includedBalls = RalmeNex.MySelfieStory2.Levels.ConfigService.GetBallTypesInLevels(new List<string>{levelId}, false);
                     return;
