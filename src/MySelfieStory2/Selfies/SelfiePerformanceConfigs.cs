@@ -24,9 +24,6 @@ namespace RalmeNex.MySelfieStory2.Selfies
     public class SelfiePerformanceConfigs
     {
         public List<SelfiePerformanceConfig> performances;
-        /// <summary>
-        /// Not read by any code in these files.
-        /// </summary>
         public float tolerance = 0.8f;
     }
 
