@@ -38,8 +38,8 @@ namespace RalmeNex.MySelfieStory2.BallsGame
 
         private void ChangeState()
         {
-            var changeEffrct = (GameObject)Resources.Load("Effects/" + ballType + "/ChangeState", typeof(GameObject));
-            var effect = Instantiate(changeEffrct, GoTransform.position, Quaternion.identity);
+            var changeEffect = (GameObject)Resources.Load("Effects/" + ballType + "/ChangeState", typeof(GameObject));
+            var effect = Instantiate(changeEffect, GoTransform.position, Quaternion.identity);
             effect.transform.parent = GoTransform;
             spriteRenderer.enabled = false;
             // With currentState below the array length here, this stays within bounds.
