@@ -1,3 +1,0 @@
-namespace RalmeNex.MySelfieStory2.Achievements
-{
-}
