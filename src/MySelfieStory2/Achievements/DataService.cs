@@ -61,8 +61,7 @@ namespace RalmeNex.MySelfieStory2.Achievements {
         }
 
         AchievementsData LoadDataFromPrefs() {
-            const string key=DATA_PLAYERPREFS_KEY;
-            string json = PlayerPrefs.GetString(key);
+            string json = PlayerPrefs.GetString(DATA_PLAYERPREFS_KEY);
             // A missing key yields an empty string, so a first run starts from fresh data.
             if (!string.IsNullOrEmpty(json)) {
                 return JsonUtility.FromJson<AchievementsData>(json);

@@ -57,8 +57,7 @@ namespace RalmeNex.MySelfieStory2.FlyBonuses {
         }
 
         FlyBonusesData LoadDataFromPrefs() {
-            const string key=FLY_BONUSES_DATA_PLAYERPREFS_KEY;
-            string json = PlayerPrefs.GetString(key);
+            string json = PlayerPrefs.GetString(FLY_BONUSES_DATA_PLAYERPREFS_KEY);
             // A missing key yields an empty string, so a first run starts with no entries.
             if (!string.IsNullOrEmpty(json)) {
                 return JsonUtility.FromJson<FlyBonusesData>(json);

@@ -119,12 +119,10 @@ namespace RalmeNex.MySelfieStory2.MagicBox
 			string json = PlayerPrefs.GetString (MAGICBOX_DATA_PLAYERPREFS_KEY);
 			// A missing key reads as an empty string, so the first run starts from a fresh record.
 			if (!string.IsNullOrEmpty (json)) {
-				var resultData = JsonUtility.FromJson<MagicBoxData> (json);
-				return resultData;
+				return JsonUtility.FromJson<MagicBoxData> (json);
 			}
 
-			var result = new MagicBoxData ();
-			return result;
+			return new MagicBoxData ();
 		}
 
 		private void SaveDataToPrefs ()

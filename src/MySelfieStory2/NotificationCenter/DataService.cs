@@ -209,12 +209,10 @@ namespace RalmeNex.MySelfieStory2.NotificationCenter
             string json = PlayerPrefs.GetString(DATA_PLAYERPREFS_KEY);
             // A missing key reads as an empty string, which gives an empty default record.
             if (!string.IsNullOrEmpty(json)) {
-                var resultData = JsonUtility.FromJson<NotificationCenterData>(json);
-                return resultData;
+                return JsonUtility.FromJson<NotificationCenterData>(json);
             }
 
-            var result = new NotificationCenterData();
-            return result;
+            return new NotificationCenterData();
         }
 
         private void SaveDataToPrefs ()

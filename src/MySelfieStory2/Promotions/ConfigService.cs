@@ -50,9 +50,7 @@ namespace RalmeNex.MySelfieStory2.Promotions
             }
             // Key is built from the enum's integer value, so reordering PromotionContentType
             // changes icon names.
-            var result = string.Format("PromotionContent_{0}", (int)contentType);
-
-            return result;
+            return string.Format("PromotionContent_{0}", (int)contentType);
         }
 
         public static string GetPromotionIconPath(int id)
@@ -65,8 +63,7 @@ namespace RalmeNex.MySelfieStory2.Promotions
             root = Path.Combine(Application.streamingAssetsPath, androidLocalIconsRootUrl);
 
             // File name is lower-cased, so icon files must be stored lower-case.
-            string result = Path.Combine(root, iconId.ToLower());
-            return result;
+            return Path.Combine(root, iconId.ToLower());
         }
 
         public static int GetDurationMinutes(int id)
