@@ -34,7 +34,7 @@ namespace RalmeNex.MySelfieStory2.MagicBox
             {
                 // The map is built once from all three award lists; a repeated id across lists
                 // makes Add throw.
-                if (!(awards is object))
+                if (awards == null)
                 {
                     awards = new Dictionary<int, MagicBoxAwardConfig>();
                     var configs = AwardsConfigs;

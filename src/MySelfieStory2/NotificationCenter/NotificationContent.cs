@@ -66,9 +66,9 @@ namespace RalmeNex.MySelfieStory2.NotificationCenter
 		public void Refresh(int trendId)
 		{
 			AuthorId = AuthorTrends.ConfigService.GetAuthorId(trendId);
-			AuthorName = CommentsAuthors.ConfigService.GetAuthorName((CommentsAuthors.AuthorId)AuthorId);
-			AuthorGender = CommentsAuthors.ConfigService.GetAuthorGender((CommentsAuthors.AuthorId)AuthorId);
-			Avatar = new AssetBundles.BundleSprite(CommentsAuthors.ConfigService.GetAuthorImageId((CommentsAuthors.AuthorId)AuthorId), CommentsAuthors.ConfigService.GetAuthorSmallAvatarPath((CommentsAuthors.AuthorId)AuthorId));
+			AuthorName = CommentsAuthors.ConfigService.GetAuthorName(AuthorId);
+			AuthorGender = CommentsAuthors.ConfigService.GetAuthorGender(AuthorId);
+			Avatar = new AssetBundles.BundleSprite(CommentsAuthors.ConfigService.GetAuthorImageId(AuthorId), CommentsAuthors.ConfigService.GetAuthorSmallAvatarPath(AuthorId));
 			OvverideFame = AuthorTrends.ConfigService.GetOverrideFame(trendId);
 			DurationMinutes = AuthorTrends.ConfigService.GetDurationMinutes(trendId);
 
