@@ -131,9 +131,7 @@ namespace RalmeNex.MySelfieStory2.Achievements {
             Increase10XCount (boosts);
 
             RalmeNex.MySelfieStory2.FollowerBoosters.DataService.SubscribeForBoosterRefreshed ((boosterData) => {
-                // Refresh events count only when their id is 1, while the seed above reads the
-                // count for FollowerBoosterId.X10.
-                if (boosterData.id == 1) {
+                if (boosterData.id == (int)FollowerBoosterId.X10) {
                     Increase10XCount ();
                 }
             });
