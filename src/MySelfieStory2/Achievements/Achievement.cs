@@ -53,7 +53,7 @@ namespace RalmeNex.MySelfieStory2.Achievements
 		public string ContentId { get; private set; }
 		public AchievementType Type { get; private set; }
 		public WalletMoney Award { get;  private set; }
-		public int TargetCout { get;  private set; }
+		public int TargetCount { get;  private set; }
 
 		AchievementState state;
 		public Achievement (int id)
@@ -61,7 +61,7 @@ namespace RalmeNex.MySelfieStory2.Achievements
 			Id = id;
 			Type = ConfigService.GetAchievementType (Id);
 			ContentId = ConfigService.GetAchievementContentId (Id);
-			TargetCout = ConfigService.GetAchievementTargetCount (Id);
+			TargetCount = ConfigService.GetAchievementTargetCount (Id);
 			Award = ConfigService.GetAchievementAward (Id);
 
 			// Already paid achievements start Finished so their reward cannot be paid again.
@@ -110,7 +110,7 @@ namespace RalmeNex.MySelfieStory2.Achievements
 			get { 
 				// Clamped to 0..1, e.g. 7 of 5 gives 1; with a target of 0 a positive count
 				// divides to infinity and clamps to 1.
-				return Mathf.Clamp01 ((float)Count / TargetCout);
+				return Mathf.Clamp01 ((float)Count / TargetCount);
 			}
 		}
 

@@ -91,7 +91,7 @@ public class AchievementViewModel {
   public string TargetText {
     get {
       // Shows the count against the target, for example "3 / 10".
-      return string.Format("{0} / {1}", achievement.Count, achievement.TargetCout);
+      return string.Format("{0} / {1}", achievement.Count, achievement.TargetCount);
     }
   }
 

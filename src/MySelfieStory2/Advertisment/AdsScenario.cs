@@ -6,7 +6,7 @@ namespace RalmeNex.MySelfieStory2.Advertisment
 {
     public class AdsScenario
     {
-        public const string configtAssetName = "AdsScenario";
+        public const string configAssetName = "AdsScenario";
         private static AdsScenario instance;
 
         private long lastAdsShowTime;
@@ -15,7 +15,7 @@ namespace RalmeNex.MySelfieStory2.Advertisment
 
         private AdsScenario()
         {
-            var configAsset = Resources.Load<AdsScenarioConfigAsset>(configtAssetName);
+            var configAsset = Resources.Load<AdsScenarioConfigAsset>(configAssetName);
             config = RemoteConfigService.GetJsonObject(configAsset.name, configAsset.config);
             // Counting from creation makes even the first interstitial wait a full delay.
             lastAdsShowTime = DateTime.UtcNow.Ticks;

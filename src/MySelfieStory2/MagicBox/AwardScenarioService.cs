@@ -89,10 +89,10 @@ namespace RalmeNex.MySelfieStory2.MagicBox
                     awardRandomItems.Add(new AwardRandomItem(award.id, weight));
                 }
 
-                var randomynessAward = RandomWeight.Random(awardRandomItems);
+                var randomAward = RandomWeight.Random(awardRandomItems);
                 // The picked id must exist among the booster, wallet or follower configs, or the
                 // lookup throws.
-                return Awards[randomynessAward.id].GetAward();
+                return Awards[randomAward.id].GetAward();
             }
 
             return null;

@@ -54,14 +54,14 @@ namespace RalmeNex.MySelfieStory2.MagicBox
             this.IsFreeItemAvailable = this.activationTime.CompareTo(RealDateTime.UtcNow) <= 0;
             if (!this.IsFreeItemAvailable)
             {
-                var reminingTime = this.activationTime.Subtract(RealDateTime.UtcNow);
+                var remainingTime = this.activationTime.Subtract(RealDateTime.UtcNow);
                 // Hours come from TotalHours so that periods longer than a day are not wrapped;
                 // for example 26.5 hours shows as 26:30:00.
                 this.ElapsedTimeText = string.Format(
                     "{0:D2}:{1:D2}:{2:D2}",
-                    (int)reminingTime.TotalHours, 
-                    reminingTime.Minutes, 
-                    reminingTime.Seconds);
+                    (int)remainingTime.TotalHours, 
+                    remainingTime.Minutes, 
+                    remainingTime.Seconds);
             }
         }
 

@@ -20,10 +20,10 @@ namespace RalmeNex.MySelfieStory2.NotificationCenter
         {
             // The list is rebuilt on each refresh, so the titles reflect only this pack.
             this.HashtagStrings = new List<string>();
-            var hastags = ConfigService.GetHashtags(new List<int> { packId });
-            foreach (var hastag in hastags)
+            var hashtags = ConfigService.GetHashtags(new List<int> { packId });
+            foreach (var hashtag in hashtags)
             {
-                this.HashtagStrings.Add(ConfigService.GetHashtagTitle(hastag));
+                this.HashtagStrings.Add(ConfigService.GetHashtagTitle(hashtag));
             }
         }
     }

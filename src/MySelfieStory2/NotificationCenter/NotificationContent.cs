@@ -44,7 +44,7 @@ namespace RalmeNex.MySelfieStory2.NotificationCenter
 		public CommentsAuthors.AuthorGender AuthorGender { get; private set; }
 		public CommentsAuthors.AuthorId AuthorId { get; private set; }
 		public AssetBundles.BundleSprite Avatar { get; private set; }
-		public CommentsAuthors.AuthorFame OvverideFame { get; private set; }
+		public CommentsAuthors.AuthorFame OverrideFame { get; private set; }
 		public int DurationMinutes { get; private set; }
 		public System.DateTime FinishTime { get; private set; }
 
@@ -69,13 +69,13 @@ namespace RalmeNex.MySelfieStory2.NotificationCenter
 			AuthorName = CommentsAuthors.ConfigService.GetAuthorName(AuthorId);
 			AuthorGender = CommentsAuthors.ConfigService.GetAuthorGender(AuthorId);
 			Avatar = new AssetBundles.BundleSprite(CommentsAuthors.ConfigService.GetAuthorImageId(AuthorId), CommentsAuthors.ConfigService.GetAuthorSmallAvatarPath(AuthorId));
-			OvverideFame = AuthorTrends.ConfigService.GetOverrideFame(trendId);
+			OverrideFame = AuthorTrends.ConfigService.GetOverrideFame(trendId);
 			DurationMinutes = AuthorTrends.ConfigService.GetDurationMinutes(trendId);
 
 			var activateTimeUTCAsLong = AuthorTrends.DataService.GetTrendData(trendId).activationTime;
 			FinishTime = new System.DateTime(activateTimeUTCAsLong).AddMinutes(DurationMinutes);
 
-			FameText = CommentsAuthors.ConfigService.GetAuthorFameText(OvverideFame);
+			FameText = CommentsAuthors.ConfigService.GetAuthorFameText(OverrideFame);
 			var title_format = LocalizationManager.GetTranslation("Notification_TrendAuthor_Title_Format");
 			Title = string.Format(title_format, AuthorName, FameText);
 			Description = LocalizationManager.GetTranslation("Notification_TrendAuthor_Description");
