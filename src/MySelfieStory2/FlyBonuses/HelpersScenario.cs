@@ -90,9 +90,9 @@ namespace RalmeNex.MySelfieStory2.FlyBonuses
                 {
                     var availableHashtags = Selfies.ConfigService.GetAvailableHashtagsForSelfie(selfieData.id);
                     var similarHashtagCount = 0;
-                    foreach (var av in availableHashtags)
+                    foreach (var availableHashtag in availableHashtags)
                     {
-                        if (unlockedHashtags.Contains(av))
+                        if (unlockedHashtags.Contains(availableHashtag))
                         {
                             similarHashtagCount++;
                         }

@@ -59,12 +59,12 @@ namespace RalmeNex.MySelfieStory2.NotificationCenter
         {
             long refreshTime = Instance.Data.refreshTime;
             int count = 0;
-            foreach (var n in Instance.Data.notifications)
+            foreach (var notification in Instance.Data.notifications)
             {
                 // Strictly greater, so a notification whose ticks equal refreshTime counts as
                 // read. Ticks ignore DateTimeKind, so refresh and activation times must be taken
                 // in the same kind.
-                if (n.activationTime > refreshTime)
+                if (notification.activationTime > refreshTime)
                 {
                     count++;
                 }
@@ -148,9 +148,9 @@ namespace RalmeNex.MySelfieStory2.NotificationCenter
             // This is a new list, so callers can add or remove items without changing the stored
             // one.
             var result = new List<NotificationData>();
-            foreach (var n in Instance.Data.notifications)
+            foreach (var notification in Instance.Data.notifications)
             {
-                result.Add(n);
+                result.Add(notification);
             }
 
             return result;

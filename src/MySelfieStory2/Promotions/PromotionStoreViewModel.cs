@@ -59,7 +59,7 @@ namespace RalmeNex.MySelfieStory2.Promotions
         private List<int> GetAvailablePromotions(List<int> promoIds, bool skipActivated, int maxCount)
         {
             var result = new List<int>();
-            var activated = new List<int>();
+            var inactive = new List<int>();
             foreach (var item in promoIds)
             {
                 var datas = DataService.GetPromotionDatas(item);
@@ -70,13 +70,13 @@ namespace RalmeNex.MySelfieStory2.Promotions
                 }
 
                 if (datas.Count == 0 || !skipActivated)
-                    activated.Add(item);
+                    inactive.Add(item);
             }
 
             // When active promotions already exceed maxCount, no inactive ones are added, but all
             // active ones are still kept.
-            activated = activated.GetRange(0, Mathf.Clamp(maxCount - result.Count, 0, activated.Count));
-            result.AddRange(activated);
+            inactive = inactive.GetRange(0, Mathf.Clamp(maxCount - result.Count, 0, inactive.Count));
+            result.AddRange(inactive);
             result.Sort();
 
             return result;

@@ -96,8 +96,8 @@ namespace RalmeNex.MySelfieStory2.Promotions
                 // Time to reach the target in seconds, assuming growth is followers per second.
                 // For example, 600 missing followers at 0.5 per second gives 1200 s, which is
                 // above the default 600 s. Zero growth makes the division yield infinity.
-                int remainsToAnTargetSeconds = Mathf.RoundToInt(followersDifference / followersGrowth);
-                Attention = remainsToAnTargetSeconds > unlockSelfieAttentionSeconds;
+                int secondsToTarget = Mathf.RoundToInt(followersDifference / followersGrowth);
+                Attention = secondsToTarget > unlockSelfieAttentionSeconds;
             }
             else
             {

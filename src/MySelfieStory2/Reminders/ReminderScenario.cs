@@ -123,8 +123,8 @@ namespace RalmeNex.MySelfieStory2.Reminders
 
             for (int oi = 0; oi < OFFLINE_GAPS_MINUTES.Count; oi++)
             {
-                int m = OFFLINE_GAPS_MINUTES[oi];
-                long diffDelay = TimeSpan.TicksPerMinute * m + offlineDuration;
+                int minutes = OFFLINE_GAPS_MINUTES[oi];
+                long diffDelay = TimeSpan.TicksPerMinute * minutes + offlineDuration;
                 // Picks the "with photo" text when a photo arrives by this reminder's time.
                 bool newPhotoReachable = firstPhotoTime <= diffDelay;
 
@@ -144,8 +144,8 @@ namespace RalmeNex.MySelfieStory2.Reminders
             // Only a future activation yields a reminder.
             if (nextActivationTime > currentTime)
             {
-                var s = LocalizationManager.GetTranslation(Terms.Reminder_NewPhotoOfYou_Text(0));
-                result.Add(new Reminder(nextActivationTime - currentTime, s));
+                var text = LocalizationManager.GetTranslation(Terms.Reminder_NewPhotoOfYou_Text(0));
+                result.Add(new Reminder(nextActivationTime - currentTime, text));
             }
             return result;
         }
