@@ -34,7 +34,7 @@ namespace RalmeNex.MySelfieStory2.MagicBox
             {
                 // The map is built once from all three award lists; a repeated id across lists
                 // makes Add throw.
-                if (!(awards is object))
+                if (awards == null)
                 {
                     awards = new Dictionary<int, MagicBoxAwardConfig>();
                     var configs = AwardsConfigs;
@@ -89,10 +89,10 @@ namespace RalmeNex.MySelfieStory2.MagicBox
                     awardRandomItems.Add(new AwardRandomItem(award.id, weight));
                 }
 
-                var randomynessAward = RandomWeight.Random(awardRandomItems);
+                var randomAward = RandomWeight.Random(awardRandomItems);
                 // The picked id must exist among the booster, wallet or follower configs, or the
                 // lookup throws.
-                return Awards[randomynessAward.id].GetAward();
+                return Awards[randomAward.id].GetAward();
             }
 
             return null;
