@@ -169,12 +169,12 @@ namespace RalmeNex.MySelfieStory2.UI
         /// Stops earlier coroutines first, so the spin loop and the background fade never run
         /// twice.
         /// </summary>
-        private void Spin(List<HashtagId> hashtagsStrings)
+        private void Spin(List<HashtagId> hashtagIds)
         {
             StopAllCoroutines();
             rouletteState = RouletteState.Spin;
 
-            StartCoroutine(SpinProgress(hashtagsStrings));
+            StartCoroutine(SpinProgress(hashtagIds));
             StartCoroutine(ShowProgress());
         }
 
@@ -200,7 +200,7 @@ namespace RalmeNex.MySelfieStory2.UI
             }
         }
 
-        private IEnumerator SpinProgress(List<HashtagId> hashtagsStrings)
+        private IEnumerator SpinProgress(List<HashtagId> hashtagIds)
         {
             while (true)
             {

@@ -61,8 +61,8 @@ namespace RalmeNex.MySelfieStory2.Tutorial.UITutorial
             //get balls in level
             var ballsInLevel = Levels.ConfigService.GetBallTypesInLevels(new List<string> { levelId }, true);
             //get balls previously defeated
-            var packIdsWithLikeAttempts = Selfies.DataService.GetSelfieIdsWithLikeAttempts();
-            var levelIdsWithLikeAttempts = Selfies.ConfigService.GetLevelIdsForSelfies(packIdsWithLikeAttempts);
+            var selfieIdsWithLikeAttempts = Selfies.DataService.GetSelfieIdsWithLikeAttempts();
+            var levelIdsWithLikeAttempts = Selfies.ConfigService.GetLevelIdsForSelfies(selfieIdsWithLikeAttempts);
             var prevDefeatedBalls = Levels.ConfigService.GetBallTypesInLevels(levelIdsWithLikeAttempts, true);
             //return balls in level which were not defeated earlier
             var newBalls = new List<BallType>();
@@ -79,8 +79,8 @@ namespace RalmeNex.MySelfieStory2.Tutorial.UITutorial
         
         private List<BallType> GetAvailableBalls()
         {
-            var packIds = Selfies.DataService.GetUnlockedSelfieIds();
-            var levelIds = Selfies.ConfigService.GetLevelIdsForSelfies(packIds);
+            var selfieIds = Selfies.DataService.GetUnlockedSelfieIds();
+            var levelIds = Selfies.ConfigService.GetLevelIdsForSelfies(selfieIds);
             return Levels.ConfigService.GetBallTypesInLevels(levelIds, true);
         }
         
