@@ -66,9 +66,9 @@ namespace RalmeNex.MySelfieStory2.UI
             base.ViewDidDisappear();
         }
 
-        private void OnAchievementStateUpdated(AchievementViewModel obj)
+        private void OnAchievementStateUpdated(AchievementViewModel achievement)
         {
-            if (obj.State == AchievementState.Finished && achievementsFinishedSfx != null)
+            if (achievement.State == AchievementState.Finished && achievementsFinishedSfx != null)
             {
                 audioSource.PlayOneShot(achievementsFinishedSfx);
             }

@@ -60,9 +60,9 @@ namespace RalmeNex.MySelfieStory2.UI
             selectedImage.enabled = isSelected;
         }
 
-        void SelectItem(bool flag)
+        void SelectItem(bool selected)
         {
-            DataService.SetBoosterSelected(boosterType, flag);
+            DataService.SetBoosterSelected(boosterType, selected);
             UpdateState();
         }
     }
