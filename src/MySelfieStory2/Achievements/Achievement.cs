@@ -178,8 +178,7 @@ namespace RalmeNex.MySelfieStory2.Achievements
 			// Icon file name is lowercase, e.g. type 3 gives "achievementcontent_3" under the
 			// Android folder in streaming assets.
 			string imageUrl = string.Format("achievementcontent_{0}",(int)type);
-			string fileUrl = string.Empty;
-			fileUrl = Path.Combine (Application.streamingAssetsPath, androidLocalIconsRootUrl);
+			string fileUrl = Path.Combine (Application.streamingAssetsPath, androidLocalIconsRootUrl);
 			return Path.Combine (fileUrl, imageUrl.ToLower());
 		}
 

@@ -155,9 +155,7 @@ namespace RalmeNex.MySelfieStory2.Privilege
 		public static string GetCardIconPath(CardType cardType)
 		{
 			var iconId = GetCardIconId(cardType);
-			var localIconsRootUrl = string.Empty;
-
-			localIconsRootUrl = System.IO.Path.Combine(Application.streamingAssetsPath, androidLocalIconsRootUrl);
+			var localIconsRootUrl = System.IO.Path.Combine(Application.streamingAssetsPath, androidLocalIconsRootUrl);
 
 			return System.IO.Path.Combine(localIconsRootUrl, iconId.ToLower());
 		}

@@ -56,11 +56,9 @@ namespace RalmeNex.MySelfieStory2.Promotions
         public static string GetPromotionIconPath(int id)
         {
             string iconId = GetPromotionIconId(id);
-            string root = string.Empty;
-
             // Always uses the Android root on every platform. iOSLocalIconsRootUrl is not read
             // here.
-            root = Path.Combine(Application.streamingAssetsPath, androidLocalIconsRootUrl);
+            string root = Path.Combine(Application.streamingAssetsPath, androidLocalIconsRootUrl);
 
             // File name is lower-cased, so icon files must be stored lower-case.
             return Path.Combine(root, iconId.ToLower());

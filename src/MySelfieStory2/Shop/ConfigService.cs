@@ -140,8 +140,7 @@ namespace RalmeNex.MySelfieStory2.Shop
         /// </summary>
         public static string GetIconPath(string productId)
         {
-            string path = string.Empty;
-            path = Path.Combine(Application.streamingAssetsPath, androidLocalAvatarRootUrl);
+            string path = Path.Combine(Application.streamingAssetsPath, androidLocalAvatarRootUrl);
             return Path.Combine(path, productId.ToLower());
         }
 
