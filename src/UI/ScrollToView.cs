@@ -78,10 +78,10 @@ namespace RalmeNex.UI
         private IEnumerator ScrollToProgress(Vector2 targetNormalizedPosition)
         {
             float timer = 0;
-            var initialNormilizedPosition = scrollRect.normalizedPosition;
+            var initialNormalizedPosition = scrollRect.normalizedPosition;
             while (true)
             {
-                scrollRect.normalizedPosition = Vector2.Lerp(initialNormilizedPosition,
+                scrollRect.normalizedPosition = Vector2.Lerp(initialNormalizedPosition,
                                                             targetNormalizedPosition, 
                                                             Mathf.Clamp01(timer / scrollToTime));
 

@@ -28,9 +28,9 @@ namespace RalmeNex.MySelfieStory2.UI
             foreach (BallType boosterType in game.LevelConfig.AvailableBoosters)
             {
                 InGameBoosterController boosterCtrl = Instantiate(boosterCtrlPrefab);
-                Transform boosterTransfrom = boosterCtrl.transform;
-                boosterTransfrom.SetParent(boosterPanelTransform);
-                boosterTransfrom.localScale = Vector3.one;
+                Transform boosterTransform = boosterCtrl.transform;
+                boosterTransform.SetParent(boosterPanelTransform);
+                boosterTransform.localScale = Vector3.one;
                 boosterCtrl.onSelected += OnBoosterSelected;
                 boosterCtrl.Init(boosterType);
                 boosterControllers.Add(boosterCtrl);
@@ -68,14 +68,14 @@ namespace RalmeNex.MySelfieStory2.UI
             if (DataService.TrySpendBooster(booster))
             {
                 game.AddBooster(booster);
-                UpdtateBoosters(booster);
+                UpdateBoosters(booster);
                 boostersPanelView.Close();
                 return true;
             }
             return false;
         }
 
-        private void UpdtateBoosters(BallType firstBooster)
+        private void UpdateBoosters(BallType firstBooster)
         {
             foreach (var boosterController in boosterControllers)
             {

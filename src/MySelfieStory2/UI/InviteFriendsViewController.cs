@@ -92,7 +92,7 @@ namespace RalmeNex.MySelfieStory2.UI
 
         public override void ViewDidDisappear()
         {
-            ResetSocialNetowrk();
+            ResetSocialNetwork();
             List<ISocialProfile> friends = friendViews.Keys.ToList();
             for (int i = 0; i < friends.Count; ++i)
             {
@@ -127,7 +127,7 @@ namespace RalmeNex.MySelfieStory2.UI
             LoadFriends();
         }
 
-        void ResetSocialNetowrk()
+        void ResetSocialNetwork()
         {
             selectSocialNetworksArea.SetActive(true);
             friendsArea.SetActive(false);
@@ -150,7 +150,7 @@ namespace RalmeNex.MySelfieStory2.UI
                 // still finished below.
                 if(!state.IsSuccessful)
                 {
-                    ResetSocialNetowrk();
+                    ResetSocialNetwork();
                 }
                 else
                 {

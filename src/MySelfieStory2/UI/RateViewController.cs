@@ -12,7 +12,7 @@ namespace RalmeNex.MySelfieStory2.UI
 		/// </summary>
 		public override void ViewWillAppear ()
 		{
-			backEanbled = false;
+			backEnabled = false;
 			rateView.Init ();
 			rateView.onRate += OnRateHandler;
 			feedbackView.onCompleted += OnFeedbackCompleted;
@@ -42,11 +42,11 @@ namespace RalmeNex.MySelfieStory2.UI
 			base.ViewDidDisappear ();
 		}
 
-		private bool backEanbled;
+		private bool backEnabled;
 
 		public override void Back ()
 		{
-			if (backEanbled) {
+			if (backEnabled) {
 				base.Back ();
 			}
 		}
@@ -58,7 +58,7 @@ namespace RalmeNex.MySelfieStory2.UI
 		{
 			rateView.Terminate ();
 			feedbackView.Init (stars);
-			backEanbled = true;
+			backEnabled = true;
 		}
 
 		private void OnFeedbackCompleted ()

@@ -170,7 +170,7 @@ namespace RalmeNex.MySelfieStory2.UI
 
 			foreach (var view in views)
 			{
-				view.Termiate();
+				view.Terminate();
 			}
 
 			// Handler is cleared after the call so a later visit without a request cannot report

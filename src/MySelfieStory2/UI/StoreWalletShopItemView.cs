@@ -68,7 +68,7 @@ namespace RalmeNex.MySelfieStory2.UI
 		    ViewModel.onProductUpdated += UpdateRewardView;
 		}
 
-		public void Termiate()
+		public void Terminate()
 		{
 		    // Needs an earlier Init with the same view model.
 		    ViewModel.onProductUpdated -= UpdateRewardView;
